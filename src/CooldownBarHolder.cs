@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No fields or methods; attaching it is its only effect.
+/// </summary>
+public class CooldownBarHolder : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No overrides; this enemy uses the shared Enemy behaviour unchanged.
+/// </summary>
+public class CyclopsBasic : Enemy
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No fields or methods; attaching it is its only effect.
+/// </summary>
+public class MinimapBorder : MonoBehaviour {
+}

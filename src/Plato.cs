@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class Plato : HeroPhilosopher 
+{
+
+	private const float HEALTH_INCREMENT = 0.5f;
+	
+	void Start () 
+	{
+		SetBasicStats(UnitTypes.HeroPlato, false);
+		auraList.Add(Singleton<GameManager>.Instance.prefabs.fxs.heroFXs.auraVidaSube);
+		buffList.Add(Singleton<GameManager>.Instance.prefabs.fxs.heroFXs.buffVidaSube);
+	}
+	
+	/// <summary>
+	/// Adds 0.5 to the mob's max-health modifier; the -0.5 in DeactivateAbility must stay equal so
+	/// the bonus cancels out.
+	/// </summary>
+	protected override void ActivateAbility()
+	{
+		Singleton<GameManager>.Instance.GetMob().SetMaxHealthModifier(HEALTH_INCREMENT);
+	}
+	
+	
+	protected override void DeactivateAbility()
+	{
+		Singleton<GameManager>.Instance.GetMob().SetMaxHealthModifier(-0.5f);
+	}
+
+}

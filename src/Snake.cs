@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Controlador de habilidad de unidad Snake.
+/// </summary>
+public class Snake : Hero 
+{
+
+	private const float THREAT_RADIUS_INCREMENT = 1.25f;
+
+	// Use this for initialization
+	void Start () 
+	{	
+		SetBasicStats(UnitTypes.HeroSnake, false);
+	}
+	
+	/// <summary>
+	/// Activa la habilidad de la unidad.
+	/// </summary>
+	protected override void ActivateAbility()
+	{
+		// Activation passes 1.25.
+		Singleton<GameManager>.Instance.GetMob().SetThreatRadiusModifier(THREAT_RADIUS_INCREMENT);
+	}
+	
+	/// <summary>
+	/// Desactiva la habilidad de la unidad.
+	/// </summary>
+	protected override void DeactivateAbility()
+	{
+		// Passes 1 / 1.25 = 0.8, the reciprocal of the value given on activation.
+		Singleton<GameManager>.Instance.GetMob().SetThreatRadiusModifier(1f/THREAT_RADIUS_INCREMENT);
+	}
+	
+	
+	void NewUnitContacted (Unit newUnit)
+	{
+	}
+
+	void UnitDied(Actor dyingActor)
+	{
+	}
+}
