@@ -8,9 +8,9 @@ public class ActorFlockSizeComparer: IComparer {
 
     public int Compare(object a, object b) {
         // The returns are reversed from ascending order, so a bigger flockSize sorts earlier.
-        if (((Actor)a).controllerBehaviour.flockSize < ((Actor)b).controllerBehaviour.flockSize) {
+        if (((Actor)a).myMob.flockSize < ((Actor)b).myMob.flockSize) {
             return 1;
-        } else if (((Actor)a).controllerBehaviour.flockSize > ((Actor)b).controllerBehaviour.flockSize) {
+        } else if (((Actor)a).myMob.flockSize > ((Actor)b).myMob.flockSize) {
             return -1;
         } else {
             return 0;

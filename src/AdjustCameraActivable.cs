@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AdjustCameraActivable : MonoBehaviour {
+public class AdjustCameraActivable : Activable {
 	void Start () {
 		// Each instance that starts raises the main camera by 3 units and moves it back 6 units on
 		// z.

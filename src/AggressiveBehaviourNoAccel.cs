@@ -111,7 +111,7 @@ public class AggressiveBehaviourNoAccel : AIBehaviour
         if (targets.Count > 0)
         {
             // Sorting by distance makes element zero the nearest candidate.
-            targets.Sort(new gameObjectDistanceComparer());
+            targets.Sort(new gameObjectDistanceComparer(transform.position));
             target = (GameObject) targets[0];
             FocusRequested();
         }

@@ -20,10 +20,10 @@ public class ApolloArrowShooter : MonoBehaviour {
     IEnumerator TrackMobPosition() {
         while (true)
         {
-            if ((Singleton<GameManager>.Instance != null) && (Singleton<GameManager>.Instance.GetActivePlayerMob() != null))
+            if ((Singleton<GameManager>.Instance != null) && (Singleton<GameManager>.Instance.GetMob() != null))
             {
                 trackedPositions[0] = trackedPositions[1];
-                trackedPositions[1] = Singleton<GameManager>.Instance.GetActivePlayerMob().GetChaseePos();
+                trackedPositions[1] = Singleton<GameManager>.Instance.GetMob().GetChaseePos();
             }
             yield return new WaitForSeconds(waitTime);
         }

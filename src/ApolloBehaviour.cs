@@ -2,17 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum ApolloStates
-{
-	idle,
-	intro,
-	moving,
-	movingToStartPos,
-	meleeAttack,
-	shootingArrows,
-	specialAttack
-}
-
 /// <summary>
 /// Boss AI driven by one coroutine. Plans are queued on futureStates as a stack, so the state
 /// pushed last runs first.

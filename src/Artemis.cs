@@ -83,7 +83,7 @@ public class Artemis : Boss{
 	private IEnumerator ArtemisBehaviour() {
 		// Ticks every 0.3–0.5 s. elapsedTime is the sum of these waits, not real time.
 		while(GetCurrentState() != unitStates.dying){
-			if(currentArtemisState == ArtemisStates.notReady)  {
+			if(currentArtemisState == ArtemisStates.start)  {
 				if(elapsedTime >= INITIAL_WAIT_TIME) {
 					currentArtemisState = ArtemisStates.idle;
 				}

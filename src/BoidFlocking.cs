@@ -123,17 +123,17 @@ public class BoidFlocking : FlockingBehaviour {
     }
 
     public override void SetAttraction(float newValue) {
-		float distance = Vector3.Distance(Singleton<GameManager>.Instance.GetPlayerMob(myPlayer).GetChaseePos(), transform.position);
+		float distance = Vector3.Distance(Singleton<GameManager>.Instance.GetMob().GetChaseePos(), transform.position);
         // Inverse-distance falloff: at distance 5 the factor is 1/1000, and within 1 unit it is 1.
         float factor = distance > 1.0f ? 1.0f / (distance * 200.0f) : 1.0f;
         if (newValue > attractionFactor) {
-            Vector3 attraction = Singleton<GameManager>.Instance.GetPlayerMob(myPlayer).GetChaseePos() - transform.position;
+            Vector3 attraction = Singleton<GameManager>.Instance.GetMob().GetChaseePos() - transform.position;
             // Pulling replaces the falloff with the distance, so pull force grows linearly: 200 ×
             // 5 = 1000 at distance 5.
             factor = distance;
             gameObject.rigidbody.AddForce(attraction.normalized * 200.0f * factor);
         } else {
-            Vector3 attraction = transform.position - Singleton<GameManager>.Instance.GetPlayerMob(myPlayer).GetChaseePos();
+            Vector3 attraction = transform.position - Singleton<GameManager>.Instance.GetMob().GetChaseePos();
             // Pushing keeps an inverse falloff with 100, e.g. 1/500 at distance 5.
             factor = distance > 1.0f ? 1.0f / (distance * 100.0f) : 1.0f;
             gameObject.rigidbody.AddForce(attraction.normalized * 200.0f * factor);

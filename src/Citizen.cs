@@ -33,7 +33,7 @@ public class Citizen : RegularUnit {
 	/// </summary>
 	protected override void PlayUnitAddedSound (){
 		base.PlayUnitAddedSound ();
-		if (gender == Gender.MALE) {
+		if (gender == Gender.Male) {
 			// two types of characters:
 			if ( prefabIndex == MALE_OLD_INDEX ) {
 				Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_join", gameObject);
@@ -64,7 +64,7 @@ public class Citizen : RegularUnit {
 	/// Same index mapping as the join sound, with death clips.
 	/// </summary>
 	protected override void PlayUnitDiedSound(){
-		if (gender == Gender.MALE) {
+		if (gender == Gender.Male) {
 			// two types of characters:
 			if ( prefabIndex == MALE_OLD_INDEX ) {
 				Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_death", gameObject);
@@ -94,7 +94,7 @@ public class Citizen : RegularUnit {
 	/// </summary>
 	protected override void TodayIDisbanded (Actor actorToDisband, bool playEffect){
 		if (playEffect) {
-			if (gender == Gender.MALE) {
+			if (gender == Gender.Male) {
 				// two types of characters:
 				if ( prefabIndex == MALE_OLD_INDEX ) {
 					Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_leave", gameObject);
@@ -124,7 +124,7 @@ public class Citizen : RegularUnit {
 	/// Same mapping again, with heal clips.
 	/// </summary>
 	protected override void PlayUnitHealedSound(){
-		if (gender == Gender.MALE) {
+		if (gender == Gender.Male) {
 			// two types of characters:
 			if ( prefabIndex == MALE_OLD_INDEX ) {
 				Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_heal", gameObject);
@@ -153,7 +153,7 @@ public class Citizen : RegularUnit {
 	/// Same mapping again, with attack clips.
 	/// </summary>
 	protected override void PlayHitSoundEffect (){
-		if (gender == Gender.MALE) {
+		if (gender == Gender.Male) {
 			// two types of characters:
 			if ( prefabIndex == MALE_OLD_INDEX ) {
 				Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_atk", gameObject);
@@ -179,7 +179,7 @@ public class Citizen : RegularUnit {
 	} // PlayHitSoundEffect()
 	
 	public override void PlayCheerSoundEffect (){
-		if (gender == Gender.MALE) {
+		if (gender == Gender.Male) {
 			// two types of characters:
 			if ( prefabIndex == MALE_OLD_INDEX ) {
 				Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_celebrate", gameObject);
@@ -208,7 +208,7 @@ public class Citizen : RegularUnit {
 	/// Same mapping again, with hurt clips.
 	/// </summary>
 	protected override void TodayIWasHit(Unit unitToBeHit){
-		if (gender == Gender.MALE) {
+		if (gender == Gender.Male) {
 			// two types of characters:
 			if ( prefabIndex == MALE_OLD_INDEX ) {
 				Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_hurt", gameObject);
@@ -237,7 +237,7 @@ public class Citizen : RegularUnit {
 	/// A kill reuses the celebrate clips from PlayCheerSoundEffect.
 	/// </summary>
 	protected override void TodayIKilled(Unit killer, Unit killed){
-		if (gender == Gender.MALE) {
+		if (gender == Gender.Male) {
 			// two types of characters:
 			if ( prefabIndex == MALE_OLD_INDEX ) {
 				Singleton<SoundManager>.Instance.PlaySound("Units/citizen_male_old_1/citizen_male_old_1_celebrate", gameObject);

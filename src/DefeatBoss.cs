@@ -22,7 +22,7 @@ public class DefeatBoss : Quest
 
     public override void Activate()
     {
-        myActiveMob = GameManager.Instance.GetActivePlayerMob();
+        myActiveMob = GameManager.Instance.GetMob();
         myActiveMob.OnEnemyHit += BossHit;
         myActiveMob.OnEnemyDefeated += BossDead;
         // Both values start at 1, so progress reads 0 until the boss is first hit.

@@ -23,7 +23,7 @@ public class DefeatEnemy : Quest
     public override void Activate()
     {
         // Listen ke event OnEnemyDefeated
-        myActiveMob = GameManager.Instance.GetActivePlayerMob();
+        myActiveMob = GameManager.Instance.GetMob();
         myActiveMob.OnEnemyDefeated += UpdateProgress;
         // The count restarts at 0 on every activation, so earlier kills do not count.
         currentEnemyTypeCount = 0;

@@ -18,7 +18,7 @@ public class DestroyDelphiProp : Quest
 
     public override void Activate()
     {
-        myActiveMob = GameManager.Instance.GetActivePlayerMob();
+        myActiveMob = GameManager.Instance.GetMob();
         myActiveMob.OnPropDestroyed += UpdateProgress;
         // Destroyed props are counted from 0 at activation.
         currentPropCount = 0;

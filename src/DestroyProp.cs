@@ -25,7 +25,7 @@ public class DestroyProp : Quest
     public override void Activate()
     {
         // Listen ke event OnPropDestroyed
-        myActiveMob = GameManager.Instance.GetActivePlayerMob();
+        myActiveMob = GameManager.Instance.GetMob();
         myActiveMob.OnPropDestroyed += UpdateProgress;
         // The count starts at 0 on activation.
         currentPropCount = 0;

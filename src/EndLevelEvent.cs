@@ -17,8 +17,8 @@ public class EndLevelEvent : MonoBehaviour {
         // the victory scene loads.
         yield return new WaitForSeconds(1.5f);
         Singleton<GameManager>.Instance.GetPlayerManager().myGUIManager.HideInterface();
-        Singleton<GameManager>.Instance.GetCameraController(Players.One).StartDeathCamera();
-        Singleton<GameManager>.Instance.GetTargetController(Players.One).StartAutoWalk(Vector3.right);
+        Singleton<GameManager>.Instance.GetCameraController().StartDeathCamera();
+        Singleton<GameManager>.Instance.GetTargetController().StartAutoWalk(Vector3.right);
         yield return new WaitForSeconds(3f);
         Singleton<GameManager>.Instance.LoadVictory();
     }

@@ -27,7 +27,7 @@ public class FlockControllerFlocking : FlockingBehaviour {
                 }
 
                 // chaseeActor must be set before inited becomes true, or this throws.
-                if (chaseeActor.unit.GetCurrentState() == chaseeActor.unit.unitStates.idle && !Singleton<GameManager>.Instance.GetTargetController(myPlayer).moving) {
+                if (chaseeActor.unit.GetCurrentState() == chaseeActor.unit.unitStates.idle && !Singleton<GameManager>.Instance.GetTargetController().moving) {
                     rigidbody.velocity = Vector3.zero;
                     rigidbody.angularVelocity = Vector3.zero;
                 }

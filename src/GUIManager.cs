@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 
 public delegate void MobMeterEventHandler ();
-public delegate void GUIDisplayedEventHandler ();
 
 /// <summary>
 /// This class manages the rendering and updating of the GUI in the scene.

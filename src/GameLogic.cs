@@ -125,14 +125,6 @@ public enum ChunkEntrance
     West
 }
 
-public enum CameraAnims
-{
-    CameraShakeWeak,
-    CameraShakeStrong,
-    ApolloEnters,
-    OracleDefeated,
-}
-
 /// <summary>
 /// None is last, so its underlying value is 3, after One, Two and Three.
 /// </summary>

@@ -1,15 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum HeroRarityType
-{
-  common,
-  uncommon,
-  rare,
-  unique,
-  none
-}
-
 public static class HeroRarity
 {
   public static Dictionary<HeroRarityType, float> dictionary = new Dictionary<HeroRarityType, float>()

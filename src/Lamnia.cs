@@ -79,8 +79,8 @@ public class Lamnia : Enemy
 				Unit p = collider.gameObject.GetComponent<Unit>();
 				
 				// Only pedestrians whose class is defined, is not LargeAnimal and comes before
-				// Demon in UnitTypes can be eaten.
-				if(p.unitClass != UnitTypes.Undefined && p.unitClass != UnitTypes.LargeAnimal && p.unitClass < UnitTypes.Demon)
+				// HeroUnitCount in UnitTypes (no enemy) can be eaten.
+				if(p.unitClass != UnitTypes.Undefined && p.unitClass != UnitTypes.LargeAnimal && p.unitClass < UnitTypes.HeroUnitCount)
 				{
 					targetsInRange.Add(p.gameObject);
 				}

@@ -58,7 +58,7 @@ public class PatrollingGiantBehaviour : AIBehaviour
 
         if (targets.Count > 0)
         {
-            targets.Sort(new gameObjectDistanceComparer());
+            targets.Sort(new gameObjectDistanceComparer(transform.position));
             target = (GameObject)targets[0];
             // Every detection repeats the attack message to the squad, every half second while a
             // target stays in range.

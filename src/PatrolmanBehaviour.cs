@@ -171,7 +171,7 @@ public class PatrolmanBehaviour : AIBehaviour
 
         if (targets.Count > 0)
         {
-            targets.Sort(new gameObjectDistanceComparer());
+            targets.Sort(new gameObjectDistanceComparer(transform.position));
             target = (GameObject)targets[0];
             FocusRequested();
 

@@ -11,9 +11,9 @@ public class Pit : MonoBehaviour
         {
             Unit unit = collision.collider.gameObject.GetComponent<Unit>();
 
-			// Only unit classes ordered below Villano fall, so the check relies on the enum's
+			// Only unit classes ordered below HeroUnitCount (no enemy or boss) fall, so the check relies on the enum's
 			// declaration order.
-			if (unit.unitClass < UnitClass.Villano) 
+			if (unit.unitClass < UnitTypes.HeroUnitCount) 
             {
                 unit.Disband();
 

@@ -313,7 +313,7 @@ public static class RandomNameGenerator
     string myName = string.Empty;
     if (nameType < 0.05)
     {
-      if (gender == Gender.male)
+      if (gender == Gender.Male)
       {
         myName = fullMaleNames[RandomNameGenerator.rand.Next(RandomNameGenerator.fullMaleNames.Length)];
       }
@@ -324,7 +324,7 @@ public static class RandomNameGenerator
     }
     else
     {
-      if (gender == Gender.male)
+      if (gender == Gender.Male)
       {
         // Stem and suffix are drawn independently, e.g. "Herakl" plus "es" gives "Herakles"; the
         // same name can come up twice.

@@ -24,7 +24,7 @@ public class ReachHeroCount : Quest
 
     public override void Activate()
     {
-        myActiveMob = GameManager.Instance.GetActivePlayerMob();
+        myActiveMob = GameManager.Instance.GetMob();
         // Both joins and deaths are watched, so the count can fall as well as rise.
         myActiveMob.OnNewUnitSet += UpdateProgress;
         myActiveMob.OnUnitDied += UpdateProgress;

@@ -18,7 +18,7 @@ public class ReachMobCount : Quest
 
     public override void Activate()
     {
-        myActiveMob = GameManager.Instance.GetActivePlayerMob();
+        myActiveMob = GameManager.Instance.GetMob();
         myActiveMob.OnMobCountChanged += UpdateProgress;
         // Progress starts from the current crowd size, not 0.
         currentMobCount = myActiveMob.GetMobCount();
@@ -29,10 +29,9 @@ public class ReachMobCount : Quest
         myActiveMob.OnMobCountChanged -= UpdateProgress;
     }
 
-    public void UpdateProgress(Players player, int newCount)
+    public void UpdateProgress(int newCount)
     {
-        // The event carries the new total, which replaces the stored count; the player argument is
-        // not checked.
+        // The event carries the new total, which replaces the stored count.
         currentMobCount = newCount;
         if (currentMobCount >= targetMobCount)
         {

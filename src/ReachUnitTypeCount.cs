@@ -26,7 +26,7 @@ public class ReachUnitTypeCount : Quest
 
     public override void Activate()
     {
-        myActiveMob = GameManager.Instance.GetActivePlayerMob();
+        myActiveMob = GameManager.Instance.GetMob();
         myActiveMob.OnNewUnitSet += UpdateProgress;
         myActiveMob.OnUnitDied += UpdateProgress;
         // Starts from the units of that class already in the mob.

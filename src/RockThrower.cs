@@ -115,7 +115,7 @@ public class RockThrower : AIBehaviour
 
         if (targets.Count > 0)
         {
-            targets.Sort(new gameObjectDistanceComparer());
+            targets.Sort(new gameObjectDistanceComparer(transform.position));
             myActor.unit.SetTarget(((GameObject)targets[0]).GetComponent<Unit>());
             FocusRequested();
         }

@@ -67,7 +67,7 @@ public class SquadController : MonoBehaviour
 	
 	public void PropagateMessage(SquadMessage message)
 	{
-		if(message == SquadMessage.reset)
+		if(message == SquadMessage.attack)
 		{
 			// The attack is not started here; it waits for the next note so it lands on the
 			// rhythm.

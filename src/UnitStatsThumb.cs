@@ -36,9 +36,9 @@ public class UnitStatsThumb : MonoBehaviour
     public void SetPortrait(Actor mobster)
     {
         portrait.spriteName = Util.GetSpriteNameFromAnimator(mobster.sprite.GetComponent<tk2dSpriteAnimator>(),mobster.unit.unitClass);
-		// This relies on UnitTypes order: classes up to Guard use the common frame, and later ones
+		// This relies on UnitTypes order: classes before the first hero use the common frame, and later ones
 		// use the hero frame.
-		if (mobster.unit.unitClass <= UnitTypes.Guard)
+		if (mobster.unit.unitClass < UnitTypes.HeroAnaximandros)
             background.spriteName = BACKGROUND_COMMON;
         else
             background.spriteName = BACKGROUND_HERO;

@@ -124,7 +124,7 @@ public static class Util {
 		string spriteName = SPRITE_PREFIX;
 		if(unitClass == UnitTypes.LargeAnimal || unitClass == UnitTypes.None) {
 			spriteName += TYPE_PREFIX_ANIMAL;
-		} else if(unitClass < UnitTypes.Rabbit){
+		} else if(unitClass < UnitTypes.HeroAnaximandros){
 			spriteName += TYPE_PREFIX_COMMON;
 		} else {
 			spriteName += TYPE_PREFIX_HERO;
@@ -138,7 +138,7 @@ public static class Util {
 	public static void SetSpriteOrientation(Actor actorWithSprite, Vector3 targetDir) {
 		// Paralyzed units keep their current orientation.
 		if(actorWithSprite.unit.GetCurrentState() != actorWithSprite.unit.unitStates.paralyzed) {
-			if(targetDir.x > 0 && actorWithSprite.unit.horizontalFacing == HorizontalFacingDirection.Unknown) {
+			if(targetDir.x > 0 && actorWithSprite.unit.horizontalFacing == HorizontalFacingDirection.Left) {
 				// FlipX is toggled, not set, so the stored facing must always match the sprite's
 				// actual flip.
 				actorWithSprite.sprite.FlipX = !actorWithSprite.sprite.FlipX;
@@ -151,7 +151,7 @@ public static class Util {
 			// Front and back facing is tracked only for units that have a back-running clip.
 			if(actorWithSprite.unit.HasAnim(UnitAnimationClip.CORRE_ATRAS)) {
 				bool hasFacingChanged = false;
-				if(targetDir.z <= 0 && actorWithSprite.unit.verticalFacing == VerticalFacingDirection.Unknown) {
+				if(targetDir.z <= 0 && actorWithSprite.unit.verticalFacing == VerticalFacingDirection.Back) {
 					actorWithSprite.sprite.FlipX = !actorWithSprite.sprite.FlipX;
 					actorWithSprite.unit.SetVerticalFacing(VerticalFacingDirection.Front);
 					hasFacingChanged = true;

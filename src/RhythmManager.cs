@@ -1,0 +1,46 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// The music's beat: every beatInterval of game time it strikes the next note of the pattern
+/// (Apollo's arrow shooters fire on Do; squads step on every note).
+/// </summary>
+public class RhythmManager : Singleton<RhythmManager>
+{
+	public event RhythmEventHandler OnNoteStruck;
+
+	public float beatInterval = 0.75f;
+	public Notes[] pattern = { Notes.Do, Notes.Re };
+
+	private float beatTime;
+	private int beat;
+
+	void Update()
+	{
+		beatTime += Time.deltaTime;
+		if (beatTime < beatInterval || pattern.Length == 0)
+		{
+			return;
+		}
+		beatTime -= beatInterval;
+		Notes note = pattern[beat % pattern.Length];
+		beat++;
+		if (OnNoteStruck == null)
+		{
+			return;
+		}
+		// Listeners destroyed with their scene without unsubscribing are dropped.
+		foreach (Delegate handler in OnNoteStruck.GetInvocationList())
+		{
+			UnityEngine.Object target = handler.Target as UnityEngine.Object;
+			if (handler.Target is UnityEngine.Object && target == null)
+			{
+				OnNoteStruck -= (RhythmEventHandler)handler;
+			}
+		}
+		if (OnNoteStruck != null)
+		{
+			OnNoteStruck(note);
+		}
+	}
+}

@@ -1,0 +1,107 @@
+// Stand-in for the Unity engine (UnityEngine.Camera), written from this game's calls: a plain perspective or orthographic projection over Screen.width x Screen.height.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum CameraClearFlags
+	{
+		Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4,
+	}
+
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		public float depth;
+		public int cullingMask = -1;
+		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+		public Color backgroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0.0196078438f);
+		public Rect rect = new Rect(0f, 0f, 1f, 1f);
+
+		// first enabled camera tagged "MainCamera" among the live scene cameras
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in FindObjectsOfType<Camera>())
+				{
+					if (c.isActiveAndEnabled && c.gameObject.tag == "MainCamera")
+					{
+						return c;
+					}
+				}
+				return null;
+			}
+		}
+
+		[Obsolete("use Camera.main")]
+		public static Camera mainCamera => main;
+
+		public static Camera[] allCameras
+		{
+			get
+			{
+				List<Camera> list = new List<Camera>();
+				foreach (Camera c in FindObjectsOfType<Camera>())
+				{
+					if (c.isActiveAndEnabled)
+					{
+						list.Add(c);
+					}
+				}
+				return list.ToArray();
+			}
+		}
+
+		public static int allCamerasCount => allCameras.Length;
+
+		public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
+		public float pixelWidth => rect.width * Screen.width;
+		public float pixelHeight => rect.height * Screen.height;
+		public float aspect => pixelHeight > 0f ? pixelWidth / pixelHeight : 1f;
+
+		// half height of the view at distance z in front of the camera
+		float HalfHeight(float z) => orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 l = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float hh = HalfHeight(l.z), hw = hh * aspect;
+			return new Vector3(0.5f + l.x / (2f * hw), 0.5f + l.y / (2f * hh), l.z);
+		}
+
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			float hh = HalfHeight(position.z), hw = hh * aspect;
+			Vector3 l = new Vector3((position.x - 0.5f) * 2f * hw, (position.y - 0.5f) * 2f * hh, position.z);
+			return transform.position + transform.rotation * l;
+		}
+
+		public Vector3 ViewportToScreenPoint(Vector3 position)
+		{
+			Rect r = pixelRect;
+			return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
+		}
+
+		public Vector3 ScreenToViewportPoint(Vector3 position)
+		{
+			Rect r = pixelRect;
+			return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
+		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
+
+		public Ray ViewportPointToRay(Vector3 position)
+		{
+			Vector3 origin = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
+			return new Ray(origin, orthographic ? transform.rotation * Vector3.forward : origin - transform.position);
+		}
+
+		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewportPoint(position));
+	}
+}
