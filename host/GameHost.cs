@@ -110,12 +110,28 @@ public static class GameHost
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder();
+		sb.AppendLine("states: [" + string.Join(", ", StateNames()) + "]");
 		sb.AppendLine("timeScale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
 		foreach (string text in Labels())
 		{
 			sb.AppendLine("label: " + text);
 		}
 		return sb.ToString();
+	}
+
+	/// <summary>The game's state stack, bottom first.</summary>
+	public static List<string> StateNames()
+	{
+		List<string> names = new List<string>();
+		GameManager manager = Singleton<GameManager>.Instance;
+		if (manager != null && manager.stateManager != null)
+		{
+			foreach (IGameState state in manager.stateManager.GetStateStack())
+			{
+				names.Insert(0, state.GetType().Name);
+			}
+		}
+		return names;
 	}
 
 	public static List<string> Labels()

@@ -1,21 +1,198 @@
 // The engine's part: builds, in code, the scenes the game loads by name (Unity scenes are not part of the project).
+using System;
 using UnityEngine;
 
 public static class Scenes
 {
 	public const string First = "Start";
+	public static readonly string[] worldScenes = { "SandboxTeaser", "WorldDelphi", "WorldSparta", "WorldEphesos", "WorldAtlantis" };
+	// GameManager.startSandbox: the teaser starts at boot instead of the main menu.
+	public static bool startSandbox;
 
 	public static void Register()
 	{
+		GamePrefabs.Build();
 		EngineLoop.RegisterScene(First, BuildFirst);
+		EngineLoop.RegisterScene("Loading", BuildLoading);
+		for (int w = 0; w < worldScenes.Length; w++)
+		{
+			int world = w;
+			EngineLoop.RegisterScene(worldScenes[w], () => BuildWorld(world));
+		}
 	}
 
-	/// <summary>Build index 0: the camera with the AudioListener.</summary>
-	private static void BuildFirst()
+	// Objects are filled in while inactive and woken at the end, so Awake finds them set up.
+	static GameObject Inactive(string name)
 	{
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
+	// Build index 0: the persistent managers, the GUI root and the GameManager (last: its Awake starts the game).
+	static void BuildFirst()
+	{
+		GameObject managers = Inactive("Managers");
+		foreach (Type t in new[] { typeof(DontDestroyOnLoad), typeof(StatsManager), typeof(QuestManager), typeof(MarketManager), typeof(SoundManager), typeof(ItemManager), typeof(EffectsManager), typeof(LightManager), typeof(EnemyManager), typeof(CheatManager), typeof(PropManager) })
+		{
+			managers.AddComponent(t);
+		}
+		managers.SetActive(true);
+
+		GameObject root = new GameObject("UI Root");
+		root.tag = "MainGUIRoot";
+		root.layer = LayerMask.NameToLayer("SharedGUI");
+		root.AddComponent<DontDestroyOnLoad>();
+		GameObject camera = GamePrefabs.Child(root, "Camera");
+		Camera uiCamera = camera.AddComponent<Camera>();
+		camera.AddComponent<UICamera>();
 		camera.AddComponent<AudioListener>();
+		GameObject panel = GamePrefabs.Child(root, "Panel");
+		panel.tag = "MainGUIPanel";
+		panel.AddComponent<UIPanel>();
+
+		GameObject go = Inactive("GameManager");
+		go.AddComponent<DontDestroyOnLoad>();
+		go.AddComponent<AstarPath>();
+		GameManager gm = go.AddComponent<GameManager>();
+		gm.prefabs = GamePrefabs.prefabs;
+		gm.spriteAnimations = GamePrefabs.spriteAnimations;
+		gm.obstaclesLayer = 1 << LayerMask.NameToLayer("Obstacles");
+		gm.groundLayer = 1 << LayerMask.NameToLayer("Ground");
+		gm.sharedGUICamera = uiCamera;
+		gm.startSandbox = startSandbox;
+		go.SetActive(true);
+	}
+
+	static void BuildLoading()
+	{
+		GameObject loading = new GameObject("Loading");
+		loading.tag = "Loading";
+		loading.AddComponent<DontDestroyOnLoad>();
+	}
+
+	// A world scene: the WorldGenerator with this world's constructors, the LevelGenerator with its chunks
+	// (world 0, the teaser, is hand-placed: no levels), ground, light and the bonus manager.
+	static void BuildWorld(int world)
+	{
+		GameObject ground = new GameObject("Ground");
+		ground.tag = "Ground";
+		ground.layer = LayerMask.NameToLayer("Ground");
+		BoxCollider box = ground.AddComponent<BoxCollider>();
+		box.size = new Vector3(400f, 1f, 400f);
+		box.center = new Vector3(0f, -0.5f, 0f);
+		GameObject light = new GameObject("Directional Light");
+		light.tag = "Light";
+		light.AddComponent<Light>().type = LightType.Directional;
+		new GameObject("BonusManager").AddComponent(world == 2 ? typeof(BonusManagerSparta) : typeof(BonusManager));
+
+		LevelGenerator levels = new GameObject("LevelGenerator").AddComponent<LevelGenerator>();
+		levels.chunks = GamePrefabs.chunks[world].ToArray();
+		levels.levelCount = world == 0 ? 0 : 5;
+
+		GameObject go = Inactive("WorldGenerator");
+		WorldGenerator generator = go.AddComponent<WorldGenerator>();
+		generator.constructors = Constructors(go);
+		generator.pandorasSpawnedEnemiesPerLevel = new[] { Enemy(UnitTypes.CyclopsBasic), Enemy(UnitTypes.CyclopsRockThrower), Enemy(UnitTypes.Centaur), Enemy(UnitTypes.Harpy), Enemy(UnitTypes.ForestGiant) };
+		if (world == 0)
+		{
+			Teaser();
+		}
+		go.SetActive(true);
+	}
+
+	static GameObject Enemy(UnitTypes type)
+	{
+		GameObject prefab;
+		return GamePrefabs.units.TryGetValue(type, out prefab) ? prefab : GamePrefabs.units[UnitTypes.Soldier];
+	}
+
+	// The tutorial level, hand-placed around (36, 0, 0): buildings and props to instantiate and an enemy to defeat.
+	static void Teaser()
+	{
+		GameObject level = new GameObject("TutorialLevel");
+		level.transform.position = new Vector3(36f, 0f, 0f);
+		GamePrefabs.Child(level, "Building", new Vector3(6f, 0f, 6f)).AddComponent<BuildingInstantiator>().buildingType = GenericBuildingType._2x2;
+		GamePrefabs.Child(level, "Fountain", new Vector3(-6f, 0f, 6f)).AddComponent<BuildingInstantiator>().buildingType = GenericBuildingType._1x1;
+		GamePrefabs.Child(level, "Prop", new Vector3(-4f, 0f, -4f)).AddComponent<PropInstantiator>().propType = GenericPropType._PropChico;
+		GamePrefabs.Child(level, "Statue", new Vector3(4f, 0f, -6f)).AddComponent<PropInstantiator>().propType = GenericPropType._EstatuaChica;
+		GameObject enemy = UnityEngine.Object.Instantiate(Enemy(UnitTypes.SoldierTutorial), new Vector3(44f, 0f, 0f), Quaternion.identity) as GameObject;
+		enemy.transform.parent = level.transform;
+		GameObject pedestrian = UnityEngine.Object.Instantiate(GamePrefabs.units[UnitTypes.Citizen], new Vector3(30f, 0f, 2f), Quaternion.identity) as GameObject;
+		pedestrian.tag = "Pedestrian";
+	}
+
+	// The dictionaries, filled for every world index with the same blank pieces.
+	static Constructors Constructors(GameObject holder)
+	{
+		Constructors c = new Constructors();
+		c.buildingDictionary = holder.AddComponent<BuildingDictionary>();
+		foreach (BuildingPairsPerLevel level in c.buildingDictionary.buildingPairsPerLevel)
+		{
+			foreach (BuildingTypePrefabsPair pair in level.buildingTypePrefabsPair)
+			{
+				pair.prefabs = new[] { GamePrefabs.buildings[pair.buildingType] };
+			}
+		}
+		c.propDictionary = holder.AddComponent<PropDictionary>();
+		foreach (PropPairsPerLevel level in c.propDictionary.propPairsPerLevel)
+		{
+			foreach (PropTypePrefabsPair pair in level.propTypePrefabsPair)
+			{
+				pair.prefabs = new[] { GamePrefabs.props[pair.propType] };
+			}
+		}
+		c.enemyDictionary = holder.AddComponent<EnemyDictionary>();
+		foreach (EnemyPairsPerLevel level in c.enemyDictionary.enemyPairsPerLevel)
+		{
+			foreach (EnemyTypePrefabsPair pair in level.enemyTypePrefabsPair)
+			{
+				pair.prefabs = pair.enemyType == GenericEnemyType._Melee ? new[] { Enemy(UnitTypes.Soldier), Enemy(UnitTypes.CyclopsBasic) }
+					: pair.enemyType == GenericEnemyType._Distancia ? new[] { Enemy(UnitTypes.CyclopsRockThrower) } : new[] { Enemy(UnitTypes.Centaur) };
+			}
+		}
+		c.hazardDictionary = holder.AddComponent<HazardDictionary>();
+		foreach (HazardPairsPerLevel level in c.hazardDictionary.hazardPairsPerLevel)
+		{
+			foreach (HazardTypePrefabsPair pair in level.hazardTypePrefabsPair)
+			{
+				pair.prefabs = new[] { GamePrefabs.hazards[pair.hazardType] };
+			}
+		}
+		c.roadDictionary = holder.AddComponent<RoadDictionary>();
+		foreach (RoadPairsPerLevel level in c.roadDictionary.roadPairsPerLevel)
+		{
+			foreach (RoadTypeMaterialPair pair in level.roadTypeMaterialPair)
+			{
+				pair.material = GamePrefabs.roads[pair.roadType];
+			}
+		}
+		c.foliageDictionary = holder.AddComponent<FoliageDictionary>();
+		foreach (FoliagePairsPerLevel level in c.foliageDictionary.foliagePairsPerLevel)
+		{
+			foreach (FoliageTypeMaterialPair pair in level.foliageTypeMaterialPair)
+			{
+				pair.collectionData = Art.collection;
+				pair.animation = Art.foliage;
+			}
+		}
+		c.marketDictionary = holder.AddComponent<MarketDictionary>();
+		c.marketDictionary.marketsPerWorld = GamePrefabs.markets;
+		c.pedestrianInfo = holder.AddComponent<PedestrianInfo>();
+		c.pedestrianInfo.heroes = GamePrefabs.heroes.ToArray();
+		RarityType[] rarities = (RarityType[])Enum.GetValues(typeof(RarityType));
+		System.Collections.Generic.List<PedestrianConstructor> pedestrians = new System.Collections.Generic.List<PedestrianConstructor>();
+		for (UnitTypes t = UnitTypes.Bureaucrat; t < UnitTypes.Philosopher; t++)
+		{
+			pedestrians.Add(new PedestrianConstructor { type = t, amount = 10, rarity = rarities[(int)t % rarities.Length], prefabs = new[] { GamePrefabs.units[t] } });
+		}
+		c.pedestrianInfo.pedestrians = pedestrians.ToArray();
+		c.itemInfo = holder.AddComponent<ItemInfo>();
+		c.itemInfo.propChance = 0.3f;
+		c.itemInfo.items = GamePrefabs.items;
+		c.foliageInfo = holder.AddComponent<FoliageInfo>();
+		c.foliageInfo.foliageBuildingsRatio = 0.5f;
+		c.foliageInfo.foliage = new[] { new FoliageConstructor { chances = 1f, prefab = GamePrefabs.foliage } };
+		return c;
 	}
 }

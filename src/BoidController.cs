@@ -36,7 +36,7 @@ public abstract class BoidController:MonoBehaviour {
     }
 
     protected void MyMobCountChanged(Players player, int newCount){
-        if(OnMobCountChanged != null) OnMobCountChanged(player, newCount);
+        if(OnMobCountChanged != null) OnMobCountChanged(newCount);
     }
 
     protected void MyEnemyDefeated(Unit myUnit) {

@@ -136,6 +136,7 @@ public class GUIManager : MonoBehaviour
 		// Bind our events
 		playerManager.myActiveMob.OnMobCountChanged += new MobCountEventHandler(MobCountUpdated);
 		playerManager.myActiveMob.OnWaveWarning += new VoidEventHandler(WaveWarning);
+		BindMobMeterEvents(playerManager.myActiveMob);
 		
 		GameManager.Instance.OnWorldLoaded += new VoidEventHandler(NewWorldLoaded);
 		GameManager.Instance.OnLevelAdvanced += new VoidEventHandler(LevelAdvanced);
@@ -183,10 +184,30 @@ public class GUIManager : MonoBehaviour
 			GameManager.Instance.OnLevelAdvanced -= new VoidEventHandler(LevelAdvanced);
 			
 			if (GameManager.Instance.GetMob() != null) {
+				ReleaseMobMeterEvents(GameManager.Instance.GetMob());
 			}
 		}
 	}
 
+	/// <summary>
+	/// New units, defeated enemies and destroyed props of the mob raise the mob meter.
+	/// </summary>
+	private void BindMobMeterEvents (Mob mob)
+	{
+		// Releasing first keeps one subscription when the same mob is bound again (retry).
+		ReleaseMobMeterEvents(mob);
+		mob.OnNewUnitAdded += new UnitEventHandler(NewUnitAdded);
+		mob.OnEnemyDefeated += new UnitEventHandler(EnemyDefeated);
+		mob.OnPropDestroyed += new PropEventHandler(PropDestroyed);
+	}
+	
+	private void ReleaseMobMeterEvents (Mob mob)
+	{
+		mob.OnNewUnitAdded -= new UnitEventHandler(NewUnitAdded);
+		mob.OnEnemyDefeated -= new UnitEventHandler(EnemyDefeated);
+		mob.OnPropDestroyed -= new PropEventHandler(PropDestroyed);
+	}
+	
 	/// <summary>
 	/// Whenever a new mob is added from the recruitment trigger, update it's values on the GUI
 	/// </summary>
@@ -865,6 +886,7 @@ public class GUIManager : MonoBehaviour
 	private void NewWorldLoaded ()
 	{
 		GameManager.Instance.GetMob().OnMobCountChanged += new MobCountEventHandler(MobCountUpdated);
+		BindMobMeterEvents(GameManager.Instance.GetMob());
 		waveCount = 0;
 		minimapGUIInstance.worldNameText.text = GameManager.Instance.GetCurrentWorldName() + " " + GameManager.Instance.GetCurrentWorldIndex() + " - " + (GameManager.Instance.GetCurrentLevelIndex() + 1).ToString();
 		

@@ -1,0 +1,99 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// The main menu (prefabs.windows.windowMainMenu), opened by the Initial state. Continue is shown
+/// only once a game has been started.
+/// </summary>
+public class GUIWindowMainMenu : GUIWindow
+{
+	private GameObject newGameButton;
+	private GameObject continueButton;
+	private GameObject eraseButton;
+	private GameObject configButton;
+	private GameObject helpButton;
+	private GameObject quitButton;
+
+	protected override void Init()
+	{
+		newGameButton = BindButton("ButtonNewGame", NewGame);
+		continueButton = BindButton("ButtonContinue", Continue);
+		eraseButton = BindButton("ButtonErase", EraseProgress);
+		configButton = BindButton("ButtonConfig", OpenConfig);
+		helpButton = BindButton("ButtonHelp", OpenHelp);
+		quitButton = BindButton("ButtonQuit", Quit);
+		Refresh();
+	}
+
+	/// <summary>
+	/// Continue is shown only with a started game; the first shown button is selected.
+	/// </summary>
+	void Refresh()
+	{
+		NGUITools.SetActive(continueButton, Singleton<GameManager>.Instance.HasGameStarted());
+		LinkButtons(continueButton, newGameButton, eraseButton, configButton, helpButton, quitButton);
+	}
+
+	void NewGame()
+	{
+		Destroy(gameObject);
+		Singleton<GameManager>.Instance.StartTeaser();
+	}
+
+	/// <summary>
+	/// GameManager.Continue expects the saved world to be loaded already and leaves the state
+	/// stack alone, so the load and the switch to the action phase happen here, the way
+	/// StartTeaser and LoadNewWorld do them. It runs on the GameManager, which outlives this window.
+	/// </summary>
+	void Continue()
+	{
+		Destroy(gameObject);
+		Singleton<GameManager>.Instance.StartCoroutine(ContinueCoroutine());
+	}
+
+	static IEnumerator ContinueCoroutine()
+	{
+		GameManager game = Singleton<GameManager>.Instance;
+		Time.timeScale = 1.0f;
+		Application.LoadLevelAdditive("Loading");
+		yield return null;
+		AsyncOperation async = Application.LoadLevelAsync(game.GetCurrentWorldSceneName());
+		float loadingTime = 0.0f;
+		do
+		{
+			loadingTime += Time.deltaTime;
+			yield return null;
+		}
+		while (!async.isDone || loadingTime < 2.0f);
+
+		DestroyImmediate(GameObject.FindGameObjectWithTag("Loading"));
+		game.Continue();
+		game.stateManager.SetState(game.gameStates.actionPhase);
+		if (game.OnWorldLoaded != null)
+		{
+			game.OnWorldLoaded();
+		}
+	}
+
+	void EraseProgress()
+	{
+		Singleton<GameManager>.Instance.HardReset();
+		Refresh();
+	}
+
+	void OpenConfig()
+	{
+		// WindowConfig hides this window while it is open and shows it again when it closes.
+		Instantiate(Singleton<GameManager>.Instance.prefabs.windows.windowConfig);
+	}
+
+	void OpenHelp()
+	{
+		Instantiate(Singleton<GameManager>.Instance.prefabs.windows.windowHelp);
+	}
+
+	void Quit()
+	{
+		Application.Quit();
+	}
+}
