@@ -184,7 +184,11 @@ public static class Scenes
 		System.Collections.Generic.List<PedestrianConstructor> pedestrians = new System.Collections.Generic.List<PedestrianConstructor>();
 		for (UnitTypes t = UnitTypes.Bureaucrat; t < UnitTypes.Philosopher; t++)
 		{
-			pedestrians.Add(new PedestrianConstructor { type = t, amount = 10, rarity = rarities[(int)t % rarities.Length], prefabs = new[] { GamePrefabs.units[t] } });
+			GameObject prefab;
+			if (GamePrefabs.units.TryGetValue(t, out prefab))
+			{
+				pedestrians.Add(new PedestrianConstructor { type = t, amount = 10, rarity = rarities[(int)t % rarities.Length], prefabs = new[] { prefab } });
+			}
 		}
 		c.pedestrianInfo.pedestrians = pedestrians.ToArray();
 		c.itemInfo = holder.AddComponent<ItemInfo>();

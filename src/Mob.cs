@@ -112,9 +112,15 @@ public class Mob : BoidController
 		flockSize = 0;
 		cheerToken++;
 		isDashing = false;
+		StopListening();
 	}
 
 	void OnDestroy()
+	{
+		StopListening();
+	}
+
+	private void StopListening()
 	{
 		if (Singleton<PropManager>.Instance != null)
 		{
@@ -1063,7 +1069,7 @@ public class Mob : BoidController
 	// Each destroyed prop counts once, whether it comes from PropManager or from a bomb.
 	public void NotifyPropDestroyed(Prop prop)
 	{
-		if (this == null || prop == null || prop == lastPropNotified)
+		if (!IsActiveMob || prop == null || prop == lastPropNotified)
 		{
 			return;
 		}
@@ -1085,7 +1091,7 @@ public class Mob : BoidController
 
 	private void EnemyHit(Unit enemy)
 	{
-		if (this != null)
+		if (IsActiveMob)
 		{
 			RaiseUnit(OnEnemyHit, enemy);
 		}
@@ -1093,7 +1099,7 @@ public class Mob : BoidController
 
 	private void EnemyDied(Actor enemy)
 	{
-		if (this != null && (object)enemy != null && enemy.unit != null)
+		if (IsActiveMob && (object)enemy != null && enemy.unit != null)
 		{
 			MyEnemyDefeated(enemy.unit);
 		}
@@ -1186,6 +1192,16 @@ public class Mob : BoidController
 	#region helpers
 
 	private static Prefabs GamePrefabs => Singleton<GameManager>.Instance != null ? Singleton<GameManager>.Instance.prefabs : null;
+
+	// Only the mob being played reacts to the world (an emptied one may outlive its world).
+	private bool IsActiveMob
+	{
+		get
+		{
+			GameManager game = Singleton<GameManager>.Instance;
+			return this != null && (game == null || game.GetMob() == null || game.GetMob() == this);
+		}
+	}
 
 	private static void SetMinimapMarker(Actor actor, GameObject markerPrefab)
 	{

@@ -21,9 +21,22 @@ public class PrefabIdentifier : MonoBehaviour
 {
 }
 
-public class LevelLoader
+// Loads over a couple of frames, as the real loader does, then calls back.
+public class LevelLoader : MonoBehaviour
 {
 	public GameObject rootObject;
+
+	internal IEnumerator Load(JsonObject data, Action<LevelLoader> onComplete)
+	{
+		yield return null;
+		yield return null;
+		rootObject = LevelSerializer.LoadTree(data);
+		if (onComplete != null)
+		{
+			onComplete(this);
+		}
+		Destroy(gameObject);
+	}
 }
 
 public static class Radical
@@ -86,6 +99,12 @@ public static class LevelSerializer
 			return;
 		}
 		JsonObject data = (JsonObject)JsonNode.Parse(File.ReadAllText(path));
+		LevelLoader loader = new GameObject("LevelLoader").AddComponent<LevelLoader>();
+		loader.StartCoroutine(loader.Load(data, onComplete));
+	}
+
+	internal static GameObject LoadTree(JsonObject data)
+	{
 		string name = (string)data["name"];
 		foreach (PrefabIdentifier old in UnityEngine.Object.FindObjectsOfType<PrefabIdentifier>())
 		{
@@ -94,11 +113,7 @@ public static class LevelSerializer
 				UnityEngine.Object.DestroyImmediate(old.gameObject);
 			}
 		}
-		GameObject go = LoadObject(data, null);
-		if (onComplete != null)
-		{
-			onComplete(new LevelLoader { rootObject = go });
-		}
+		return LoadObject(data, null);
 	}
 
 	static JsonObject SaveObject(GameObject go)
