@@ -111,6 +111,7 @@ public static class GameHost
 	{
 		StringBuilder sb = new StringBuilder();
 		sb.AppendLine("states: [" + string.Join(", ", StateNames()) + "]");
+		sb.AppendLine("scene: " + Application.loadedLevelName);
 		sb.AppendLine("timeScale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
 		foreach (string text in Labels())
 		{

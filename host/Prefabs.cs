@@ -33,11 +33,11 @@ public static class GamePrefabs
 			Art.Build();
 			spriteAnimations = new[] { Art.units, Art.foliage };
 			prefabs = new Prefabs { fxs = new FXs { heroFXs = new HeroFXs() }, minimap = new Minimap(), windows = new Windows(), projectiles = new Projectiles(), chaseeConstructor = new ChaseeConstructor { type = UnitTypes.Philosopher } };
+			BuildFxs();
+			BuildWorldPieces();
 			BuildUnits();
 			BuildPlayer();
-			BuildFxs();
 			BuildWindows();
-			BuildWorldPieces();
 			BuildChunks();
 		}
 		finally
@@ -86,7 +86,7 @@ public static class GamePrefabs
 		{
 			Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
 			object value = f.GetValue(c);
-			if (f.IsNotSerialized || f.IsDefined(typeof(HideInInspector), true) || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) || t.IsAbstract || t == typeof(Transform)
+			if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), true) || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) || t.IsAbstract || t == typeof(Transform)
 				|| (value is UnityEngine.Object o && o != null) || (value is Array a && a.Length > 0))
 			{
 				continue;
@@ -157,13 +157,60 @@ public static class GamePrefabs
 		}
 		prefabs.chaseeConstructor.prefabs = leaders;
 		prefabs.testBoidToSpawn = units[UnitTypes.Citizen].GetComponent<Actor>();
+		// The prefabs some classes spawn, by field name; other unset objects become children, lists empty.
+		Dictionary<string, object> refs = new Dictionary<string, object>
+		{
+			{ "projectilePrefab", prefabs.projectiles.rock },
+			{ "arrowPrefab", prefabs.projectiles.arrowApollo },
+			{ "trapPrefab", hazards[GenericHazardType._Hinder] },
+			{ "bullseyePrefab", Marker("Bullseye") },
+			{ "mirrorImagePrefab", Unit(UnitTypes.Hermes, 0, typeof(HermesMirrorImage)) },
+			{ "remainPrefabs", new[] { units[UnitTypes.SoldierSkeleton] } },
+		};
+		foreach (GameObject unit in units.Values)
+		{
+			foreach (MonoBehaviour script in unit.GetComponents<MonoBehaviour>())
+			{
+				Wire(script, refs);
+			}
+		}
 	}
 
-	public static GameObject Unit(UnitTypes type, int index)
+	static void Wire(MonoBehaviour script, Dictionary<string, object> refs)
+	{
+		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			object value = f.GetValue(script);
+			if (refs.ContainsKey(f.Name))
+			{
+				f.SetValue(script, refs[f.Name]);
+			}
+			else if (f.FieldType.IsArray && value == null && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetElementType()))
+			{
+				f.SetValue(script, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+			}
+			else if (f.FieldType == typeof(GameObject) && (GameObject)value == null)
+			{
+				GameObject part = Child(script.gameObject, f.Name);
+				if (f.Name.Contains("FX"))
+				{
+					Art.Animation(part, "play");
+					Art.Particles(part, 1f, true);
+				}
+				part.SetActive(false);
+				f.SetValue(script, part);
+			}
+		}
+	}
+
+	public static GameObject Unit(UnitTypes type, int index, Type cls = null)
 	{
 		string name = type.ToString();
 		bool enemy = type > UnitTypes.HeroUnitCount;
-		Type cls = GameType(name.StartsWith("Hero") ? name.Substring(4) : name);
+		string clsName = name.StartsWith("Hero") ? name.Substring(4) : name;
+		// Two classes are spelled unlike their UnitTypes value.
+		clsName = clsName == "CastorYPollux" ? "CastorAndPollux" : clsName == "Anaximandros" ? "Anaximadros" : clsName;
+		cls = cls ?? GameType(clsName);
 		if (cls == null || cls.IsAbstract || !typeof(Unit).IsAssignableFrom(cls))
 		{
 			cls = enemy ? typeof(Enemy) : null;
@@ -552,6 +599,22 @@ public static class GamePrefabs
 			for (int i = 0; i < 4; i++)
 			{
 				Child(arena, "WayPoint" + i, new Vector3(i % 2 == 0 ? -8f : 8f, 0f, i < 2 ? 2f : 10f)).tag = "WayPoint";
+			}
+			// The final waves' pad (EnemyDropTriggerHard): one group of two enemies per tier.
+			GameObject pad = Child(arena, "WavePad", new Vector3(0f, 0f, -3f));
+			Body<BoxCollider>(pad, new Vector3(2f, 1f, 2f), true, false);
+			EnemyDropTriggerHard waves = pad.AddComponent<EnemyDropTriggerHard>();
+			waves.spriteInactivo = Art.Sprite(Child(pad, "Inactive"));
+			waves.spriteActivado = Art.Sprite(Child(pad, "Active"));
+			waves.spriteActivado.gameObject.SetActive(false);
+			waves.enemyDropSpot = Child(arena, "EnemyDropSpot", new Vector3(0f, 0f, 4f));
+			waves.prizeDropSpot = Child(arena, "PrizeDropSpot", new Vector3(-3f, 0f, 0f));
+			foreach (FieldInfo f in typeof(EnemyDropTriggerHard).GetFields())
+			{
+				if (f.FieldType == typeof(GroupsOfEnemiesToSpawn[]))
+				{
+					f.SetValue(waves, new[] { new GroupsOfEnemiesToSpawn { group = new[] { units[UnitTypes.Soldier], units[UnitTypes.CyclopsBasic] } } });
+				}
 			}
 			chunks[w].Add(arena);
 		}

@@ -180,14 +180,16 @@ public static class Scenes
 		c.marketDictionary.marketsPerWorld = GamePrefabs.markets;
 		c.pedestrianInfo = holder.AddComponent<PedestrianInfo>();
 		c.pedestrianInfo.heroes = GamePrefabs.heroes.ToArray();
-		RarityType[] rarities = (RarityType[])Enum.GetValues(typeof(RarityType));
+		// Rarity by class, Bureaucrat to SmallAnimal: the plain folk common, the fighters uncommon.
+		RarityType r = RarityType.rare, c1 = RarityType.common, u = RarityType.uncommon;
+		RarityType[] rarities = { r, c1, u, u, u, r, r, c1, c1 };
 		System.Collections.Generic.List<PedestrianConstructor> pedestrians = new System.Collections.Generic.List<PedestrianConstructor>();
 		for (UnitTypes t = UnitTypes.Bureaucrat; t < UnitTypes.Philosopher; t++)
 		{
 			GameObject prefab;
 			if (GamePrefabs.units.TryGetValue(t, out prefab))
 			{
-				pedestrians.Add(new PedestrianConstructor { type = t, amount = 10, rarity = rarities[(int)t % rarities.Length], prefabs = new[] { prefab } });
+				pedestrians.Add(new PedestrianConstructor { type = t, amount = 10, rarity = rarities[(int)t], prefabs = new[] { prefab } });
 			}
 		}
 		c.pedestrianInfo.pedestrians = pedestrians.ToArray();
