@@ -113,6 +113,8 @@ public static class GameHost
 		sb.AppendLine("states: [" + string.Join(", ", StateNames()) + "]");
 		sb.AppendLine("scene: " + Application.loadedLevelName);
 		sb.AppendLine("timeScale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
+		Mob mob = Singleton<GameManager>.Instance != null ? Singleton<GameManager>.Instance.GetMob() : null;
+		if (mob != null && mob.GetChaseeActor() != null) sb.AppendLine("mob: " + mob.GetMobCount() + ", leader " + mob.GetChaseeActor().name + " at " + mob.GetLeaderPos() + " " + mob.GetChaseeActor().unit.GetCurrentState()?.GetType().Name + ", target " + mob.GetChaseePos() + ", separation " + mob.separation_Weight + ", targetWeight " + mob.targetWeight);
 		foreach (string text in Labels())
 		{
 			sb.AppendLine("label: " + text);

@@ -158,7 +158,7 @@ public static class GamePrefabs
 		prefabs.chaseeConstructor.prefabs = leaders;
 		prefabs.testBoidToSpawn = units[UnitTypes.Citizen].GetComponent<Actor>();
 		// The prefabs some classes spawn, by field name; other unset objects become children, lists empty.
-		Dictionary<string, object> refs = new Dictionary<string, object>
+		refs = new Dictionary<string, object>
 		{
 			{ "projectilePrefab", prefabs.projectiles.rock },
 			{ "arrowPrefab", prefabs.projectiles.arrowApollo },
@@ -175,6 +175,8 @@ public static class GamePrefabs
 			}
 		}
 	}
+
+	static Dictionary<string, object> refs;
 
 	static void Wire(MonoBehaviour script, Dictionary<string, object> refs)
 	{
@@ -254,6 +256,11 @@ public static class GamePrefabs
 		{
 			return GameType(name + "Behaviour");
 		}
+		// Ares fights and summons (SummonerFighterBossBehaviour); Artemis and Hermes run their own coroutine.
+		if (name == "Ares" || name == "Artemis" || name == "Hermes")
+		{
+			return name == "Ares" ? typeof(SummonerFighterBossBehaviour) : typeof(AIBehaviour);
+		}
 		string[,] rules = { { "RockThrower", "RockThrower" }, { "LeaderKiller", "AggressiveLeaderKiller" }, { "Coward", "CowardBehaviour" }, { "Giant", "PatrollingGiantBehaviour" }, { "Centaur", "BullRusher" } };
 		for (int i = 0; i < rules.GetLength(0); i++)
 		{
@@ -316,6 +323,10 @@ public static class GamePrefabs
 
 		GameObject balloon = new GameObject("LeaderOrderText");
 		Fill(balloon.AddComponent<LeaderOrderTextBalloon>());
+		foreach (Transform order in balloon.transform)
+		{
+			order.gameObject.AddComponent<UILabel>().text = order.name;
+		}
 		prefabs.leaderOrderText = balloon;
 		GameObject cooldown = new GameObject("CooldownBar");
 		Art.Sprite(Child(cooldown, "Bar"));
@@ -331,7 +342,7 @@ public static class GamePrefabs
 		cage.tag = "Prop";
 		Body<BoxCollider>(cage, Vector3.one, false, false);
 		Art.Mesh(cage, "jaula");
-		cage.AddComponent<HeroCage>();
+		cage.AddComponent<HeroCage>().captiveHeroesPrefab = new GameObject[0];
 		prefabs.heroCage = cage;
 		foreach (FieldInfo f in typeof(Minimap).GetFields())
 		{
@@ -404,7 +415,17 @@ public static class GamePrefabs
 			Type t = GameType(cls);
 			if (t != null && typeof(Component).IsAssignableFrom(t))
 			{
-				p.AddComponent(t);
+				Component script = p.AddComponent(t);
+				// Its sprite (arrowSprite, rockSprite) on a child with a renderer and material.
+				foreach (FieldInfo sf in t.GetFields())
+				{
+					if (sf.FieldType == typeof(tk2dSprite))
+					{
+						GameObject s = Child(p, sf.Name);
+						Art.Mesh(s, sf.Name);
+						sf.SetValue(script, Art.Sprite(s));
+					}
+				}
 			}
 			f.SetValue(prefabs.projectiles, p);
 		}
@@ -530,10 +551,15 @@ public static class GamePrefabs
 		foreach (GenericHazardType t in Enum.GetValues(typeof(GenericHazardType)))
 		{
 			GameObject h = new GameObject("Hazard" + t);
-			Body<BoxCollider>(h, new Vector3(1f, 0.5f, 1f), true, false);
+			// The pit swallows units on collision (Pit.OnCollisionEnter): its collider is solid.
+			Body<BoxCollider>(h, new Vector3(1f, 0.5f, 1f), t != GenericHazardType._Kill, false);
 			h.AddComponent<Animator>();
 			Art.Sprite(h);
-			h.AddComponent(GameType(hazardScripts[(int)t]));
+			Component hazard = h.AddComponent(GameType(hazardScripts[(int)t]));
+			if (hazard is ContinousFire fire)
+			{
+				fire.damage = 5f;
+			}
 			hazards[t] = h;
 		}
 		roads = new Dictionary<GenericRoadType, Material>();
@@ -596,6 +622,16 @@ public static class GamePrefabs
 			GameObject boss = Unit(bosses[w], 0);
 			boss.transform.parent = arena.transform;
 			boss.transform.localPosition = new Vector3(0f, 0f, 6f);
+			foreach (MonoBehaviour script in boss.GetComponents<MonoBehaviour>())
+			{
+				Wire(script, refs);
+			}
+			// Nearing the boss wakes it (TriggerActivableArea).
+			GameObject wake = Child(arena, "BossTrigger", new Vector3(0f, 0f, 2f));
+			Body<BoxCollider>(wake, new Vector3(12f, 2f, 1f), true, false);
+			TriggerActivableArea area = wake.AddComponent<TriggerActivableArea>();
+			area.activablesToActivate = new Activable[0];
+			area.unitsToActivate = new[] { boss.GetComponent<Unit>() };
 			for (int i = 0; i < 4; i++)
 			{
 				Child(arena, "WayPoint" + i, new Vector3(i % 2 == 0 ? -8f : 8f, 0f, i < 2 ? 2f : 10f)).tag = "WayPoint";
@@ -668,7 +704,8 @@ public static class GamePrefabs
 		Vector3 dir = side == ChunkEntrance.North ? Vector3.forward : side == ChunkEntrance.South ? Vector3.back : side == ChunkEntrance.East ? Vector3.right : Vector3.left;
 		GameObject door = Child(chunk, "Door", dir * 5.5f);
 		Art.Animation(door, "abrePuerta");
-		GameObject trigger = Child(door, "LevelTrigger");
+		// One unit inside the door: an entrance closes once the whole mob is past it (LevelTrigger.AutoCloseDoors).
+		GameObject trigger = Child(door, "LevelTrigger", -dir);
 		bool alongX = side == ChunkEntrance.North || side == ChunkEntrance.South;
 		Body<BoxCollider>(trigger, alongX ? new Vector3(4f, 2f, 1f) : new Vector3(1f, 2f, 4f), true, false);
 		LevelTrigger lt = trigger.AddComponent<LevelTrigger>();

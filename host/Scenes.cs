@@ -19,6 +19,8 @@ public static class Scenes
 			int world = w;
 			EngineLoop.RegisterScene(worldScenes[w], () => BuildWorld(world));
 		}
+		// GameManager.sceneNames[0]: world 0 under the name GetCurrentWorldSceneName gives it (continue at world 0).
+		EngineLoop.RegisterScene("WorldTutorial", () => BuildWorld(0));
 	}
 
 	// Objects are filled in while inactive and woken at the end, so Awake finds them set up.
@@ -94,6 +96,8 @@ public static class Scenes
 		WorldGenerator generator = go.AddComponent<WorldGenerator>();
 		generator.constructors = Constructors(go);
 		generator.pandorasSpawnedEnemiesPerLevel = new[] { Enemy(UnitTypes.CyclopsBasic), Enemy(UnitTypes.CyclopsRockThrower), Enemy(UnitTypes.Centaur), Enemy(UnitTypes.Harpy), Enemy(UnitTypes.ForestGiant) };
+		// Where the leader starts: the world's music plays on entry (PlayMusicTrigger picks the track by world).
+		Area("MusicArea", Vector3.zero, 6f).AddComponent<PlayMusicTrigger>();
 		if (world == 0)
 		{
 			Teaser();
@@ -120,6 +124,46 @@ public static class Scenes
 		enemy.transform.parent = level.transform;
 		GameObject pedestrian = UnityEngine.Object.Instantiate(GamePrefabs.units[UnitTypes.Citizen], new Vector3(30f, 0f, 2f), Quaternion.identity) as GameObject;
 		pedestrian.tag = "Pedestrian";
+
+		// The way from the start (0, 0, 0) east to the level: areas the leader walks through. The mob meter rests
+		// on the way; the first area shows an arrow and drops a rock on the mob, the next ones point at the
+		// chasee (slow motion until Defend) and at the leader, the last nudges the camera and wakes the soldier.
+		EngineLoop.BeginPrefabs();
+		GameObject arrow = new GameObject("TutorialArrow");
+		Art.Sprite(arrow);
+		GameObject rock = new GameObject("TutorialRock");
+		rock.transform.position = new Vector3(2.5f, 6f, 0f);
+		GamePrefabs.Body<SphereCollider>(rock, new Vector3(0.6f, 0.6f, 0.6f));
+		rock.AddComponent<TutorialRock>().rockSprite = Art.Sprite(GamePrefabs.Child(rock, "Sprite"));
+		EngineLoop.EndPrefabs();
+		Area("MobMeterArea", new Vector3(5f, 0f, 0f), 6f).AddComponent<MobMeterTrigger>();
+		GameObject signpost = UnityEngine.Object.Instantiate(arrow, new Vector3(6f, 2f, 0f), Quaternion.identity) as GameObject;
+		signpost.SetActive(false);
+		TriggerStuffArea stuff = Area("StuffArea", new Vector3(4f, 0f, 0f), 1.5f).AddComponent<TriggerStuffArea>();
+		stuff.thingsToActivate = new[] { signpost };
+		stuff.thingsToCreate = new[] { rock };
+		stuff.thingsToDeactivate = stuff.thingsToDestroy = new GameObject[0];
+		stuff.animsToPlay = stuff.animsToStop = new Animation[0];
+		stuff.cameraAnimsToPlay = new[] { CameraAnims.CameraShakeWeak };
+		stuff.cameraAnimsToStop = new CameraAnims[0];
+		Area("KillMobArea", new Vector3(6f, 0f, 0f), 1.5f).AddComponent<KillMobTrigger>().arrowPrefab = arrow;
+		// A philosopher to recruit before the leader's area.
+		(UnityEngine.Object.Instantiate(GamePrefabs.units[UnitTypes.Philosopher], new Vector3(5.5f, 0f, 0.6f), Quaternion.identity) as GameObject).tag = "Pedestrian";
+		Area("KillLeaderArea", new Vector3(8f, 0f, 0f), 1.5f).AddComponent<KillLeaderTrigger>().arrowPrefab = arrow;
+		GameObject camera = new GameObject("AdjustCamera");
+		camera.SetActive(false);
+		TriggerActivableArea activables = Area("ActivableArea", new Vector3(10f, 0f, 0f), 1.5f).AddComponent<TriggerActivableArea>();
+		activables.activablesToActivate = new Activable[] { camera.AddComponent<AdjustCameraActivable>() };
+		activables.unitsToActivate = new[] { enemy.GetComponent<Unit>() };
+	}
+
+	// A trigger box on the ground, size wide and deep, that the leader walks into.
+	static GameObject Area(string name, Vector3 position, float size)
+	{
+		GameObject area = new GameObject(name);
+		area.transform.position = position;
+		GamePrefabs.Body<BoxCollider>(area, new Vector3(size, 2f, size), true, false);
+		return area;
 	}
 
 	// The dictionaries, filled for every world index with the same blank pieces.

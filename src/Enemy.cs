@@ -29,6 +29,13 @@ public class Enemy : Unit
 		}
 		SetHealthBarActive(false);
 		OnDeath += TodayIDied;
+	}
+
+	/// <summary>
+	/// Announced on each waking, so enemies of a level switched on later are watched by the mob too.
+	/// </summary>
+	void OnEnable()
+	{
 		if (Singleton<EnemyManager>.Instance != null)
 		{
 			Singleton<EnemyManager>.Instance.RegisterAwokenEnemy(this);

@@ -886,6 +886,7 @@ public class GUIManager : MonoBehaviour
 	private void NewWorldLoaded ()
 	{
 		GameManager.Instance.GetMob().OnMobCountChanged += new MobCountEventHandler(MobCountUpdated);
+		GameManager.Instance.GetMob().OnWaveWarning += new VoidEventHandler(WaveWarning);
 		BindMobMeterEvents(GameManager.Instance.GetMob());
 		waveCount = 0;
 		minimapGUIInstance.worldNameText.text = GameManager.Instance.GetCurrentWorldName() + " " + GameManager.Instance.GetCurrentWorldIndex() + " - " + (GameManager.Instance.GetCurrentLevelIndex() + 1).ToString();

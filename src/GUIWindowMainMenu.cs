@@ -41,9 +41,11 @@ public class GUIWindowMainMenu : GUIWindow
 	}
 
 	/// <summary>
-	/// GameManager.Continue expects the saved world to be loaded already and leaves the state
-	/// stack alone, so the load and the switch to the action phase happen here, the way
-	/// StartTeaser and LoadNewWorld do them. It runs on the GameManager, which outlives this window.
+	/// GameManager.Continue is InstantiatePlayer and LoadMobInfo and leaves the state stack alone.
+	/// Here the saved world loads between the two, as on a world change: the player and its HUD
+	/// come first and outlive the load (a world's bosses read the HUD while it is built); the saved
+	/// mob comes after (its units' prefabs are the world's). It runs on the GameManager, which
+	/// outlives this window.
 	/// </summary>
 	void Continue()
 	{
@@ -57,6 +59,7 @@ public class GUIWindowMainMenu : GUIWindow
 		Time.timeScale = 1.0f;
 		Application.LoadLevelAdditive("Loading");
 		yield return null;
+		game.InstantiatePlayer();
 		AsyncOperation async = Application.LoadLevelAsync(game.GetCurrentWorldSceneName());
 		float loadingTime = 0.0f;
 		do
@@ -67,7 +70,7 @@ public class GUIWindowMainMenu : GUIWindow
 		while (!async.isDone || loadingTime < 2.0f);
 
 		DestroyImmediate(GameObject.FindGameObjectWithTag("Loading"));
-		game.Continue();
+		game.LoadMobInfo();
 		game.stateManager.SetState(game.gameStates.actionPhase);
 		if (game.OnWorldLoaded != null)
 		{

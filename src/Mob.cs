@@ -202,6 +202,11 @@ public class Mob : BoidController
 		chaseeActor = leader;
 		leader.myMob = this;
 		leader.gameObject.tag = "Leader";
+		// TargetController walks it; kinematic, as the bosses' shoves (ApolloBehaviour, Artemis) expect.
+		if (leader.rigidbody != null)
+		{
+			leader.rigidbody.isKinematic = true;
+		}
 		if (leader.flockingBehaviour != null)
 		{
 			leader.flockingBehaviour.isActive = false;
@@ -984,6 +989,8 @@ public class Mob : BoidController
 					break;
 				case "startAutoAttack":
 				case "stopAutoAttack":
+					actor.unit.SetAutoAttack(autoAttack);
+					break;
 				case "attack":
 					break;
 				default:
@@ -997,23 +1004,14 @@ public class Mob : BoidController
 		}
 	}
 
-	// Idle or running fighters attack the closest foe within their threat radius.
+	// Idle or running fighters attack the closest enemy, prop or building in reach (Unit.OrderAttack).
 	private void OrderAttack()
 	{
 		foreach (Actor actor in Members.ToArray())
 		{
-			Unit unit = actor.unit;
-			IGameState state = unit.GetCurrentState();
-			if (unit is Bureaucrat || unit.IsBureaucratized() || unit.unitStates.attacking == null
-				|| (state != unit.unitStates.idle && state != unit.unitStates.running))
+			if (!(actor.unit is Bureaucrat) && actor.unit.unitStates.attacking != null)
 			{
-				continue;
-			}
-			IDestructible target = unit.FindTarget();
-			if (target != null && !target.isDestroyed())
-			{
-				unit.SetTarget(target);
-				unit.PushState(unit.unitStates.attacking);
+				actor.unit.OrderAttack();
 			}
 		}
 	}

@@ -139,6 +139,11 @@ public class QuestManager : Singleton<QuestManager>
 		quest.OnQuestCompleted += HandleQuestCompleted;
 		quest.Activate();
 		Debug.Log("[Quest] " + quest.GetDescription());
+		// The boss level shows the boss's life meter (GUIManager keeps it shown there once displayed).
+		if (quest is DefeatBoss && Singleton<GameManager>.Instance.GetPlayerManager() != null)
+		{
+			Singleton<GameManager>.Instance.GetPlayerManager().GetGUIManager().GetPlayerGUIInstance().bossLifeMeter.gameObject.SetActive(true);
+		}
 		// A level with nothing to do is done at once.
 		if (quest is DefeatAnyEnemy && target <= 0)
 		{
@@ -166,6 +171,11 @@ public class QuestManager : Singleton<QuestManager>
 		currentQuestCompleted = true;
 		Debug.Log("[Quest] completed: " + quest.GetDescription());
 		OpenExit(questLevelIndex);
+		// The boss defeated ends the world: the victory walk, then the next world.
+		if (quest is DefeatBoss)
+		{
+			new GameObject("EndLevelEvent").AddComponent<EndLevelEvent>();
+		}
 		if (OnQuestCompleted != null)
 		{
 			OnQuestCompleted(quest);

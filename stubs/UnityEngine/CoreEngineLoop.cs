@@ -100,6 +100,10 @@ namespace UnityEngine
 				CallAll(1);
 				Coroutines.Resume(false);
 				CallAll(3);
+				// OnGUI once a frame: a KeyUp event on frames where a key or button was released, else Repaint.
+				Event.current = new Event(Input.anyKeyUp ? EventType.KeyUp : EventType.Repaint);
+				CallAll(4);
+				Event.current = null;
 				Application.ProcessLoads(false);
 				Coroutines.Resume(true);
 				RunDestroys();
@@ -299,7 +303,7 @@ namespace UnityEngine
 			}
 		}
 
-		// 1 Update, 2 FixedUpdate, 3 LateUpdate.
+		// 1 Update, 2 FixedUpdate, 3 LateUpdate, 4 OnGUI.
 		static void CallAll(int which)
 		{
 			int n = s_Behaviours.Count;
@@ -310,7 +314,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				Messages.Msg m = which == 1 ? b.m_Msgs.update : which == 2 ? b.m_Msgs.fixedUpdate : b.m_Msgs.lateUpdate;
+				Messages.Msg m = which == 1 ? b.m_Msgs.update : which == 2 ? b.m_Msgs.fixedUpdate : which == 3 ? b.m_Msgs.lateUpdate : b.m_Msgs.onGUI;
 				if (m != null && b.m_GameObject.activeInHierarchy)
 				{
 					Messages.Call(b, m, null);
@@ -457,7 +461,7 @@ namespace UnityEngine
 
 		internal sealed class TypeMsgs
 		{
-			internal Msg awake, start, update, fixedUpdate, lateUpdate, onEnable, onDisable, onDestroy;
+			internal Msg awake, start, update, fixedUpdate, lateUpdate, onEnable, onDisable, onDestroy, onGUI;
 		}
 
 		static readonly Dictionary<Type, TypeMsgs> s_Types = new Dictionary<Type, TypeMsgs>();
@@ -476,7 +480,8 @@ namespace UnityEngine
 					lateUpdate = Find(t, "LateUpdate"),
 					onEnable = Find(t, "OnEnable"),
 					onDisable = Find(t, "OnDisable"),
-					onDestroy = Find(t, "OnDestroy")
+					onDestroy = Find(t, "OnDestroy"),
+					onGUI = Find(t, "OnGUI")
 				};
 			}
 			return m;

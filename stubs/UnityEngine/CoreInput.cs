@@ -47,6 +47,8 @@ namespace UnityEngine
 
 		public static string inputString => "";
 
+		// Not Unity API: a key or button went up this frame (the engine's OnGUI KeyUp event).
+		internal static bool anyKeyUp => !s_Frame.IsSupersetOf(s_Prev);
 		static bool Down(string k) => s_Frame.Contains(k) && !s_Prev.Contains(k);
 		static bool Up(string k) => !s_Frame.Contains(k) && s_Prev.Contains(k);
 

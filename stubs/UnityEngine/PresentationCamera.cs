@@ -22,16 +22,22 @@ namespace UnityEngine
 		public Color backgroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0.0196078438f);
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
-		// first enabled camera tagged "MainCamera" among the live scene cameras
+		// first enabled camera tagged "MainCamera" among the live scene cameras; the last one found is
+		// kept while it still qualifies (sprites ask every frame)
+		static Camera s_Main;
 		public static Camera main
 		{
 			get
 			{
+				if (s_Main != null && s_Main.isActiveAndEnabled && s_Main.gameObject.tag == "MainCamera")
+				{
+					return s_Main;
+				}
 				foreach (Camera c in FindObjectsOfType<Camera>())
 				{
 					if (c.isActiveAndEnabled && c.gameObject.tag == "MainCamera")
 					{
-						return c;
+						return s_Main = c;
 					}
 				}
 				return null;

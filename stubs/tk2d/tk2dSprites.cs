@@ -38,6 +38,8 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 
 // Stores what is set. FlipX is the sign of scale.x, as in tk2d. A sprite name that its collection
 // lacks (or with no collection) is kept as a definition of its own, so CurrentSprite.name reads it back.
+// As in tk2d, a sprite draws through the MeshRenderer it requires.
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dBaseSprite : MonoBehaviour
 {
 	[SerializeField]

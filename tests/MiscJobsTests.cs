@@ -1,0 +1,208 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Pause, back to the menu, mob meter, fullscreen, cheats, tutorial, world generation, minimap, music.</summary>
+public class MiscJobsTests
+{
+	// New game, intro closed: the leader stands at the start of the teaser, in the action phase.
+	static void Play()
+	{
+		GameRun.Start();
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 10");
+	}
+
+	static GUIManager Gui
+	{
+		get { return GameRun.Game.GetPlayerManager().GetGUIManager(); }
+	}
+
+	static int Count(string name)
+	{
+		return Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
+	}
+
+	[Fact]
+	public void J31_PauseFreezesTimeAndTonesMusicDownResumePopsIt()
+	{
+		// Pause is taken only in the action phase: not over the intro.
+		GameRun.Start();
+		GameRun.Do("click ButtonNewGame", "frames 90", "press Pause", "frames 15");
+		Assert.Equal("[ActionPhase, Intro]", GameRun.States);
+		GameRun.Do("click ButtonStart", "frames 10");
+		GameRun.Do("press Pause", "frames 15");
+		Assert.Equal("[ActionPhase, Pause]", GameRun.States);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(Constants.TONED_DOWN_MUSIC_VOLUME, SoundManager.Instance.GetMusicVolume());
+		Assert.Contains("Resume", GameHost.Labels());
+
+		GameRun.Do("click ButtonResume", "frames 15");
+		Assert.Equal("[ActionPhase]", GameRun.States);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(Constants.MUSIC_VOLUME, SoundManager.Instance.GetMusicVolume());
+		Assert.True(Gui.IsGUIShown());
+		Assert.Empty(Object.FindObjectsOfType<GUIWindowPause>());
+	}
+
+	[Fact]
+	public void J32_PauseWindowMainMenuClearsTheWorld()
+	{
+		Play();
+		GameRun.Do("press Pause", "frames 15", "click ButtonMainMenu", "frames 30");
+		Assert.Equal("[Initial]", GameRun.States);
+		Assert.Single(Object.FindObjectsOfType<GUIWindowMainMenu>());
+		Assert.Empty(Object.FindObjectsOfType<Mob>());
+		Assert.Empty(Object.FindObjectsOfType<PlayerManager>());
+		Assert.Empty(Object.FindObjectsOfType<CameraController>());
+		Assert.Contains("[Sound] music stopped Music/BGM_Apollo_Gordon01", GameRun.Log.ToString());
+	}
+
+	// New game, then the "autowin" cheat: victory, and world 1 (Delphi) is loaded and generated.
+	static void PlayWorldOne()
+	{
+		Play();
+		GameRun.Do("type autowin", "frames 330");
+		Assert.Equal("WorldDelphi", Application.loadedLevelName);
+		Assert.Equal("[ActionPhase]", GameRun.States);
+	}
+
+	[Fact]
+	public void J33_MobMeterFallsInWorldOneNegativeAreaStartsDeathModeKillsRaiseIt()
+	{
+		PlayWorldOne();
+		float before = Gui.GetMobMeterValue();
+		GameRun.Do("frames 30");
+		Assert.True(Gui.GetMobMeterValue() < before);
+
+		// Three "-" cheats: below the negative area; the vignette fades in and, the mob being the leader
+		// alone (no more than heroes + 1), death mode pushes it past its target.
+		GameRun.Do("type -", "type -", "type -", "frames 120");
+		Assert.Contains("Depressing Mob", GameHost.Labels());
+		Vignetting vignette = Camera.main.GetComponent<Vignetting>();
+		Assert.NotNull(vignette);
+		Assert.True(vignette.intensity > 5f);
+
+		// Kills count fifteen times in the negative area: back to neutral, the vignette goes.
+		GameRun.Do("type idkfa", "frames 5");
+		Assert.True(Gui.GetMobMeterValue() > 0.25f);
+		Assert.Contains("Cool Mob", GameHost.Labels());
+		Assert.Null(Camera.main.GetComponent<Vignetting>());
+		Assert.Equal("[ActionPhase]", GameRun.States);
+	}
+
+	[Fact]
+	public void J34_FullScreenTogglesTheItemHints()
+	{
+		Play();
+		PlayerGUI hud = Gui.GetPlayerGUIInstance();
+		// GameManager.Awake asks for a full screen: the first toggle leaves it.
+		GameRun.Do("key F11", "frames 2");
+		Assert.False(Screen.fullScreen);
+		Assert.False(hud.itemHintFondo.activeSelf);
+		Assert.Contains("design event: Switch out of Fullscreen", GameRun.Log.ToString());
+
+		GameRun.Do("key F11", "frames 2");
+		Assert.True(Screen.fullScreen);
+		Assert.True(hud.itemHintFondo.activeSelf);
+		Assert.All(hud.itemHint, hint => Assert.True(hint.activeSelf));
+	}
+
+	[Fact]
+	public void J35_CheatCodesShowTheirNoticeAndTakeEffect()
+	{
+		Play();
+		Mob mob = GameRun.Game.GetMob();
+		GameRun.Do("type iddqd");
+		Assert.Contains("CHEAT ENABLED: IMMORTAL PHILOSOPHER", GameHost.Labels());
+		Assert.Equal(100000000f, mob.GetChaseeActor().unit.currentHealth);
+
+		float meter = Gui.GetMobMeterValue();
+		GameRun.Do("type +");
+		Assert.Equal(meter + 0.1f, Gui.GetMobMeterValue(), 3);
+
+		GameRun.Do("type mute");
+		Assert.False(SoundManager.Instance.musicEnabled);
+		Assert.False(SoundManager.Instance.soundEnabled);
+
+		// The teaser's two pedestrians are brought to the leader and join the mob.
+		GameRun.Do("type attractall", "frames 30");
+		Assert.Contains("CHEAT ENABLED: ATTRACT ALL PEDESTRIANS", GameHost.Labels());
+		Assert.Equal(3, mob.GetMobCount());
+
+		GameRun.Do("type idkfa", "frames 5");
+		Assert.DoesNotContain(Object.FindObjectsOfType<Enemy>(), e => !e.isDestroyed());
+		Assert.Contains("[Quest] completed: Defeat 1 enemy", GameRun.Log.ToString());
+
+		// The notices go after two seconds.
+		GameRun.Do("frames 70");
+		Assert.DoesNotContain(GameHost.Labels(), l => l.StartsWith("CHEAT ENABLED"));
+	}
+
+	// Walks the leader east until done, a few frames at a time (at most 200).
+	static void Walk(System.Func<bool> done)
+	{
+		for (int i = 0; i < 40 && !done(); i++)
+		{
+			GameRun.Do("hold HorizontalLeader 1 4");
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void J36_TutorialAreasOnTheWayToTheLevel()
+	{
+		Play();
+		Assert.Contains("[Sound] music Music/BGM_Apollo_Gordon01", GameRun.Log.ToString());
+		Assert.Equal(new Vector3(36f, 40f, 0f), GameRun.Game.GetCameraController().myMinimapCamera.transform.position);
+		Assert.Contains("Tutorial 0 - 1", GameHost.Labels());
+		Vector3 camera = Camera.main.transform.position;
+		// The first area: the signpost arrow shows and a rock falls on the mob; the meter rests.
+		Walk(() => GameObject.Find("TutorialArrow(Clone)") != null);
+		Assert.Equal(MobMeterState.Paused, Gui.GetCurrentMobMeterState());
+		TutorialRock rock = Object.FindObjectOfType<TutorialRock>();
+		float height = rock.transform.position.y;
+		// The next: an arrow over the chasee and slow motion, which Defend ends.
+		Walk(() => Time.timeScale == 0.5f);
+		Assert.True(rock == null || rock.transform.position.y < height);
+		Assert.Equal(2, Count("TutorialArrow(Clone)"));
+		GameRun.Do("press Defend", "frames 2");
+		Assert.Equal(1f, Time.timeScale);
+		// Then, with the philosopher on the way recruited, the leader's arrow; the camera nudge; the meter runs again.
+		Walk(() => Camera.main.transform.position.y > camera.y + 2f);
+		Assert.Equal(3, Count("TutorialArrow(Clone)"));
+		Assert.Equal(MobMeterState.Normal, Gui.GetCurrentMobMeterState());
+		Assert.Contains("Defeat 1 enemy 0/1", GameHost.Labels());
+	}
+
+	[Fact]
+	public void J37_J38_J39_NextWorldIsGeneratedFromChunksAndPlaysItsMusic()
+	{
+		PlayWorldOne();
+		string log = GameRun.Log.ToString();
+		Assert.Contains("[Sound] music fading out Music/BGM_Apollo_Gordon01", log);
+		Assert.Contains("[Sound] music stopped Music/BGM_Apollo_Gordon01", log);
+		Assert.Equal("Music/BGM_Apollo_Gordon01", SoundManager.Instance.GetCurrentMusic());
+		Assert.Equal(Constants.MUSIC_VOLUME, SoundManager.Instance.GetMusicVolume());
+		for (int i = 0; i < 5; i++)
+		{
+			Assert.NotNull(GameObject.Find("LevelHolder" + i));
+		}
+		// The first level is active: its chunks' buildings, props, enemies, hazards, foliage, people and hero.
+		Assert.True(Object.FindObjectsOfType<Building>().Length > 3);
+		Assert.True(Object.FindObjectsOfType<Prop>().Length > 3);
+		Assert.True(Object.FindObjectsOfType<Enemy>().Length > 3);
+		Assert.NotEmpty(Object.FindObjectsOfType<BearTrap>());
+		Assert.True(Object.FindObjectsOfType<FoliageInstantiator>().Length > 3);
+		Assert.True(GameObject.FindGameObjectsWithTag("Pedestrian").Length > 3);
+		Assert.Contains(Object.FindObjectsOfType<Hero>(), h => h.unitClass != UnitTypes.Philosopher);
+		// The first level's graph is scanned with its buildings as obstacles.
+		Pathfinding.GridGraph graph = AstarPath.activeInstance.astarData.graphs.OfType<Pathfinding.GridGraph>().First();
+		Assert.Contains(Enumerable.Range(0, graph.Width * graph.Depth), i => !graph.IsWalkable(i));
+		// The minimap: its camera over the first level, markers on the leader and the pedestrians, the texts.
+		Assert.Equal(new Vector3(0f, 40f, 0f), GameRun.Game.GetCameraController().myMinimapCamera.transform.position);
+		Assert.Equal(1, Count("minimap_unitLeader(Clone)"));
+		Assert.True(Count("minimap_unitMobless(Clone)") > 3);
+		Assert.Contains("Delphi 1 - 1", GameHost.Labels());
+		Assert.Contains("Defeat 7 enemies 0/7", GameHost.Labels());
+	}
+}

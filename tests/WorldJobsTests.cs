@@ -1,0 +1,326 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// J24-J30: quests, levels, final waves, bosses, victory, defeat and restart, started as the host starts the game.
+public class WorldJobsTests
+{
+	// New game, intro closed, then the "autowin" cheat: Delphi (world 1) with its five generated levels.
+	static void ToDelphi()
+	{
+		GameRun.Start();
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 30", "type autowin");
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldDelphi" && Singleton<QuestManager>.Instance.GetCurrentQuest() != null, 600);
+		GameRun.Do("frames 2");
+	}
+
+	static void Until(System.Func<bool> done, int frames)
+	{
+		for (int i = 0; i < frames && !done(); i += 5)
+		{
+			GameRun.Do("frames 5");
+		}
+		Assert.True(done());
+	}
+
+	static Actor Leader
+	{
+		get { return GameRun.Game.GetMob().GetChaseeActor(); }
+	}
+
+	static void Teleport(Vector3 position)
+	{
+		Leader.transform.position = position;
+		Leader.rigidbody.position = position;
+	}
+
+	static LevelHolder Holder(int level)
+	{
+		return GameObject.Find("LevelHolder" + level).GetComponent<LevelHolder>();
+	}
+
+	static string Hud
+	{
+		get { return string.Join(" | ", GameHost.Labels()); }
+	}
+
+	static void KillEnemies(System.Func<Enemy, bool> which = null)
+	{
+		foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>().Where(e => e.CompareTag("Enemy") && (which == null || which(e))))
+		{
+			enemy.AutoDeath();
+		}
+		GameRun.Do("frames 2");
+	}
+
+	// Through the exit of each level and the entrance of the next, up to the boss arena.
+	static void ToArena()
+	{
+		for (int level = 1; level < 5; level++)
+		{
+			KillEnemies();
+			Teleport(Holder(level - 1).levelExit.transform.position);
+			GameRun.Do("frames 2");
+			Teleport(Holder(level).levelEntrance.transform.position);
+			GameRun.Do("frames 3");
+		}
+		Assert.Equal(4, GameRun.Game.GetCurrentLevelIndex());
+	}
+
+	[Fact]
+	public void J24_TheLevelQuestShowsItsProgressAndOpensTheExitWhenDone()
+	{
+		ToDelphi();
+		Match quest = Regex.Match(Hud, @"Defeat (\d+) enem(y|ies) 0/(\d+)");
+		Assert.True(quest.Success, Hud);
+		int count = int.Parse(quest.Groups[1].Value);
+		Enemy first = Object.FindObjectsOfType<Enemy>().First(e => e.CompareTag("Enemy"));
+		first.AutoDeath();
+		GameRun.Do("frames 2");
+		Assert.Contains(" 1/" + count, Hud);
+
+		LevelTrigger exit = Holder(0).levelExit.GetComponent<LevelTrigger>();
+		Assert.True(exit.mainCollider.enabled);
+		KillEnemies();
+		Assert.Contains(count + "/" + count, Hud);
+		Assert.Contains("[Quest] completed: Defeat " + count, GameRun.Log.ToString());
+		Assert.Contains("[Sound] UI & HUD/sfx_area_finished", GameRun.Log.ToString());
+		PlayerGUI hud = GameRun.Game.GetPlayerManager().GetGUIManager().GetPlayerGUIInstance();
+		Assert.Single(new[] { hud.arrowNorth, hud.arrowSouth, hud.arrowEast, hud.arrowWest }, a => a.gameObject.activeSelf);
+		GameRun.Do("frames 45");
+		Assert.Equal("arcoAbierto4x2", exit.doorMinimap.CurrentSprite.name);
+		Assert.False(exit.mainCollider.enabled);
+	}
+
+	[Fact]
+	public void J25_WalkingThroughTheOpenedExitAdvancesTheLevelAndClosesTheDoorsBehind()
+	{
+		ToDelphi();
+		// The world laid out from its chunks: five levels, entrances and exits joined, the boss arena last.
+		LevelGenerator levels = Singleton<LevelGenerator>.Instance;
+		for (int level = 0; level < 5; level++)
+		{
+			Assert.Equal(level > 0, Holder(level).levelEntrance != null);
+			Assert.Equal(level < 4, Holder(level).levelExit != null);
+		}
+		Assert.Equal(36f, Vector3.Distance(levels.GetLevelCenter(0), levels.GetLevelCenter(1)), 2);
+		Assert.Contains(Holder(4).GetComponentsInChildren<Chunk>(true), c => c.hasBoss);
+		Assert.False(Holder(1).GetComponentInChildren<Chunk>(true).gameObject.activeSelf);
+
+		KillEnemies();
+		GameRun.Do("frames 45");
+		LevelTrigger exit = Holder(0).levelExit.GetComponent<LevelTrigger>();
+		Vector3 dir = exit.GetComponent<MinimapTrigger>().direction;
+		Teleport(exit.transform.position - dir);
+		// A positive VerticalLeader walks toward -z (TargetController).
+		GameRun.Do(dir.x != 0 ? "hold HorizontalLeader " + dir.x + " 100" : "hold VerticalLeader " + -dir.z + " 100");
+
+		Assert.Equal(1, GameRun.Game.GetCurrentLevelIndex());
+		Assert.Contains("Delphi 1 - 2", GameHost.Labels());
+		Assert.True(Holder(1).GetComponentInChildren<Chunk>().gameObject.activeInHierarchy);
+		Assert.Equal("arcoCerrado4x2", exit.doorMinimap.CurrentSprite.name);
+		LevelTrigger entrance = Holder(1).levelEntrance.GetComponent<LevelTrigger>();
+		Assert.True(Vector3.Dot(Leader.transform.position - entrance.transform.position, dir) > 1f, "leader at " + Leader.transform.position);
+		GameRun.Do("frames 30");
+		Assert.True(entrance.mainCollider.enabled);
+		Assert.Equal("arcoCerrado4x2", entrance.doorMinimap.CurrentSprite.name);
+		Assert.Matches(@"Defeat \d+ enem(y|ies) 0/\d+", Hud);
+	}
+
+	[Fact]
+	public void J26_TenWavesOnThePadThenFadeOutAndVictory()
+	{
+		ToDelphi();
+		ToArena();
+		Teleport(Object.FindObjectOfType<EnemyDropTriggerHard>().transform.position);
+		System.Collections.Generic.HashSet<string> seen = new System.Collections.Generic.HashSet<string>();
+		Until(() =>
+		{
+			seen.UnionWith(GameHost.Labels().Where(l => l.Contains("/10") || l.Contains("WAVE")));
+			seen.Add(GameRun.States);
+			KillEnemies(e => e.transform.parent != null && e.transform.parent.name == "EnemyHolder");
+			return GameRun.States.EndsWith("Victory]");
+		}, 2400);
+		Assert.Contains("GET READY FOR WAVE ", seen);
+		Assert.Equal(9, seen.Count(l => l.EndsWith("/10")));
+		Assert.Contains("GET READY FOR THE FINAL WAVE", seen);
+		Assert.Contains("[ActionPhase, FadeOut]", seen);
+		Assert.Contains("[GameAnalytics] design event: Wave 10 Completed", GameRun.Log.ToString());
+		Assert.NotNull(Object.FindObjectOfType<GUIWindowVictory>());
+		Assert.Equal(0f, Time.timeScale);
+
+		// J28: the victory window goes on to the next world.
+		GameRun.Do("click ButtonContinue");
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J27_ReachingApolloWakesHimHisLifeMeterFollowsHimAndHisDeathEndsTheWorld()
+	{
+		ToDelphi();
+		ToArena();
+		Boss apollo = Object.FindObjectOfType<Boss>();
+		Assert.Equal(UnitTypes.Apollo, apollo.unitClass);
+		Assert.Contains("Defeat Apollo 0%", GameHost.Labels());
+		GUIBossLifeMeter meter = GameRun.Game.GetPlayerManager().GetGUIManager().GetPlayerGUIInstance().bossLifeMeter;
+		Assert.True(meter.gameObject.activeInHierarchy);
+		Assert.Equal(meter.MAX_SCALE_X, meter.lifeBar.width);
+
+		Teleport(GameObject.Find("BossTrigger").transform.position);
+		GameRun.Do("frames 90");
+		Assert.Contains("[Sound] Enemies/Bosses/Apollo/sfx_boss_apollo_arrow_fly", GameRun.Log.ToString());
+		apollo.TakeDamage(null, apollo.GetMaxHealth() / 2f, true);
+		GameRun.Do("frames 2");
+		Assert.Equal(meter.MAX_SCALE_X / 2, meter.lifeBar.width);
+		Assert.Contains("Defeat Apollo 50%", GameHost.Labels());
+
+		apollo.AutoDeath();
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
+		Assert.Equal(2, GameRun.Game.GetCurrentWorldIndex());
+		Assert.Contains("Sparta 2 - 1", GameHost.Labels());
+	}
+
+	[Fact]
+	public void J28_VictoryLoadsTheNextWorldWithTheMobAndAfterTheLastWorldTheMenu()
+	{
+		GameRun.Start();
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 30");
+		Mob mob = GameRun.Game.GetMob();
+		mob.SpawnAndAddUnit(UnitTypes.Fighter, false);
+		UnitTypes leaderClass = Leader.unit.unitClass;
+		int leaderIndex = Leader.unit.prefabIndex;
+		GameRun.Do("type autowin");
+		Assert.Equal("[ActionPhase, Loading, FadeOut]", GameRun.States);
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldDelphi", 600);
+		Assert.Equal(1, GameRun.Game.GetCurrentWorldIndex());
+		Assert.NotSame(mob, GameRun.Game.GetMob());
+		Assert.Equal(2, GameRun.Game.GetMob().GetMobCount());
+		Assert.Equal(UnitTypes.Fighter, GameRun.Game.GetMob().GetAllActors().Single().unit.unitClass);
+		Assert.Equal(leaderClass, Leader.unit.unitClass);
+		Assert.Equal(leaderIndex, Leader.unit.prefabIndex);
+		Assert.NotNull(Singleton<WorldGenerator>.Instance);
+
+		// Past the last world (Atlantis) the game goes back to the main menu.
+		GameRun.Game.currentWorldIndex = 4;
+		GameRun.Do("type autowin");
+		Until(() => GameRun.States == "[Initial]", 600);
+		Assert.NotNull(Object.FindObjectOfType<GUIWindowMainMenu>());
+		Assert.Null(Object.FindObjectOfType<PlayerManager>());
+		Assert.Equal(0, GameRun.Game.GetCurrentWorldIndex());
+	}
+
+	[Fact]
+	public void J29_LosingTheMobShowsTheFailureWindowAndRetryRestartsTheFirstWorld()
+	{
+		ToDelphi();
+		GameRun.Do("type autodie");
+		Until(() => GameRun.States == "[ActionPhase, Defeat]" && Object.FindObjectOfType<GUIWindowFailure>() != null, 120);
+		Assert.False(GameRun.Game.GetPlayerManager().GetVictoryState());
+		Assert.Equal(0f, Time.timeScale);
+		string save = Path.Combine(GameRun.Folder, "okhlos.sav");
+		File.Delete(save);
+
+		GameRun.Do("click ButtonRetry");
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "SandboxTeaser" && GameObject.FindGameObjectWithTag("Loading") == null, 300);
+		Assert.Equal(0, GameRun.Game.GetCurrentWorldIndex());
+		Assert.Equal(0, GameRun.Game.GetCurrentLevelIndex());
+		Assert.False(Leader.unit.isDestroyed());
+		Assert.True(File.Exists(save));
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J30_QuickRestartRestartsTheFirstWorldAndRewritesTheSave()
+	{
+		ToDelphi();
+		string save = Path.Combine(GameRun.Folder, "okhlos.sav");
+		File.Delete(save);
+		GameRun.Do("press QuickRestart");
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "SandboxTeaser" && GameObject.FindGameObjectWithTag("Loading") == null, 300);
+		Assert.Equal(0, GameRun.Game.GetCurrentWorldIndex());
+		Assert.True(File.Exists(save));
+		Assert.Equal(1, GameRun.Game.GetMobCount());
+	}
+
+	// QuestManager: an enemy spawned during a quest (Pandora's, as Prop does) raises the target and keeps the count;
+	// in the tutorial the next quest follows a completed one; quests that count nothing ignore a raise; Reset drops all.
+	[Fact]
+	public void QuestRules_SpawnedEnemiesRaiseTheTargetAndTheTutorialMovesOn()
+	{
+		GameRun.Start();
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 100");
+		QuestManager quests = Singleton<QuestManager>.Instance;
+		Assert.Contains("Defeat 1 enemy 0/1", GameHost.Labels());
+		Enemy soldier = Object.FindObjectOfType<Enemy>();
+		Object.Instantiate(GamePrefabs.units[UnitTypes.Soldier], new Vector3(50f, 0f, 10f), Quaternion.identity);
+		quests.IncreaseCurrentQuestEnemyCount(1);
+		Assert.Equal("Defeat 2 enemies 0/2", quests.GetCurrentQuestProgress());
+		soldier.AutoDeath();
+		Assert.Equal("Defeat 2 enemies 1/2", quests.GetCurrentQuestProgress());
+		Object.Instantiate(GamePrefabs.units[UnitTypes.Soldier], new Vector3(50f, 0f, -10f), Quaternion.identity);
+		quests.IncreaseCurrentQuestEnemyCount(1);
+		Assert.Equal("Defeat 3 enemies 1/3", quests.GetCurrentQuestProgress());
+		foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>().Where(e => e.gameObject != soldier.gameObject))
+		{
+			enemy.AutoDeath();
+		}
+		Assert.Contains("[Quest] completed: Defeat 3 enemies", GameRun.Log.ToString());
+		Assert.IsType<CompleteTutorial>(quests.GetCurrentQuest());
+		GameRun.Do("frames 2");
+		Assert.Contains(quests.GetCurrentQuest().GetDescription(), GameHost.Labels());
+		quests.IncreaseCurrentQuestEnemyCount(5);
+		Assert.IsType<CompleteTutorial>(quests.GetCurrentQuest());
+		quests.Reset();
+		Assert.Equal(string.Empty, quests.GetCurrentQuestProgress());
+	}
+
+	// MarketManager: each world's market, the slots bought stay gone within the world, a new world or game refills it;
+	// heroes sold in markets are never prizes.
+	[Fact]
+	public void MarketRules_MarketsPerWorldAndPrizeLevels()
+	{
+		GameRun.Start();
+		MarketManager markets = Singleton<MarketManager>.Instance;
+		Assert.Empty(markets.currentWorldMarket);
+		GameRun.Game.currentWorldIndex = 1;
+		Assert.Equal(UnitTypes.HeroSocrates, markets.currentWorldMarket[0].hero);
+		int count = markets.currentWorldMarket.Count;
+		markets.currentWorldMarket.RemoveAt(0);
+		Assert.Equal(count - 1, markets.currentWorldMarket.Count);
+		markets.LoadNextWorldMarket();
+		Assert.Equal(count, markets.currentWorldMarket.Count);
+		markets.currentWorldMarket.RemoveAt(0);
+		markets.ResetMarkets();
+		Assert.Equal(count, markets.currentWorldMarket.Count);
+
+		Assert.True(markets.IsHeroSold(UnitTypes.HeroSocrates));
+		Assert.False(markets.IsHeroSold(UnitTypes.HeroPerseus));
+		Assert.Equal(HeroPrizeLevel.None, markets.GetHeroPrizeLevel(UnitTypes.HeroSocrates));
+		Assert.Equal(HeroPrizeLevel.One, markets.GetHeroPrizeLevel(UnitTypes.HeroSnake));
+		Assert.Equal(HeroPrizeLevel.Two, markets.GetHeroPrizeLevel(UnitTypes.HeroAtalanta));
+		Assert.Equal(HeroPrizeLevel.Three, markets.GetHeroPrizeLevel(UnitTypes.HeroPerseus));
+	}
+
+	// PropManager relays a destroyed prop to the mob; CameraController follows the leader.
+	[Fact]
+	public void PropManagerRelaysDestroyedPropsAndTheCameraFollowsTheLeader()
+	{
+		GameRun.Start();
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 10");
+		int relayed = 0;
+		GameRun.Game.GetMob().OnPropDestroyed += p => relayed++;
+		int before = Singleton<PropManager>.Instance.destroyedPropCount;
+		Object.FindObjectOfType<Prop>().TakeDamage(null, 10000f, true);
+		Assert.Equal(before + 1, Singleton<PropManager>.Instance.destroyedPropCount);
+		Assert.Equal(1, relayed);
+
+		Transform camera = GameRun.Game.GetCameraController().transform;
+		Vector3 offset = camera.position - Leader.transform.position;
+		Teleport(Leader.transform.position + new Vector3(8f, 0f, 0f));
+		GameRun.Do("frames 60");
+		Assert.True(Vector3.Distance(offset, camera.position - Leader.transform.position) < 0.5f, camera.position + " vs leader " + Leader.transform.position);
+	}
+}
