@@ -210,8 +210,9 @@ public static class GamePrefabs
 		string name = type.ToString();
 		bool enemy = type > UnitTypes.HeroUnitCount;
 		string clsName = name.StartsWith("Hero") ? name.Substring(4) : name;
-		// Two classes are spelled unlike their UnitTypes value.
-		clsName = clsName == "CastorYPollux" ? "CastorAndPollux" : clsName == "Anaximandros" ? "Anaximadros" : clsName;
+		// Classes named unlike the UnitTypes value whose stats they take (SetBasicStats).
+		clsName = clsName == "CastorYPollux" ? "CastorAndPollux" : clsName == "Anaximandros" ? "Anaximadros"
+			: clsName == "Leonidas" ? "Berseker" : clsName == "Patanjali" ? "Psychic" : clsName;
 		cls = cls ?? GameType(clsName);
 		if (cls == null || cls.IsAbstract || !typeof(Unit).IsAssignableFrom(cls))
 		{

@@ -1,0 +1,304 @@
+using System.Linq;
+using Pathfinding;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J19-J23 and J40 (fights, props and buildings, items, the market, hazards) and the unit rules
+/// (issue 5), played from the start: the teaser with the intro closed, or Delphi for the market.</summary>
+public class FightJobsTests
+{
+	static Mob Mob => GameRun.Game.GetMob();
+
+	static StatsManager Stats => Singleton<StatsManager>.Instance;
+
+	// The teaser (sandbox start, intro closed) with the leader moved onto the tutorial field and
+	// these units joined as the market would add them.
+	static void Play(Vector3 leaderAt, params UnitTypes[] members)
+	{
+		GameRun.Start(true);
+		GameRun.Do("frames 90", "click ButtonStart", "frames 2");
+		Mob.GetChaseeActor().transform.position = leaderAt;
+		foreach (UnitTypes type in members)
+		{
+			Mob.SpawnAndAddUnit(type, false);
+		}
+		GameRun.Do("frames 2");
+	}
+
+	static T Spawn<T>(GameObject prefab, Vector3 at) where T : Component
+	{
+		return ((GameObject)Object.Instantiate(prefab, at, Quaternion.identity)).GetComponent<T>();
+	}
+
+	static Unit[] Members(UnitTypes type)
+	{
+		return Mob.GetActorsOfType(type).Select(a => a.unit).ToArray();
+	}
+
+	[Fact]
+	public void J19_TheMobKillsTheTutorialSoldierAndTheStatsCountIt()
+	{
+		Play(new Vector3(40f, 0f, 0f), UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter);
+		Enemy soldier = Object.FindObjectsOfType<Enemy>().Single(e => e.unitClass == UnitTypes.SoldierTutorial);
+		GameRun.Do("hold Attack 1 150");
+		Assert.True(soldier.isDestroyed());
+		Assert.Equal(1, Stats.enemiesDefeatedCL);
+		Assert.True(Stats.totalDamageCL > 0f && Stats.maxDamageCL > 0f);
+	}
+
+	[Fact]
+	public void J20_AttackOrderDestroysAPropWithItsItemAndABuildingOpensThePathGraph()
+	{
+		Play(new Vector3(30f, 0f, 4.3f), UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter);
+		Building fountain = Object.FindObjectsOfType<Building>().Single(b => b.transform.position.x == 30f);
+		Prop prop = Spawn<Prop>(GamePrefabs.props[GenericPropType._PropChico], new Vector3(31.2f, 0f, 3.4f));
+		prop.forceItem = itemType.Healing;
+		// The tutorial's graph is scanned three (game) seconds after the world is generated.
+		GameRun.Do("frames 90");
+		GridGraph graph = (GridGraph)AstarPath.activeInstance.astarData.graphs.Single();
+		Assert.False(graph.IsWalkable(Node(graph, fountain.transform.position)));
+		GameRun.Do("hold Attack 1 240");
+		Assert.True(prop == null);
+		Assert.True(fountain.isDestroyed() && !fountain.gameObject.activeSelf && fountain.destroyed.activeSelf);
+		Assert.Equal(1, Stats.propsDestroyedCL);
+		Assert.Equal(1, Stats.buildingsDestroyedCL);
+		Assert.Single(Object.FindObjectsOfType<ItemHealing>());
+		Assert.True(graph.IsWalkable(Node(graph, new Vector3(30f, 0f, 6f))));
+	}
+
+	static int Node(GridGraph graph, Vector3 at)
+	{
+		return Enumerable.Range(0, graph.Width * graph.Depth).OrderBy(i => Vector3.Distance(graph.NodePosition(i), new Vector3(at.x, graph.center.y, at.z))).First();
+	}
+
+	[Fact]
+	public void J21_ASlaveTouchingAnItemCarriesItAndTheHudSlotLightsUntilItDiesAndDropsIt()
+	{
+		Play(new Vector3(38f, 0f, 0f), UnitTypes.Slave);
+		Slave slave = (Slave)Members(UnitTypes.Slave).Single();
+		PlayerGUI hud = Object.FindObjectOfType<PlayerGUI>();
+		Item item = Spawn<Item>(GamePrefabs.items.Single(c => c.itemType == itemType.Shield).prefab, slave.transform.position + new Vector3(0.3f, 0f, 0f));
+		Assert.False(hud.itemActive[(int)itemType.Shield - 1].gameObject.activeSelf);
+		GameRun.Do("frames 5");
+		Assert.True(slave.IsCarryingItem());
+		Assert.Same(slave.transform, item.transform.parent);
+		Assert.True(hud.itemActive[(int)itemType.Shield - 1].gameObject.activeSelf);
+		slave.AutoDeath();
+		GameRun.Do("frames 2");
+		Assert.Null(item.transform.parent);
+		Assert.False(hud.itemActive[(int)itemType.Shield - 1].gameObject.activeSelf);
+		GameRun.Do("press ItemShield");
+		Assert.Equal(0, Stats.shieldUseCL);
+	}
+
+	[Fact]
+	public void J22_BombShieldHealingAndPhantomMobDoWhatTheySayAndTheirSlotsGoOff()
+	{
+		Play(new Vector3(38f, 0f, 0f), UnitTypes.Slave, UnitTypes.Slave, UnitTypes.Slave, UnitTypes.Slave, UnitTypes.Citizen);
+		Unit[] slaves = Members(UnitTypes.Slave);
+		for (int i = 0; i < 4; i++)
+		{
+			Spawn<Item>(GamePrefabs.items[i].prefab, slaves[i].transform.position + new Vector3(0.3f, 0f, 0f));
+		}
+		GameRun.Do("frames 5");
+		PlayerGUI hud = Object.FindObjectOfType<PlayerGUI>();
+		Assert.All(hud.itemActive, slot => Assert.True(slot.gameObject.activeSelf));
+		Vector3 bomb = Object.FindObjectOfType<ItemBomb>().transform.position;
+		Unit near = Spawn<Unit>(GamePrefabs.units[UnitTypes.Soldier], bomb + new Vector3(1f, 0f, 0f));
+		Unit far = Spawn<Unit>(GamePrefabs.units[UnitTypes.Soldier], bomb + new Vector3(2.5f, 0f, 0f));
+		Unit citizen = Members(UnitTypes.Citizen).Single();
+		citizen.TakeDamage(null, 8f, true);
+		GameRun.Do("press ItemBomb");
+		Assert.True(near.isDestroyed());
+		Assert.False(far.isDestroyed());
+		GameRun.Do("press ItemShield");
+		Assert.Equal(AttackResult.Miss, citizen.TakeDamage(null, 100f));
+		GameRun.Do("press ItemHealing");
+		Assert.Equal(citizen.GetMaxHealth(), citizen.currentHealth);
+		int count = Mob.GetMobCount();
+		GameRun.Do("press ItemPhantomMob");
+		Assert.Equal(count + 10, Mob.GetMobCount());
+		Assert.All(hud.itemActive, slot => Assert.False(slot.gameObject.activeSelf));
+		Assert.True(Stats.bombUseCL == 1 && Stats.shieldUseCL == 1 && Stats.healingUseCL == 1 && Stats.phantomMobUseCL == 1);
+		GameRun.Do("frames 300");
+		Assert.Equal(AttackResult.Hit, citizen.TakeDamage(null, 1f));
+	}
+
+	[Fact]
+	public void J23_TheMarketWindowSellsAHeroForItsPriceOnlyAndPauseClosesIt()
+	{
+		// Delphi, the first world with a market, reached with the "autowin" cheat.
+		GameRun.Start(true);
+		GameRun.Do("frames 90", "click ButtonStart", "frames 2", "type autowin", "frames 300");
+		for (int frames = 0; frames < 300 && GameRun.States != "[ActionPhase]"; frames += 30)
+		{
+			GameRun.Do("frames 30");
+		}
+		Assert.Equal("WorldDelphi", Application.loadedLevelName);
+		for (int i = 0; i < 5; i++)
+		{
+			Mob.SpawnAndAddUnit(UnitTypes.Philosopher, false);
+		}
+		// The market building's trigger, where LevelTrigger puts it, under the leader's feet.
+		Object.Instantiate(GamePrefabs.markets[1], Mob.GetLeaderPos(), Quaternion.identity);
+		GameRun.Do("frames 30");
+		Assert.Equal("[ActionPhase, Market]", GameRun.States);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.NotNull(Object.FindObjectOfType<WindowMarket>());
+		Assert.Equal(4, MarketManager.Instance.currentWorldMarket.Count);
+		// The first row: Socrates for 4 philosophers.
+		GameRun.Do("click MarketButton(Clone)");
+		Assert.Equal(1, Mob.GetUnitTypeCount(UnitTypes.Philosopher));
+		Assert.Equal(1, Mob.GetUnitTypeCount(UnitTypes.HeroSocrates));
+		Assert.Equal(3, MarketManager.Instance.currentWorldMarket.Count);
+		Assert.Equal(4, Stats.unitsSoldCL);
+		// Heracles wants 6 fighters: the mob has none, nothing is sold.
+		GameRun.Do("frames 2", "click MarketButton(Clone)");
+		Assert.Equal(3, MarketManager.Instance.currentWorldMarket.Count);
+		GameRun.Do("press Pause", "frames 2");
+		Assert.Equal("[ActionPhase]", GameRun.States);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Object.FindObjectOfType<WindowMarket>());
+	}
+
+	// A piece of scenery placed as a level chunk holds it: a box collider (a trigger or solid) and the script.
+	static T Scenery<T>(Vector3 at, bool trigger) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.transform.position = at;
+		GamePrefabs.Body<BoxCollider>(go, new Vector3(1f, 1f, 1f), trigger, false);
+		return go.AddComponent<T>();
+	}
+
+	static Unit Pedestrian(Vector3 at)
+	{
+		Unit unit = Spawn<Unit>(GamePrefabs.units[UnitTypes.Citizen], at);
+		unit.gameObject.tag = "Pedestrian";
+		return unit;
+	}
+
+	[Fact]
+	public void J40_TrapsFirePitsBarrelsGeysersFlyAwayAndHallucinationsActOnTheUnitsThatTouchThem()
+	{
+		Play(new Vector3(38f, 0f, 0f), UnitTypes.Citizen);
+		Actor leader = Mob.GetChaseeActor();
+		Unit mobster = Members(UnitTypes.Citizen).Single();
+		Unit trapped = Pedestrian(new Vector3(28f, 0f, -10f)), burnt = Pedestrian(new Vector3(31f, 0f, -10f)), fallen = Pedestrian(new Vector3(34f, 0f, -10f));
+		Unit enemy = Spawn<Unit>(GamePrefabs.units[UnitTypes.Soldier], new Vector3(46f, 0f, -10f));
+		Spawn<BearTrap>(GamePrefabs.hazards[GenericHazardType._Hinder], trapped.transform.position);
+		Spawn<ContinousFire>(GamePrefabs.hazards[GenericHazardType._Harm], burnt.transform.position);
+		Spawn<Pit>(GamePrefabs.hazards[GenericHazardType._Kill], fallen.transform.position + new Vector3(0.5f, 0f, 0f));
+		ExplodingBarrel barrel = Scenery<ExplodingBarrel>(enemy.transform.position + new Vector3(1f, 0f, 0f), false);
+		barrel.gameObject.tag = "Prop";
+		Scenery<HallucinatoryTerrain>(leader.transform.position, true);
+		Scenery<FlyAwayArea>(mobster.transform.position, true);
+		GameRun.Do("frames 15");
+		Assert.True(trapped.isDestroyed());
+		Assert.True(burnt.currentHealth < burnt.GetMaxHealth() && !burnt.isDestroyed());
+		Assert.Same(fallen.unitStates.flyingAway, fallen.GetCurrentState());
+		Assert.Same(mobster.unitStates.flyingAway, mobster.GetCurrentState());
+		Assert.NotNull(Camera.main.GetComponent<TwirlEffect>());
+		Assert.NotNull(Camera.main.GetComponent<ScreenOverlay>());
+		float health = enemy.currentHealth;
+		barrel.TakeDamage(null, 100f);
+		Assert.True(enemy.currentHealth < health);
+		// The geyser erupts 3 to 5 seconds after it appears and holds whom it catches for 3 seconds.
+		Scenery<PosidonRay>(leader.transform.position, true);
+		GameRun.Do("frames 160");
+		Assert.True(fallen == null);
+		Assert.NotNull(leader.GetComponent<PosidonRayTarget>());
+		Assert.Same(leader.unit.unitStates.helpless, leader.unit.GetCurrentState());
+	}
+
+	[Fact]
+	public void UnitRules_DefenseCriticalsPierceDefendAndInvulnerabilityShapeDamageAndDeathRaisesItsEvents()
+	{
+		Play(new Vector3(38f, 0f, 0f), UnitTypes.Citizen);
+		Unit citizen = Members(UnitTypes.Citizen).Single();
+		Unit soldier = Spawn<Unit>(GamePrefabs.units[UnitTypes.Soldier], new Vector3(46f, 0f, -10f));
+		// Soldier defense 20 halves a hit; pierceDefense takes it whole.
+		Assert.Equal(AttackResult.Hit, soldier.TakeDamage(null, 4f));
+		Assert.Equal(23f, soldier.currentHealth, 3);
+		soldier.TakeDamage(null, 4f, true);
+		Assert.Equal(19f, soldier.currentHealth, 3);
+		// Damage is the attack +-20%, doubled on a critical; a critical roll makes the hit critical.
+		float attack = citizen.GetAttack();
+		bool critical = false, plain = false;
+		for (int i = 0; i < 200 && !(critical && plain); i++)
+		{
+			float damage = citizen.CalcDamage();
+			Assert.True(damage >= attack * 0.8f - 0.001f && damage <= attack * 1.2f + 0.001f || damage >= attack * 1.6f - 0.001f && damage <= attack * 2.4f + 0.001f);
+			if (damage > attack * 1.5f)
+			{
+				critical = true;
+				Assert.Equal(AttackResult.CriticalHit, soldier.TakeDamage(citizen, 0.1f));
+			}
+			else
+			{
+				plain = true;
+			}
+		}
+		Assert.True(critical && plain);
+		// Defending takes a quarter; invulnerable takes nothing until the time is up.
+		citizen.StartDefend();
+		citizen.TakeDamage(null, 4f, out float taken);
+		Assert.Equal(1f, taken, 3);
+		citizen.StopDefend();
+		citizen.SetInvulnerableState(0.5f, null);
+		Assert.Equal(AttackResult.Miss, citizen.TakeDamage(null, 100f));
+		GameRun.Do("frames 20");
+		Assert.Equal(AttackResult.Hit, citizen.TakeDamage(null, 1f, true));
+		// A kill: OnBeingHit not raised, OnDeath and the killer's OnKill are, dying is final and the body goes.
+		Unit killed = null;
+		Actor dead = null;
+		citizen.OnKill += (killer, victim) => killed = victim;
+		soldier.OnDeath += actor => dead = actor;
+		citizen.SetTarget(soldier);
+		while (!soldier.isDestroyed())
+		{
+			citizen.AttackTarget();
+		}
+		Assert.Same(soldier, killed);
+		Assert.Same(soldier.myActor, dead);
+		Assert.Same(soldier.unitStates.dying, soldier.GetCurrentState());
+		Assert.Equal(AttackResult.Miss, soldier.TakeDamage(null, 10f));
+		Assert.False(soldier.SetState(soldier.unitStates.idle));
+		Assert.Equal(1, Stats.enemiesDefeatedCL);
+		GameRun.Do("frames 150");
+		Assert.True(soldier == null);
+	}
+
+	[Fact]
+	public void UnitRules_PushPopAndSetMoveTheStateStackAndStunAndParalysisLockIt()
+	{
+		Play(new Vector3(38f, 0f, 0f));
+		Unit unit = Pedestrian(new Vector3(30f, 0f, -10f));
+		GameRun.Do("frames 2");
+		UnitStates states = unit.unitStates;
+		Assert.True(unit.PushState(states.running));
+		Assert.True(unit.PushState(states.hidden));
+		Assert.True(unit.IsStealthModeActive());
+		unit.PopState();
+		Assert.Same(states.running, unit.GetCurrentState());
+		unit.PopState();
+		unit.PopState();
+		Assert.Same(states.idle, unit.GetCurrentState());
+		// A stun refuses every state but dying until it pops itself; a second lock restarts the time.
+		unit.SetStunState(0.5f, null);
+		Assert.Same(states.stunned, unit.GetCurrentState());
+		Assert.False(unit.PushState(states.running));
+		Assert.False(unit.SetState(states.idle));
+		GameRun.Do("frames 10");
+		unit.SetParalizedState(0.5f);
+		GameRun.Do("frames 10");
+		Assert.Same(states.stunned, unit.GetCurrentState());
+		GameRun.Do("frames 10");
+		Assert.Same(states.idle, unit.GetCurrentState());
+		unit.SetParalizedState(1f);
+		Assert.Same(states.paralyzed, unit.GetCurrentState());
+		unit.AutoDeath();
+		Assert.Same(states.dying, unit.GetCurrentState());
+		unit.PopState();
+		Assert.Same(states.dying, unit.GetCurrentState());
+	}
+}
