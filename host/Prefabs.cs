@@ -246,6 +246,12 @@ public static class GamePrefabs
 		if (enemy)
 		{
 			actor.aiBehaviour = (AIBehaviour)go.AddComponent(Ai(name));
+			if (actor.aiBehaviour is SummonerFighterBossBehaviour)
+			{
+				// Its chase force (50000), given once a tick, pushes a heavy, damped body about a unit.
+				go.rigidbody.mass = 200f;
+				go.rigidbody.drag = 5f;
+			}
 		}
 		return go;
 	}
@@ -690,6 +696,7 @@ public static class GamePrefabs
 		if (kind == "Hero")
 		{
 			Child(go, "Prize").AddComponent<PrizeInstantiator>().prizeLevel = HeroPrizeLevel.One;
+			Child(go, "Special", new Vector3(4f, 0f, 4f)).AddComponent<EnemyInstantiator>().enemyType = GenericEnemyType._Especial;
 		}
 		if (side != ChunkEntrance.None)
 		{

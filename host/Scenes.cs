@@ -187,12 +187,14 @@ public static class Scenes
 			}
 		}
 		c.enemyDictionary = holder.AddComponent<EnemyDictionary>();
-		foreach (EnemyPairsPerLevel level in c.enemyDictionary.enemyPairsPerLevel)
+		for (int w = 0; w < c.enemyDictionary.enemyPairsPerLevel.Length; w++)
 		{
-			foreach (EnemyTypePrefabsPair pair in level.enemyTypePrefabsPair)
+			foreach (EnemyTypePrefabsPair pair in c.enemyDictionary.enemyPairsPerLevel[w].enemyTypePrefabsPair)
 			{
+				// The special enemies of Sparta are Ares' mini-bosses.
 				pair.prefabs = pair.enemyType == GenericEnemyType._Melee ? new[] { Enemy(UnitTypes.Soldier), Enemy(UnitTypes.CyclopsBasic) }
-					: pair.enemyType == GenericEnemyType._Distancia ? new[] { Enemy(UnitTypes.CyclopsRockThrower) } : new[] { Enemy(UnitTypes.Centaur) };
+					: pair.enemyType == GenericEnemyType._Distancia ? new[] { Enemy(UnitTypes.CyclopsRockThrower) }
+					: w == 2 ? new[] { Enemy(UnitTypes.Deimos), Enemy(UnitTypes.Phobos) } : new[] { Enemy(UnitTypes.Centaur) };
 			}
 		}
 		c.hazardDictionary = holder.AddComponent<HazardDictionary>();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// Enemy-side unit: its own tk2d health bar, a colour flash on hit, direct stat setters and the
@@ -17,7 +16,6 @@ public class Enemy : Unit
 	/// Health bar x scale at full health.
 	/// </summary>
 	protected int MAX_HEALTH_SCALE = 28;
-	protected bool isPlayingColorAnim;
 
 	protected override void Awake()
 	{
@@ -71,21 +69,6 @@ public class Enemy : Unit
 		{
 			StartCoroutine(PlayColorAnim(Color.red));
 		}
-	}
-
-	protected IEnumerator PlayColorAnim(Color color)
-	{
-		isPlayingColorAnim = true;
-		if (myActor != null && myActor.sprite != null)
-		{
-			myActor.sprite.color = color;
-			yield return new WaitForSeconds(COLOR_ANIM_TIME);
-			if (myActor.sprite != null)
-			{
-				myActor.sprite.color = baseColor;
-			}
-		}
-		isPlayingColorAnim = false;
 	}
 
 	/// <summary>

@@ -79,10 +79,10 @@ public class Unit : MonoBehaviour, IDestructible
 	protected bool canAddMobsters;
 	protected bool attackMode = true;
 	protected bool autoAttackOrdered;
-	protected bool stealthMode;
 	protected bool isInvulnerable;
 	protected bool lastAttackCritical;
 	protected Color baseColor = Color.white;
+	protected bool isPlayingColorAnim;
 
 	private IGameState currentState;
 	private Stack<IGameState> stateStack = new Stack<IGameState>();
@@ -115,8 +115,7 @@ public class Unit : MonoBehaviour, IDestructible
 		animatorCount = animators.Length;
 		animationManager = new AnimationManager(animators);
 
-		// These state components are added here and destroyed in OnDestroy. A clone already
-		// carries them, so existing ones are reused.
+		// A clone already carries these state components, so existing ones are reused.
 		unitStates.idle = GetOrAddState<Idle>();
 		unitStates.running = GetOrAddState<Running>();
 		unitStates.attacking = GetOrAddState<Attacking>();
@@ -144,16 +143,6 @@ public class Unit : MonoBehaviour, IDestructible
 
 	protected virtual void OnDestroy()
 	{
-		Component[] ownStates = { GetComponent<Idle>(), GetComponent<Running>(), GetComponent<Attacking>(),
-			GetComponent<Dying>(), GetComponent<TakingDamage>(), GetComponent<Paralyzed>(), GetComponent<Stunned>(),
-			GetComponent<Hidden>(), GetComponent<TurningAround>() };
-		foreach (Component state in ownStates)
-		{
-			if (state != null)
-			{
-				Destroy(state);
-			}
-		}
 	}
 
 	private T GetOrAddState<T>() where T : Component
@@ -605,7 +594,10 @@ public class Unit : MonoBehaviour, IDestructible
 		{
 			PlayEffect(Fxs.unidadRecibeDanio, gameObject);
 		}
-		FlashColor(Color.red);
+		if (!isPlayingColorAnim && gameObject.activeInHierarchy)
+		{
+			StartCoroutine(PlayColorAnim(Color.red));
+		}
 	}
 
 	/// <summary>
@@ -677,7 +669,6 @@ public class Unit : MonoBehaviour, IDestructible
 	{
 		currentHealth = 0f;
 		unitActive = false;
-		StopCoroutine("FlashColorRoutine");
 		if (unitStates.flyingAway != null && (currentState == unitStates.flyingAway || currentState == unitStates.helpless))
 		{
 			unitStates.dying.Initialize((int)Dying.DeathModes.Falling);
@@ -827,7 +818,7 @@ public class Unit : MonoBehaviour, IDestructible
 
 	public bool IsStealthModeActive()
 	{
-		return stealthMode || currentState == unitStates.hidden;
+		return currentState == unitStates.hidden;
 	}
 
 	public void PerformJump()
@@ -857,25 +848,31 @@ public class Unit : MonoBehaviour, IDestructible
 		{
 			return null;
 		}
-		bool iAmEnemy = this is Enemy;
 		Unit closest = null;
 		float closestDistance = float.MaxValue;
 		foreach (Collider hit in Physics.OverlapSphere(transform.position, GetThreatRadius()))
 		{
-			string hitTag = hit.gameObject.tag;
-			bool opponent = iAmEnemy ? (hitTag == "Mobster" || hitTag == "Leader") : hitTag == "Enemy";
-			Unit unit = opponent ? hit.gameObject.GetComponent<Unit>() : null;
-			if (unit != null && unit != this && !unit.isDestroyed() && !unit.IsStealthModeActive())
+			Unit unit = VisibleOpponent(hit);
+			float distance = unit != null ? Vector3.Distance(transform.position, unit.transform.position) : float.MaxValue;
+			if (distance < closestDistance)
 			{
-				float distance = Vector3.Distance(transform.position, unit.transform.position);
-				if (distance < closestDistance)
-				{
-					closest = unit;
-					closestDistance = distance;
-				}
+				closest = unit;
+				closestDistance = distance;
 			}
 		}
 		return closest;
+	}
+
+	/// <summary>
+	/// The unit of hit if it is a living, unhidden opponent (player units for enemies, enemies for
+	/// player units); null otherwise.
+	/// </summary>
+	private Unit VisibleOpponent(Collider hit)
+	{
+		string hitTag = hit.gameObject.tag;
+		bool opponent = this is Enemy ? (hitTag == "Mobster" || hitTag == "Leader") : hitTag == "Enemy";
+		Unit unit = opponent ? hit.gameObject.GetComponent<Unit>() : null;
+		return unit != null && unit != this && !unit.isDestroyed() && !unit.IsStealthModeActive() ? unit : null;
 	}
 
 	public void SetTarget(IDestructible target)
@@ -891,13 +888,10 @@ public class Unit : MonoBehaviour, IDestructible
 	public virtual void FindAreaAttackTargets(float range)
 	{
 		areaAttackTargets.Clear();
-		bool iAmEnemy = this is Enemy;
 		foreach (Collider hit in Physics.OverlapSphere(transform.position, range))
 		{
-			string hitTag = hit.gameObject.tag;
-			bool opponent = iAmEnemy ? (hitTag == "Mobster" || hitTag == "Leader") : hitTag == "Enemy";
-			Unit unit = opponent ? hit.gameObject.GetComponent<Unit>() : null;
-			if (unit != null && !unit.isDestroyed() && !unit.IsStealthModeActive())
+			Unit unit = VisibleOpponent(hit);
+			if (unit != null)
 			{
 				areaAttackTargets.Add(unit);
 			}
@@ -937,8 +931,7 @@ public class Unit : MonoBehaviour, IDestructible
 	}
 
 	/// <summary>
-	/// Called by the Attacking state on the clip's hit frame: hits myTarget. Attacking ends
-	/// stealth; a kill raises OnKill.
+	/// Called by the Attacking state on the clip's hit frame: hits myTarget; a kill raises OnKill.
 	/// </summary>
 	public virtual void AttackTarget()
 	{
@@ -946,7 +939,6 @@ public class Unit : MonoBehaviour, IDestructible
 		{
 			return;
 		}
-		stealthMode = false;
 		bool isCritical;
 		float damage = CalcDamage(out isCritical);
 		// Daedalus makes props and buildings easier to destroy for the mob.
@@ -1235,23 +1227,19 @@ public class Unit : MonoBehaviour, IDestructible
 		baseColor = color;
 	}
 
-	protected void FlashColor(Color color)
+	protected IEnumerator PlayColorAnim(Color color)
 	{
-		if (myActor != null && myActor.sprite != null && gameObject.activeInHierarchy)
+		isPlayingColorAnim = true;
+		if (myActor != null && myActor.sprite != null)
 		{
-			StopCoroutine("FlashColorRoutine");
-			StartCoroutine("FlashColorRoutine", color);
+			myActor.sprite.color = color;
+			yield return new WaitForSeconds(COLOR_ANIM_TIME);
+			if (myActor.sprite != null)
+			{
+				myActor.sprite.color = baseColor;
+			}
 		}
-	}
-
-	private IEnumerator FlashColorRoutine(Color color)
-	{
-		myActor.sprite.color = color;
-		yield return new WaitForSeconds(COLOR_ANIM_TIME);
-		if (myActor.sprite != null && !isDestroyed())
-		{
-			myActor.sprite.color = baseColor;
-		}
+		isPlayingColorAnim = false;
 	}
 
 	/// <summary>
@@ -1307,7 +1295,7 @@ public class Unit : MonoBehaviour, IDestructible
 	{
 	}
 
-	protected static FXs Fxs
+	internal static FXs Fxs
 	{
 		get
 		{
@@ -1319,7 +1307,7 @@ public class Unit : MonoBehaviour, IDestructible
 	/// <summary>
 	/// Plays an effect prefab on target; nothing when the prefab or the EffectsManager is missing.
 	/// </summary>
-	protected static void PlayEffect(GameObject effectPrefab, GameObject target, float time = 0f)
+	internal static void PlayEffect(GameObject effectPrefab, GameObject target, float time = 0f)
 	{
 		if (effectPrefab != null && target != null && Singleton<EffectsManager>.Instance != null)
 		{

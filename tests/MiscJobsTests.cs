@@ -203,6 +203,7 @@ public class MiscJobsTests
 		Assert.Equal(1, Count("minimap_unitLeader(Clone)"));
 		Assert.True(Count("minimap_unitMobless(Clone)") > 3);
 		Assert.Contains("Delphi 1 - 1", GameHost.Labels());
-		Assert.Contains("Defeat 7 enemies 0/7", GameHost.Labels());
+		int enemies = Object.FindObjectsOfType<Enemy>().Length;
+		Assert.Contains("Defeat " + enemies + " enemies 0/" + enemies, GameHost.Labels());
 	}
 }

@@ -1,16 +1,7 @@
 // Stand-in for Unity 4 Standard Assets image effects (Vignetting, TwirlEffect, ScreenOverlay), written from this game's calls: components that store their fields.
 using UnityEngine;
 
-public class PostEffectsBase : MonoBehaviour
-{
-}
-
-public class ImageEffectBase : MonoBehaviour
-{
-	public Shader shader;
-}
-
-public class Vignetting : PostEffectsBase
+public class Vignetting : MonoBehaviour
 {
 	public float intensity = 0.375f;
 	public Shader vignetteShader;
@@ -18,22 +9,20 @@ public class Vignetting : PostEffectsBase
 	public Shader chromAberrationShader;
 }
 
-public class TwirlEffect : ImageEffectBase
+public class TwirlEffect : MonoBehaviour
 {
+	public Shader shader;
 	public Vector2 radius = new Vector2(0.3f, 0.3f);
 	public float angle = 50f;
 	public Vector2 center = new Vector2(0.5f, 0.5f);
 }
 
-public class ScreenOverlay : PostEffectsBase
+public class ScreenOverlay : MonoBehaviour
 {
 	public enum OverlayBlendMode
 	{
 		Additive,
-		ScreenBlend,
-		Multiply,
 		Overlay,
-		AlphaBlend,
 	}
 
 	public OverlayBlendMode blendMode = OverlayBlendMode.Overlay;

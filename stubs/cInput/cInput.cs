@@ -109,11 +109,6 @@ public static class cInput
 		scanFrame = Time.frameCount;
 	}
 
-	public static void ChangeKey(string name, int input = 1)
-	{
-		ChangeKey(entries.IndexOf(Find(name)), input);
-	}
-
 	// input 0 = the input's name, 1 = its primary key, 2 = its alternate key.
 	public static string GetText(int index, int input)
 	{
@@ -175,11 +170,6 @@ public static class cInput
 			}
 		}
 		return v != 0f ? v : Input.GetAxis(name);
-	}
-
-	public static float GetAxisRaw(string name)
-	{
-		return GetAxis(name);
 	}
 
 	static Entry Find(string name)
