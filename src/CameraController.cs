@@ -68,11 +68,6 @@ public class CameraController : MonoBehaviour
 		}
 	}
 
-	public CamStates GetCamState()
-	{
-		return camState;
-	}
-
 	/// <summary>
 	/// Snaps onto the leader, dropping any shake and outside nudge.
 	/// </summary>
@@ -86,11 +81,6 @@ public class CameraController : MonoBehaviour
 		myCamera.transform.position = applied;
 	}
 
-	Vector3 Offset()
-	{
-		return Quaternion.Euler(pitch, 0f, 0f) * new Vector3(0f, 0f, -distance * currentZoom);
-	}
-
 	Vector3 Desired()
 	{
 		Vector3 shake = Vector3.zero;
@@ -99,7 +89,7 @@ public class CameraController : MonoBehaviour
 			float amount = shakeAmount * shakeLeft / shakeTime;
 			shake = new Vector3(Random.Range(-amount, amount), Random.Range(-amount, amount), Random.Range(-amount, amount));
 		}
-		return followPos + Offset() + shake;
+		return followPos + Quaternion.Euler(pitch, 0f, 0f) * new Vector3(0f, 0f, -distance * currentZoom) + shake;
 	}
 
 	void LateUpdate()

@@ -94,16 +94,57 @@ public class GUIWindow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// False while the player's interface is fading or not yet built: a state change then would
-	/// start a second fade. True when there is no player (main menu).
+	/// Destroys the window and returns true, unless the player's interface is fading or not yet built
+	/// (it is built a frame after the player): a state change then would start a second fade. With
+	/// no player (main menu) the window always closes.
 	/// </summary>
-	protected static bool IsGUIReady()
+	protected bool Close()
 	{
 		PlayerManager playerManager = Singleton<GameManager>.Instance.GetPlayerManager();
-		if (playerManager == null || playerManager.myGUIManager == null)
+		if (playerManager != null && playerManager.myGUIManager != null
+			&& (playerManager.myGUIManager.GetPlayerGUIInstance() == null || playerManager.myGUIManager.isFading))
 		{
-			return true;
+			return false;
 		}
-		return playerManager.myGUIManager.GetPlayerGUIInstance() != null && !playerManager.myGUIManager.isFading;
+		Destroy(gameObject);
+		return true;
+	}
+
+	/// <summary>
+	/// Pops the state that opened the window (Intro, Pause), which shows the interface again.
+	/// </summary>
+	protected void Resume()
+	{
+		if (Close())
+		{
+			Singleton<GameManager>.Instance.stateManager.PopState();
+		}
+	}
+
+	/// <summary>
+	/// The retry routine replaces the state stack (Pause or Defeat included) with the action phase.
+	/// </summary>
+	protected void Retry()
+	{
+		if (Close())
+		{
+			Singleton<GameManager>.Instance.QuickRetryGame();
+		}
+	}
+
+	protected void MainMenu()
+	{
+		if (Close())
+		{
+			Singleton<GameManager>.Instance.LoadBackToMainMenu();
+		}
+	}
+
+	/// <summary>
+	/// WindowConfig hides the window that opened it while it is open and shows it again when it closes.
+	/// </summary>
+	protected void OpenConfig()
+	{
+		Instantiate(Singleton<GameManager>.Instance.prefabs.windows.windowConfig);
 	}
 }

@@ -12,27 +12,4 @@ public class GUIWindowFailure : GUIWindow
 			BindButton("ButtonRetry", Retry),
 			BindButton("ButtonMainMenu", MainMenu));
 	}
-
-	/// <summary>
-	/// The retry routine replaces the state stack (Defeat included) with the action phase.
-	/// </summary>
-	void Retry()
-	{
-		if (!IsGUIReady())
-		{
-			return;
-		}
-		Destroy(gameObject);
-		Singleton<GameManager>.Instance.QuickRetryGame();
-	}
-
-	void MainMenu()
-	{
-		if (!IsGUIReady())
-		{
-			return;
-		}
-		Destroy(gameObject);
-		Singleton<GameManager>.Instance.LoadBackToMainMenu();
-	}
 }

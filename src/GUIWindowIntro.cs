@@ -8,18 +8,6 @@ public class GUIWindowIntro : GUIWindow
 {
 	protected override void Init()
 	{
-		LinkButtons(BindButton("ButtonStart", Close));
-	}
-
-	void Close()
-	{
-		// The interface is built a frame after the player; popping before that would show a GUI
-		// that does not exist yet.
-		if (!IsGUIReady())
-		{
-			return;
-		}
-		Destroy(gameObject);
-		Singleton<GameManager>.Instance.stateManager.PopState();
+		LinkButtons(BindButton("ButtonStart", Resume));
 	}
 }

@@ -7,21 +7,14 @@ using System.Collections;
 /// </summary>
 public class GUIWindowMainMenu : GUIWindow
 {
-	private GameObject newGameButton;
-	private GameObject continueButton;
-	private GameObject eraseButton;
-	private GameObject configButton;
-	private GameObject helpButton;
-	private GameObject quitButton;
+	// In menu order, Continue first.
+	private GameObject[] buttons;
 
 	protected override void Init()
 	{
-		newGameButton = BindButton("ButtonNewGame", NewGame);
-		continueButton = BindButton("ButtonContinue", Continue);
-		eraseButton = BindButton("ButtonErase", EraseProgress);
-		configButton = BindButton("ButtonConfig", OpenConfig);
-		helpButton = BindButton("ButtonHelp", OpenHelp);
-		quitButton = BindButton("ButtonQuit", Quit);
+		buttons = new GameObject[] { BindButton("ButtonContinue", Continue), BindButton("ButtonNewGame", NewGame),
+			BindButton("ButtonErase", EraseProgress), BindButton("ButtonConfig", OpenConfig), BindButton("ButtonHelp", OpenHelp),
+			BindButton("ButtonQuit", Quit) };
 		Refresh();
 	}
 
@@ -30,8 +23,8 @@ public class GUIWindowMainMenu : GUIWindow
 	/// </summary>
 	void Refresh()
 	{
-		NGUITools.SetActive(continueButton, Singleton<GameManager>.Instance.HasGameStarted());
-		LinkButtons(continueButton, newGameButton, eraseButton, configButton, helpButton, quitButton);
+		NGUITools.SetActive(buttons[0], Singleton<GameManager>.Instance.HasGameStarted());
+		LinkButtons(buttons);
 	}
 
 	void NewGame()
@@ -82,12 +75,6 @@ public class GUIWindowMainMenu : GUIWindow
 	{
 		Singleton<GameManager>.Instance.HardReset();
 		Refresh();
-	}
-
-	void OpenConfig()
-	{
-		// WindowConfig hides this window while it is open and shows it again when it closes.
-		Instantiate(Singleton<GameManager>.Instance.prefabs.windows.windowConfig);
 	}
 
 	void OpenHelp()

@@ -17,12 +17,10 @@ public class GUIWindowVictory : GUIWindow
 	/// </summary>
 	void NextWorld()
 	{
-		if (!IsGUIReady())
+		if (Close())
 		{
-			return;
+			Singleton<GameManager>.Instance.stateManager.PopState();
+			Singleton<GameManager>.Instance.LoadVictory();
 		}
-		Destroy(gameObject);
-		Singleton<GameManager>.Instance.stateManager.PopState();
-		Singleton<GameManager>.Instance.LoadVictory();
 	}
 }

@@ -19,7 +19,6 @@ public class LevelGenerator : Singleton<LevelGenerator>
 	public GameObject[] chunks;
 	public float levelSize = 36f;
 	public float chunkSize = 12f;
-	public GameObject groundPrefab;
 	// The hand-built tutorial level's centre, where WorldGenerator centres its graph.
 	public Vector3 tutorialLevelCenter = new Vector3(36f, 0f, 0f);
 
@@ -224,21 +223,13 @@ public class LevelGenerator : Singleton<LevelGenerator>
 		{
 			groundHolder = new GameObject(Constants.LABEL_GROUND_HOLDER);
 		}
-		GameObject ground;
-		if (groundPrefab != null)
-		{
-			ground = (GameObject)Instantiate(groundPrefab, position, groundPrefab.transform.rotation);
-		}
-		else
-		{
-			ground = new GameObject("Ground" + levelIndex);
-			ground.transform.position = position;
-			BoxCollider box = ground.AddComponent<BoxCollider>();
-			box.size = new Vector3(levelSize, 1f, levelSize);
-			box.center = new Vector3(0f, -0.5f, 0f);
-			ground.tag = Constants.TAG_GROUND;
-			ground.layer = LayerMask.NameToLayer(Constants.LAYER_GROUND);
-		}
+		GameObject ground = new GameObject("Ground" + levelIndex);
+		ground.transform.position = position;
+		BoxCollider box = ground.AddComponent<BoxCollider>();
+		box.size = new Vector3(levelSize, 1f, levelSize);
+		box.center = new Vector3(0f, -0.5f, 0f);
+		ground.tag = Constants.TAG_GROUND;
+		ground.layer = LayerMask.NameToLayer(Constants.LAYER_GROUND);
 		ground.transform.parent = groundHolder.transform;
 	}
 
@@ -267,10 +258,6 @@ public class LevelGenerator : Singleton<LevelGenerator>
 	{
 		LevelTrigger[] triggers = holder.GetComponentsInChildren<LevelTrigger>(true);
 		LevelHolder levelHolder = holder.GetComponent<LevelHolder>();
-		if (levelHolder == null)
-		{
-			levelHolder = holder.AddComponent<LevelHolder>();
-		}
 
 		LevelTrigger entranceTrigger = Furthest(triggers, center, SideVector(entrance));
 		if (entranceTrigger != null)

@@ -257,17 +257,7 @@ public class Mob : BoidController
 	{
 		deadLeader.unit.OnDeath -= LeaderDied;
 		RaiseUnit(OnUnitDied, deadLeader.unit);
-		Actor next = null;
-		float best = float.MaxValue;
-		foreach (Actor actor in Members)
-		{
-			float distance = Vector3.Distance(actor.transform.position, deadLeader.transform.position);
-			if (IsPhilosopher(actor.unit) && !actor.unit.isDestroyed() && distance < best)
-			{
-				next = actor;
-				best = distance;
-			}
-		}
+		Actor next = ClosestPotentialLeader(deadLeader.transform.position);
 		if (next == null)
 		{
 			StartCoroutine(DefeatRoutine());
@@ -275,7 +265,7 @@ public class Mob : BoidController
 		}
 		Leave(next);
 		SetLeader(next);
-		PlayFx(GamePrefabs != null && GamePrefabs.fxs != null ? GamePrefabs.fxs.unidadCambioLider : null, next.gameObject);
+		Unit.PlayEffect(Unit.Fxs == null ? null : Unit.Fxs.unidadCambioLider, next.gameObject);
 		if (OnNewTargetSet != null)
 		{
 			OnNewTargetSet(next);
@@ -328,9 +318,15 @@ public class Mob : BoidController
 		}
 	}
 
-	public override Actor GetChaseeActor() => chaseeActor;
+	public override Actor GetChaseeActor()
+	{
+		return chaseeActor;
+	}
 
-	public override GameObject GetChaseeGameObject() => chasee;
+	public override GameObject GetChaseeGameObject()
+	{
+		return chasee;
+	}
 
 	// Where the mob is heading: the target point, or the leader, or this object.
 	public Vector3 GetChaseePos()
@@ -342,7 +338,10 @@ public class Mob : BoidController
 		return chaseeActor != null ? chaseeActor.transform.position : transform.position;
 	}
 
-	public Vector3 GetLeaderPos() => chaseeActor != null ? chaseeActor.transform.position : GetChaseePos();
+	public Vector3 GetLeaderPos()
+	{
+		return chaseeActor != null ? chaseeActor.transform.position : GetChaseePos();
+	}
 
 	public Actor GetTopActor()
 	{
@@ -353,7 +352,10 @@ public class Mob : BoidController
 		return Members.Count > 0 ? members[0] : null;
 	}
 
-	public override Actor GetTopBoid() => GetTopActor();
+	public override Actor GetTopBoid()
+	{
+		return GetTopActor();
+	}
 
 	// The living leader first, then the philosophers of the mob.
 	public Actor[] GetPotentialLeaders()
@@ -363,22 +365,37 @@ public class Mob : BoidController
 		{
 			leaders.Add(chaseeActor);
 		}
-		leaders.AddRange(Members.Where(a => IsPhilosopher(a.unit)));
+		leaders.AddRange(Members.Where(a => a.unit is Philosopher || a.unit is HeroPhilosopher));
 		return leaders.ToArray();
 	}
 
 	// Morale is measured from the closest philosopher (the leader included).
 	public Vector3 GetClosestMoralCenter(Vector3 position)
 	{
-		Actor[] centers = GetPotentialLeaders();
-		if (centers.Length == 0)
-		{
-			return GetChaseePos();
-		}
-		return centers.OrderBy(a => Vector3.Distance(a.transform.position, position)).First().transform.position;
+		Actor center = ClosestPotentialLeader(position);
+		return center != null ? center.transform.position : GetChaseePos();
 	}
 
-	public GameObject GetMobHolder() => gameObject;
+	private Actor ClosestPotentialLeader(Vector3 position)
+	{
+		Actor closest = null;
+		float best = float.MaxValue;
+		foreach (Actor actor in GetPotentialLeaders())
+		{
+			float distance = Vector3.Distance(actor.transform.position, position);
+			if (!actor.unit.isDestroyed() && distance < best)
+			{
+				closest = actor;
+				best = distance;
+			}
+		}
+		return closest;
+	}
+
+	public GameObject GetMobHolder()
+	{
+		return gameObject;
+	}
 
 	public override void UpdateChasee(Actor newChaseeActor, GameObject newChaseeGameObject)
 	{
@@ -396,8 +413,6 @@ public class Mob : BoidController
 			OnNewTargetSet(newChaseeActor);
 		}
 	}
-
-	private static bool IsPhilosopher(Unit unit) => unit is Philosopher || unit is HeroPhilosopher;
 
 	#endregion
 
@@ -445,7 +460,7 @@ public class Mob : BoidController
 			return;
 		}
 		GameObject prefab = FindPrefab(original.unit.unitClass, original.unit.prefabIndex, false);
-		SpawnMember(prefab != null ? prefab : original.gameObject, Util.GetClosestFreeSpace(original.transform.position), false, false, original.unit.GetSaveInfo(), original);
+		SpawnMember(prefab != null ? prefab : original.gameObject, Util.GetClosestFreeSpace(original.transform.position), false, false, null, original);
 	}
 
 	// A decoy from a pedestrian prefab that leaves the mob after a while (Phantom).
@@ -483,9 +498,15 @@ public class Mob : BoidController
 		}
 	}
 
-	public override void SetNewBoid(Actor newBoid) => AddPedestrianToMob(newBoid, true, true);
+	public override void SetNewBoid(Actor newBoid)
+	{
+		AddPedestrianToMob(newBoid, true, true);
+	}
 
-	public override void RemoveBoid(Actor boidToRemove) => RemoveUnit(boidToRemove);
+	public override void RemoveBoid(Actor boidToRemove)
+	{
+		RemoveUnit(boidToRemove);
+	}
 
 	// The unit leaves the mob silently (a phantom's time is up); its object is the caller's.
 	public void RemoveUnit(Actor actor)
@@ -515,7 +536,10 @@ public class Mob : BoidController
 		NotifyMobCountChanged();
 	}
 
-	public override void KillSomeMobsters(int count) => KillSomeMobsters(count, UnitTypes.NoType);
+	public override void KillSomeMobsters(int count)
+	{
+		KillSomeMobsters(count, UnitTypes.NoType);
+	}
 
 	// Random non-hero mobsters die (NoType: of any class).
 	public override void KillSomeMobsters(int count, UnitTypes unitType)
@@ -711,7 +735,10 @@ public class Mob : BoidController
 		}
 	}
 
-	public override Actor[] GetAllActors() => Members.ToArray();
+	public override Actor[] GetAllActors()
+	{
+		return Members.ToArray();
+	}
 
 	public override Actor[] GetAllActorsAndLeader()
 	{
@@ -725,27 +752,60 @@ public class Mob : BoidController
 	}
 
 	// The members that are not heroes.
-	public override Actor[] GetAllRegularActors() => Members.Where(a => !(a.unit is Hero)).ToArray();
+	public override Actor[] GetAllRegularActors()
+	{
+		return Members.Where(a => !(a.unit is Hero)).ToArray();
+	}
 
-	public Actor[] GetActorsOfType(UnitTypes unitType) => Members.Where(a => a.unit.unitClass == unitType).ToArray();
+	public Actor[] GetActorsOfType(UnitTypes unitType)
+	{
+		return Members.Where(a => a.unit.unitClass == unitType).ToArray();
+	}
 
-	public int GetUnitTypeCount(UnitTypes unitType) => Members.Count(a => a.unit.unitClass == unitType);
+	public int GetUnitTypeCount(UnitTypes unitType)
+	{
+		return Members.Count(a => a.unit.unitClass == unitType);
+	}
 
-	public int GetHeroCount() => Members.Count(a => a.unit is Hero);
+	public int GetHeroCount()
+	{
+		return Members.Count(a => a.unit is Hero);
+	}
 
-	public int GetMobCount() => Members.Count + (chaseeActor != null && !chaseeActor.unit.isDestroyed() ? 1 : 0);
+	public int GetMobCount()
+	{
+		return Members.Count + (chaseeActor != null && !chaseeActor.unit.isDestroyed() ? 1 : 0);
+	}
 
-	public int GetMobLimit() => Constants.MOB_LIMIT + mobLimitExtension;
+	public int GetMobLimit()
+	{
+		return Constants.MOB_LIMIT + mobLimitExtension;
+	}
 
-	public void AdjustMobLimitExtension(int delta) => mobLimitExtension += delta;
+	public void AdjustMobLimitExtension(int delta)
+	{
+		mobLimitExtension += delta;
+	}
 
-	public float GetAttackSum() => GetAllActorsAndLeader().Sum(a => a.unit.GetAttack());
+	public float GetAttackSum()
+	{
+		return GetAllActorsAndLeader().Sum(a => a.unit.GetAttack());
+	}
 
-	public float GetDefenseSum() => GetAllActorsAndLeader().Sum(a => a.unit.GetDefense());
+	public float GetDefenseSum()
+	{
+		return GetAllActorsAndLeader().Sum(a => a.unit.GetDefense());
+	}
 
-	public float GetHPSum() => GetAllActorsAndLeader().Sum(a => (float)a.unit.GetMaxHealth());
+	public float GetHPSum()
+	{
+		return GetAllActorsAndLeader().Sum(a => (float)a.unit.GetMaxHealth());
+	}
 
-	public float GetSpeedSum() => GetAllActorsAndLeader().Sum(a => a.unit.GetSpeed());
+	public float GetSpeedSum()
+	{
+		return GetAllActorsAndLeader().Sum(a => a.unit.GetSpeed());
+	}
 
 	public void NotifyMobCountChanged()
 	{
@@ -758,17 +818,35 @@ public class Mob : BoidController
 	#region modifiers
 
 	// Heroes add a delta and take it back with the negated delta; 1 means unmodified.
-	public void SetAttackModifier(float delta) => Modify(ref attackModifier, delta);
+	public void SetAttackModifier(float delta)
+	{
+		Modify(ref attackModifier, delta);
+	}
 
-	public void SetDefenseModifier(float delta) => Modify(ref defenseModifier, delta);
+	public void SetDefenseModifier(float delta)
+	{
+		Modify(ref defenseModifier, delta);
+	}
 
-	public void SetSpeedModifier(float delta) => Modify(ref speedModifier, delta);
+	public void SetSpeedModifier(float delta)
+	{
+		Modify(ref speedModifier, delta);
+	}
 
-	public void SetMoraleModifier(float delta) => Modify(ref moraleModifier, delta);
+	public void SetMoraleModifier(float delta)
+	{
+		Modify(ref moraleModifier, delta);
+	}
 
-	public void SetMaxHealthModifier(float delta) => Modify(ref maxHealthModifier, delta);
+	public void SetMaxHealthModifier(float delta)
+	{
+		Modify(ref maxHealthModifier, delta);
+	}
 
-	public void SetThreatRadiusModifier(float delta) => Modify(ref threatRadiusModifier, delta);
+	public void SetThreatRadiusModifier(float delta)
+	{
+		Modify(ref threatRadiusModifier, delta);
+	}
 
 	private void Modify(ref float modifier, float delta)
 	{
@@ -776,17 +854,35 @@ public class Mob : BoidController
 		UpdateUnitStats();
 	}
 
-	public float GetAttackModifier() => attackModifier;
+	public float GetAttackModifier()
+	{
+		return attackModifier;
+	}
 
-	public float GetDefenseModifier() => defenseModifier;
+	public float GetDefenseModifier()
+	{
+		return defenseModifier;
+	}
 
-	public float GetSpeedModifier() => speedModifier;
+	public float GetSpeedModifier()
+	{
+		return speedModifier;
+	}
 
-	public float GetMoraleModifier() => moraleModifier;
+	public float GetMoraleModifier()
+	{
+		return moraleModifier;
+	}
 
-	public float GetMaxHealthModifier() => maxHealthModifier;
+	public float GetMaxHealthModifier()
+	{
+		return maxHealthModifier;
+	}
 
-	public float GetThreatRadiusModifier() => threatRadiusModifier;
+	public float GetThreatRadiusModifier()
+	{
+		return threatRadiusModifier;
+	}
 
 	// Brings every unit in line with its current stats and tells the listeners (GUI sums).
 	public void UpdateUnitStats()
@@ -950,13 +1046,25 @@ public class Mob : BoidController
 		}
 	}
 
-	public float GetActualDashTime() => Constants.DASH_TIME * dashTimeModifier;
+	public float GetActualDashTime()
+	{
+		return Constants.DASH_TIME * dashTimeModifier;
+	}
 
-	public void SetDashTimeModifier(float factor) => dashTimeModifier = factor;
+	public void SetDashTimeModifier(float factor)
+	{
+		dashTimeModifier = factor;
+	}
 
-	public void SetPheidippidesMode(bool on) => pheidippidesMode = on;
+	public void SetPheidippidesMode(bool on)
+	{
+		pheidippidesMode = on;
+	}
 
-	public bool GetPheidippidesMode() => pheidippidesMode;
+	public bool GetPheidippidesMode()
+	{
+		return pheidippidesMode;
+	}
 
 	// The leader's orders to every other member: "startDefend"/"stopDefend" (defend and hold
 	// still), "startAutoAttack"/"stopAutoAttack" (keep attacking the closest foe in the threat
@@ -1018,7 +1126,10 @@ public class Mob : BoidController
 
 	// Everybody cheers and hops for amount seconds; a negative amount cheers until the mob is
 	// reset or a wave starts.
-	public void PropagateCheering(float amount) => StartCoroutine(CheerRoutine(++cheerToken, amount));
+	public void PropagateCheering(float amount)
+	{
+		StartCoroutine(CheerRoutine(++cheerToken, amount));
+	}
 
 	private IEnumerator CheerRoutine(int token, float duration)
 	{
@@ -1058,7 +1169,10 @@ public class Mob : BoidController
 	}
 
 	// The wave is on: any cheering stops.
-	public void WaveStarted() => cheerToken++;
+	public void WaveStarted()
+	{
+		cheerToken++;
+	}
 
 	#endregion
 
@@ -1189,7 +1303,13 @@ public class Mob : BoidController
 
 	#region helpers
 
-	private static Prefabs GamePrefabs => Singleton<GameManager>.Instance != null ? Singleton<GameManager>.Instance.prefabs : null;
+	private static Prefabs GamePrefabs
+	{
+		get
+		{
+			return Singleton<GameManager>.Instance != null ? Singleton<GameManager>.Instance.prefabs : null;
+		}
+	}
 
 	// Only the mob being played reacts to the world (an emptied one may outlive its world).
 	private bool IsActiveMob
@@ -1210,16 +1330,11 @@ public class Mob : BoidController
 		}
 	}
 
-	private static void PlayFx(GameObject effectPrefab, GameObject target)
-	{
-		if (effectPrefab != null && Singleton<EffectsManager>.Instance != null)
-		{
-			Singleton<EffectsManager>.Instance.PlayEffect(effectPrefab, target, 0f, false);
-		}
-	}
-
 	// Listeners that were destroyed without unsubscribing (heroes of an earlier game) are skipped.
-	private static bool IsDeadTarget(System.Delegate handler) => handler.Target is Object && (Object)handler.Target == null;
+	internal static bool IsDeadTarget(System.Delegate handler)
+	{
+		return handler.Target is Object && (Object)handler.Target == null;
+	}
 
 	private static void RaiseUnit(UnitEventHandler unitEvent, Unit unit)
 	{

@@ -12,10 +12,9 @@ public class PilarRayFX : MonoBehaviour
 	public void Initialize(Vector3 target)
 	{
 		transform.LookAt(target);
-		GameManager gameManager = Singleton<GameManager>.Instance;
-		if (gameManager != null && gameManager.prefabs.fxs.ApolloRayoEntrePilares != null && Singleton<EffectsManager>.Instance != null)
+		if (Unit.Fxs != null && Unit.Fxs.ApolloRayoEntrePilares != null && Singleton<EffectsManager>.Instance != null)
 		{
-			Singleton<EffectsManager>.Instance.PlayEffect(gameManager.prefabs.fxs.ApolloRayoEntrePilares, gameObject, 0f, true);
+			Singleton<EffectsManager>.Instance.PlayEffect(Unit.Fxs.ApolloRayoEntrePilares, gameObject, 0f, true);
 		}
 	}
 }

@@ -14,10 +14,9 @@ public class Plague : MonoBehaviour
 
 	private void Start()
 	{
-		GameManager gameManager = Singleton<GameManager>.Instance;
-		if (gameManager != null && gameManager.prefabs.fxs.plague != null && Singleton<EffectsManager>.Instance != null)
+		if (Unit.Fxs != null && Unit.Fxs.plague != null && Singleton<EffectsManager>.Instance != null)
 		{
-			Singleton<EffectsManager>.Instance.PlayEffect(out plagueEffect, gameManager.prefabs.fxs.plague, gameObject, 0f, true);
+			Singleton<EffectsManager>.Instance.PlayEffect(out plagueEffect, Unit.Fxs.plague, gameObject, 0f, true);
 		}
 		StartCoroutine(PlagueRoutine());
 	}
@@ -32,11 +31,7 @@ public class Plague : MonoBehaviour
 			{
 				break;
 			}
-			GameManager gameManager = Singleton<GameManager>.Instance;
-			if (gameManager != null && gameManager.prefabs.fxs.unidadRecibeDanioPlaga != null && Singleton<EffectsManager>.Instance != null)
-			{
-				Singleton<EffectsManager>.Instance.PlayEffect(gameManager.prefabs.fxs.unidadRecibeDanioPlaga, gameObject);
-			}
+			Unit.PlayEffect(Unit.Fxs == null ? null : Unit.Fxs.unidadRecibeDanioPlaga, gameObject);
 			unit.TakeDamage(null, DAMAGE, true);
 		}
 		RemovePlagueEffect();

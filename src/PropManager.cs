@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Relays every destroyed prop (Prop.TakeDamage) to its listeners (OracleTent, PropDropTrigger).
@@ -17,18 +16,13 @@ public class PropManager : Singleton<PropManager>
 		{
 			return;
 		}
-		// Listeners that were destroyed with their scene and never unsubscribed are dropped first.
-		foreach (Delegate handler in OnPropDestroyed.GetInvocationList())
+		// Listeners that were destroyed with their scene and never unsubscribed are skipped.
+		foreach (PropEventHandler handler in OnPropDestroyed.GetInvocationList())
 		{
-			UnityEngine.Object target = handler.Target as UnityEngine.Object;
-			if (handler.Target is UnityEngine.Object && target == null)
+			if (!Mob.IsDeadTarget(handler))
 			{
-				OnPropDestroyed -= (PropEventHandler)handler;
+				handler(prop);
 			}
-		}
-		if (OnPropDestroyed != null)
-		{
-			OnPropDestroyed(prop);
 		}
 	}
 }

@@ -11,8 +11,7 @@ public class QuestManager : Singleton<QuestManager>
 {
 	public event QuestEventHandler OnQuestCompleted;
 
-	private List<Quest> queuedQuests = new List<Quest>();
-	private List<int> queuedTargets = new List<int>();
+	private List<int> queuedEnemyCounts = new List<int>();
 	private Quest currentQuest;
 	private int currentQuestTarget;
 	private bool currentQuestCompleted;
@@ -24,15 +23,9 @@ public class QuestManager : Singleton<QuestManager>
 		return currentQuest;
 	}
 
-	public bool IsCurrentQuestCompleted()
-	{
-		return currentQuestCompleted;
-	}
-
 	public void AddDefeatEnemiesQuest(int count)
 	{
-		queuedQuests.Add(new DefeatAnyEnemy(count));
-		queuedTargets.Add(count);
+		queuedEnemyCounts.Add(count);
 	}
 
 	/// <summary>
@@ -40,28 +33,22 @@ public class QuestManager : Singleton<QuestManager>
 	/// </summary>
 	public void SetCurrentQuest()
 	{
-		StartNextQuest();
+		MoveOntoNextQuest();
 	}
 
 	/// <summary>
-	/// Called when the leader enters a level (the level index has already advanced).
+	/// The next quest: a queued one, else the current level's. LevelTrigger calls it when the leader
+	/// enters a level (the level index has already advanced).
 	/// </summary>
 	public void MoveOntoNextQuest()
 	{
-		StartNextQuest();
-	}
-
-	void StartNextQuest()
-	{
 		EndCurrentQuest();
 		questLevelIndex = Singleton<GameManager>.Instance.GetCurrentLevelIndex();
-		if (queuedQuests.Count > 0)
+		if (queuedEnemyCounts.Count > 0)
 		{
-			Quest quest = queuedQuests[0];
-			int target = queuedTargets[0];
-			queuedQuests.RemoveAt(0);
-			queuedTargets.RemoveAt(0);
-			Begin(quest, target);
+			int count = queuedEnemyCounts[0];
+			queuedEnemyCounts.RemoveAt(0);
+			Begin(new DefeatAnyEnemy(count), count);
 		}
 		else if (HasGeneratedLevels())
 		{
@@ -183,7 +170,7 @@ public class QuestManager : Singleton<QuestManager>
 		// Without generated levels no entrance moves the quests on, so the next one starts now.
 		if (!HasGeneratedLevels() && quest == currentQuest && !(quest is CompleteTutorial))
 		{
-			StartNextQuest();
+			MoveOntoNextQuest();
 		}
 	}
 
@@ -298,8 +285,7 @@ public class QuestManager : Singleton<QuestManager>
 	{
 		StopAllCoroutines();
 		EndCurrentQuest();
-		queuedQuests.Clear();
-		queuedTargets.Clear();
+		queuedEnemyCounts.Clear();
 		currentQuestTarget = 0;
 		currentQuestCompleted = false;
 	}

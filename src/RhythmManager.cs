@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// The music's beat: every beatInterval of game time it strikes the next note of the pattern
@@ -29,18 +28,13 @@ public class RhythmManager : Singleton<RhythmManager>
 		{
 			return;
 		}
-		// Listeners destroyed with their scene without unsubscribing are dropped.
-		foreach (Delegate handler in OnNoteStruck.GetInvocationList())
+		// Listeners destroyed with their scene without unsubscribing are skipped.
+		foreach (RhythmEventHandler handler in OnNoteStruck.GetInvocationList())
 		{
-			UnityEngine.Object target = handler.Target as UnityEngine.Object;
-			if (handler.Target is UnityEngine.Object && target == null)
+			if (!Mob.IsDeadTarget(handler))
 			{
-				OnNoteStruck -= (RhythmEventHandler)handler;
+				handler(note);
 			}
-		}
-		if (OnNoteStruck != null)
-		{
-			OnNoteStruck(note);
 		}
 	}
 }

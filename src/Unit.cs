@@ -200,23 +200,13 @@ public class Unit : MonoBehaviour, IDestructible
 	/// </summary>
 	public void CustomClone(Unit target)
 	{
-		target.unitClass = unitClass;
-		target.prefabIndex = prefabIndex;
-		target.gender = gender;
-		target.unitName = unitName;
-		target.unitNickName = unitNickName;
-		target.unitNameSuffix = unitNameSuffix;
-		target.uselessSkillName = uselessSkillName;
-		target.uselessSkillValue = uselessSkillValue;
-		target.level = level;
-		target.experience = experience;
+		target.LoadSaveInfo(GetSaveInfo());
 		target.attackLocalModifier = attackLocalModifier;
 		target.defenseLocalModifier = defenseLocalModifier;
 		target.speedLocalModifier = speedLocalModifier;
 		target.moraleLocalModifier = moraleLocalModifier;
 		target.maxHealthLocalModifier = maxHealthLocalModifier;
 		target.musicianBonuses = new List<string>(musicianBonuses);
-		target.currentHealth = currentHealth;
 	}
 
 	/// <summary>

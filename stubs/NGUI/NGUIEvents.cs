@@ -6,17 +6,14 @@ using UnityEngine;
 // The first enabled UICamera reads the keyboard each Update while every UICamera has useKeyboard on:
 // arrows, Tab and Escape send OnKey to the selected object, Return / KeypadEnter send it OnClick
 // (JoystickButton0 too while useController is on everywhere).
-// Host calls: UICamera.Click(go), UICamera.Hover(go), UICamera.Submit(), UICamera.selectedObject = go.
 public class UICamera : MonoBehaviour
 {
-	public bool useMouse = true;
 	public bool useKeyboard = true;
 	public bool useController = true;
 
 	static readonly List<UICamera> list = new List<UICamera>();
 	static readonly KeyCode[] navKeys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.Tab, KeyCode.Escape };
 	static GameObject mSelected;
-	static GameObject mHovered;
 
 	public Camera cachedCamera
 	{
@@ -59,11 +56,6 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	public static GameObject hoveredObject
-	{
-		get { return mHovered != null ? mHovered : null; }
-	}
-
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
 		if (go != null && go.activeInHierarchy)
@@ -75,19 +67,6 @@ public class UICamera : MonoBehaviour
 	public static void Click(GameObject go)
 	{
 		Notify(go, "OnClick", null);
-	}
-
-	// Moves the hover: OnHover(false) to the old object, OnHover(true) to go (null clears it).
-	public static void Hover(GameObject go)
-	{
-		GameObject old = hoveredObject;
-		if (old == go)
-		{
-			return;
-		}
-		mHovered = go;
-		Notify(old, "OnHover", false);
-		Notify(go, "OnHover", true);
 	}
 
 	// Clicks the selected object, as the submit key does.
@@ -215,11 +194,6 @@ public class UIButtonKeys : MonoBehaviour
 
 public static class NGUITools
 {
-	public static bool GetActive(GameObject go)
-	{
-		return go != null && go.activeInHierarchy;
-	}
-
 	public static void SetActive(GameObject go, bool state)
 	{
 		if (go != null)

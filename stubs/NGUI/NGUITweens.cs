@@ -1,54 +1,18 @@
 // Stand-in for NGUI 3.x tweens (UITweener, TweenColor, TweenAlpha), written from this game's calls.
 using UnityEngine;
 
-// Moves its factor between 0 and 1 over duration seconds (unscaled time unless ignoreTimeScale is
-// off), forward or in reverse; a Once tween switches itself off at the end.
+// Moves its factor between 0 and 1 over duration seconds of unscaled time, forward or in reverse,
+// and switches itself off at the end (NGUI's Once style).
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style
-	{
-		Once,
-		Loop,
-		PingPong,
-	}
-
-	public Style style = Style.Once;
-	public float delay;
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 	float mFactor;
-	float mDelayLeft = -1f;
 	int mDirection = 1;
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { Sample(mFactor = Mathf.Clamp01(value), false); }
-	}
 
 	void Update()
 	{
-		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		if (mDelayLeft < 0f)
-		{
-			mDelayLeft = delay;
-		}
-		if (mDelayLeft > 0f)
-		{
-			mDelayLeft -= dt;
-			return;
-		}
-		mFactor += (duration > 0f ? dt / duration : 1f) * mDirection;
-		if (style == Style.Loop && mFactor > 1f)
-		{
-			mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong && (mFactor > 1f || mFactor < 0f))
-		{
-			mFactor = mFactor > 1f ? 2f - mFactor : -mFactor;
-			mDirection = -mDirection;
-		}
-		if (style == Style.Once && (mDirection > 0 ? mFactor >= 1f : mFactor <= 0f))
+		mFactor += (duration > 0f ? Time.unscaledDeltaTime / duration : 1f) * mDirection;
+		if (mDirection > 0 ? mFactor >= 1f : mFactor <= 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
@@ -66,7 +30,6 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1 : -1;
-		mDelayLeft = -1f;
 		enabled = true;
 	}
 
@@ -80,12 +43,6 @@ public abstract class UITweener : MonoBehaviour
 		Play(false);
 	}
 
-	public void ResetToBeginning()
-	{
-		mDelayLeft = -1f;
-		tweenFactor = mDirection < 0 ? 1f : 0f;
-	}
-
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
@@ -95,11 +52,9 @@ public abstract class UITweener : MonoBehaviour
 		{
 			comp = go.AddComponent<T>();
 		}
-		comp.style = Style.Once;
 		comp.duration = duration;
 		comp.mFactor = 0f;
 		comp.mDirection = 1;
-		comp.mDelayLeft = -1f;
 		comp.enabled = true;
 		return comp;
 	}

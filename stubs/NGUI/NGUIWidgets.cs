@@ -27,43 +27,13 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	[SerializeField]
-	Color mColor = Color.white;
-	[SerializeField]
-	int mWidth = 100;
-	[SerializeField]
-	int mHeight = 100;
-	[SerializeField]
-	int mDepth;
-
-	public Color color
-	{
-		get { return mColor; }
-		set { mColor = value; }
-	}
+	public Color color = Color.white;
+	public int width = 100;
 
 	public override float alpha
 	{
-		get { return mColor.a; }
-		set { mColor.a = value; }
-	}
-
-	public int width
-	{
-		get { return mWidth; }
-		set { mWidth = value; }
-	}
-
-	public int height
-	{
-		get { return mHeight; }
-		set { mHeight = value; }
-	}
-
-	public int depth
-	{
-		get { return mDepth; }
-		set { mDepth = value; }
+		get { return color.a; }
+		set { color.a = value; }
 	}
 
 	public virtual void MakePixelPerfect()
@@ -73,14 +43,7 @@ public class UIWidget : UIRect
 
 public class UILabel : UIWidget
 {
-	[SerializeField]
-	string mText = string.Empty;
-
-	public string text
-	{
-		get { return mText; }
-		set { mText = value; }
-	}
+	public string text = string.Empty;
 }
 
 public class UIAtlas : MonoBehaviour
@@ -89,22 +52,7 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-	[SerializeField]
-	UIAtlas mAtlas;
-	[SerializeField]
-	string mSpriteName;
-
-	public UIAtlas atlas
-	{
-		get { return mAtlas; }
-		set { mAtlas = value; }
-	}
-
-	public string spriteName
-	{
-		get { return mSpriteName; }
-		set { mSpriteName = value; }
-	}
+	public string spriteName;
 }
 
 public class UIPanel : UIRect
@@ -128,17 +76,10 @@ public class UIScrollView : MonoBehaviour
 {
 }
 
-// Lays out its active children in cells (row by row for Horizontal, column by column for Vertical;
-// maxPerLine 0 = one line), at Start and on the Update after repositionNow is set.
+// Lays out its active children in cells, row by row (maxPerLine 0 = one row), at Start and on the
+// Update after repositionNow is set.
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement
-	{
-		Horizontal,
-		Vertical,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -174,7 +115,7 @@ public class UIGrid : MonoBehaviour
 				continue;
 			}
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.Time, Application and scene loading), written from this game's calls.
-using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -13,7 +11,6 @@ namespace UnityEngine
 		public static float deltaTime => s_InFixed ? fixedDeltaTime : s_Delta;
 		public static float unscaledDeltaTime => s_Unscaled;
 		public static float time => (float)s_Time;
-		public static float unscaledTime => (float)s_Real;
 		public static float realtimeSinceStartup => (float)s_Real;
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -33,30 +30,14 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static string s_LevelName = "";
-		internal static int s_Level = -1;
 
 		public static string loadedLevelName => s_LevelName;
-		public static int loadedLevel => s_Level;
-		public static bool isPlaying => true;
-		public static bool isLoadingLevel => EngineLoop.s_Loads.Count > 0;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-
-		public static string persistentDataPath
-		{
-			get
-			{
-				string p = Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
-				Directory.CreateDirectory(p);
-				return p;
-			}
-		}
 
 		// Inside a frame a load happens after LateUpdate; outside one (host start-up) at once.
 		public static void LoadLevel(string name) => Queue(name, false, null);
-		public static void LoadLevel(int index) => LoadLevel(index >= 0 && index < EngineLoop.s_SceneOrder.Count ? EngineLoop.s_SceneOrder[index] : "#" + index);
 		public static void LoadLevelAdditive(string name) => Queue(name, true, null);
 		public static AsyncOperation LoadLevelAsync(string name) => Queue(name, false, new AsyncOperation());
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Queue(name, true, new AsyncOperation());
 
 		static AsyncOperation Queue(string name, bool additive, AsyncOperation op)
 		{
@@ -93,7 +74,6 @@ namespace UnityEngine
 				{
 					EngineLoop.UnloadScene();
 					s_LevelName = load.name;
-					s_Level = EngineLoop.s_SceneOrder.IndexOf(load.name);
 				}
 				try
 				{

@@ -16,22 +16,14 @@ namespace UnityEngine
 		public bool CompareTag(string tag) => m_GameObject.tag == tag;
 
 		public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-		public Component GetComponent(string type) => m_GameObject.GetComponent(type);
 		public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-		public Component[] GetComponents(Type type) => m_GameObject.GetComponents(type);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-		public Component GetComponentInChildren(Type type) => m_GameObject.GetComponentInChildren(type);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 
 		public Rigidbody rigidbody => m_GameObject.GetComponent<Rigidbody>();
 		public Collider collider => m_GameObject.GetComponent<Collider>();
 		public Renderer renderer => m_GameObject.GetComponent<Renderer>();
-		public Animation animation => m_GameObject.GetComponent<Animation>();
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => m_GameObject.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => m_GameObject.SendMessage(methodName, null, options);
 	}
 
 	public class Behaviour : Component
@@ -84,10 +76,6 @@ namespace UnityEngine
 
 		// Unity 4: stops only the coroutines that were started by this name.
 		public void StopCoroutine(string methodName) => Coroutines.Stop(this, c => c.m_Name == methodName);
-		public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, c => c.m_Routine == routine);
-		public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, c => c == routine);
 		public void StopAllCoroutines() => Coroutines.Stop(this, null);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 }

@@ -28,9 +28,6 @@ namespace UnityEngine
 		internal bool m_Done;
 
 		public bool isDone => m_Done;
-		public float progress => m_Done ? 1f : 0f;
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<Object, double>> s_Doomed = new List<KeyValuePair<Object, double>>();
 		internal static readonly Dictionary<Type, KeyValuePair<int, Object>> s_FindCache = new Dictionary<Type, KeyValuePair<int, Object>>();
 		internal static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> s_SceneOrder = new List<string>();
 		internal static readonly List<(string name, bool additive, AsyncOperation op)> s_Loads = new List<(string, bool, AsyncOperation)>();
 		static readonly Dictionary<Type, RequireComponent[]> s_Required = new Dictionary<Type, RequireComponent[]>();
 		internal static int s_Version;
@@ -26,14 +25,7 @@ namespace UnityEngine
 		public static float frameDuration = 1f / 30f;
 		public static bool quitRequested;
 
-		public static void RegisterScene(string name, Action build)
-		{
-			if (!s_Scenes.ContainsKey(name))
-			{
-				s_SceneOrder.Add(name);
-			}
-			s_Scenes[name] = build;
-		}
+		public static void RegisterScene(string name, Action build) => s_Scenes[name] = build;
 
 		public static void BeginPrefabs() => s_InPrefabs = true;
 		public static void EndPrefabs() => s_InPrefabs = false;
@@ -49,14 +41,6 @@ namespace UnityEngine
 						yield return s_Components[i];
 					}
 				}
-			}
-		}
-
-		public static void Frames(int count)
-		{
-			for (int i = 0; i < count && !quitRequested; i++)
-			{
-				Frame();
 			}
 		}
 
@@ -133,7 +117,6 @@ namespace UnityEngine
 			s_Doomed.Clear();
 			s_FindCache.Clear();
 			s_Scenes.Clear();
-			s_SceneOrder.Clear();
 			s_Loads.Clear();
 			Coroutines.s_Running.Clear();
 			s_InPrefabs = false;
@@ -146,7 +129,6 @@ namespace UnityEngine
 			PlayerPrefs.Reset();
 			Screen.Reset();
 			Application.s_LevelName = "";
-			Application.s_Level = -1;
 			Physics.ResetState();
 		}
 

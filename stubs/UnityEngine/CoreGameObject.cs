@@ -27,20 +27,11 @@ namespace UnityEngine
 			Attach(m_Transform);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
-		}
-
 		public Transform transform => m_Transform;
 		public GameObject gameObject => this;
 		public string tag { get { return m_Tag; } set { m_Tag = value ?? "Untagged"; } }
 		public int layer { get; set; }
 		public bool activeSelf => m_Active;
-		public bool CompareTag(string tag) => m_Tag == tag;
 
 		public bool activeInHierarchy
 		{
@@ -144,18 +135,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (c.GetType().Name == type)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -164,19 +143,6 @@ namespace UnityEngine
 				if (c is T t)
 				{
 					list.Add(t);
-				}
-			}
-			return list.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			var list = new List<Component>();
-			foreach (Component c in m_Components)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					list.Add(c);
 				}
 			}
 			return list.ToArray();
@@ -229,18 +195,6 @@ namespace UnityEngine
 			return list.Count > 0 ? list[0] : default;
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			foreach (Component c in GetComponentsInChildren<Component>())
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = m_Transform; t is not null; t = t.m_Parent)
@@ -283,14 +237,12 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
 			var go = new GameObject(type.ToString());
 			go.AddComponent<MeshFilter>();
 			go.AddComponent<MeshRenderer>();
-			go.AddComponent(type == PrimitiveType.Sphere ? typeof(SphereCollider) : typeof(BoxCollider));
+			go.AddComponent<SphereCollider>();
 			return go;
 		}
 
@@ -335,8 +287,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

@@ -23,13 +23,8 @@ namespace UnityEngine
 		public static bool GetButton(string buttonName) => s_Frame.Contains(Button(buttonName));
 		public static bool GetButtonDown(string buttonName) => Down(Button(buttonName));
 		public static bool GetButtonUp(string buttonName) => Up(Button(buttonName));
-		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 		public static float GetAxis(string axisName) => s_FrameAxes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 		public static Vector3 mousePosition => s_Mouse;
-		public static bool anyKey => s_Frame.Count > 0;
 		public static bool anyKeyDown
 		{
 			get
@@ -44,8 +39,6 @@ namespace UnityEngine
 				return false;
 			}
 		}
-
-		public static string inputString => "";
 
 		// Not Unity API: a key or button went up this frame (the engine's OnGUI KeyUp event).
 		internal static bool anyKeyUp => !s_Frame.IsSupersetOf(s_Prev);
@@ -99,8 +92,6 @@ namespace UnityEngine
 		sealed class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
 		static Store s_Store;
@@ -130,36 +121,8 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-		public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-
-		public static void SetInt(string key, int value)
-		{
-			DeleteKey(key);
-			Data.ints[key] = value;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			DeleteKey(key);
-			Data.floats[key] = value;
-		}
-
-		public static void SetString(string key, string value)
-		{
-			DeleteKey(key);
-			Data.strings[key] = value;
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Data.ints.Remove(key);
-			Data.floats.Remove(key);
-			Data.strings.Remove(key);
-		}
-
-		public static void DeleteAll() => s_Store = new Store();
+		public static void SetInt(string key, int value) => Data.ints[key] = value;
+		public static void DeleteKey(string key) => Data.ints.Remove(key);
 		public static void Save() => File.WriteAllText(s_Path, JsonSerializer.Serialize(Data));
 
 		internal static void Reset() => s_Store = null;

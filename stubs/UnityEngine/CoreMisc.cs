@@ -6,25 +6,13 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.Out.WriteLine("Log: " + (message ?? "Null"));
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + (message ?? "Null"));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.Out.WriteLine("Error: " + (message ?? "Null"));
-		public static void LogError(object message, Object context) => LogError(message);
 
 		public static void LogException(Exception exception)
 		{
 			string at = exception.StackTrace?.Split('\n')[0].Trim() ?? "";
 			Console.Out.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message + (at.Length > 0 ? " (" + at + ")" : ""));
-		}
-
-		public static void LogException(Exception exception, Object context) => LogException(exception);
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true)
-		{
 		}
 	}
 
@@ -70,26 +58,7 @@ namespace UnityEngine
 		public int value { get { return m_Mask; } set { m_Mask = value; } }
 		public static implicit operator int(LayerMask mask) => mask.m_Mask;
 		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? s_Names[layer] : "";
 
-		public static int NameToLayer(string layerName)
-		{
-			int i = string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
-			return i;
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0)
-				{
-					mask |= 1 << l;
-				}
-			}
-			return mask;
-		}
+		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		string m_Name = "";
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public HideFlags hideFlags { get; set; }
 		public int GetInstanceID() => m_Id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		internal static int NewId() => ++s_NextId;
@@ -39,7 +38,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => (object)o != null && !o.m_Destroyed;
 
-		public static Object Instantiate(Object original) => Cloner.Clone(original, false, default, default);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, true, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, false, default, default);
 
@@ -135,20 +133,7 @@ namespace UnityEngine
 	public enum ThreadPriority
 	{
 		Low = 0,
-		BelowNormal = 1,
-		Normal = 2,
-		High = 4
-	}
-
-	[Flags]
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		NotEditable = 8,
-		DontSave = 52,
-		HideAndDontSave = 61
+		Normal = 2
 	}
 
 	public enum Space

@@ -1,25 +1,14 @@
 // Stand-in for the Unity engine (UnityEngine.Camera), written from this game's calls: a plain perspective or orthographic projection over Screen.width x Screen.height.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags
-	{
-		Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4,
-	}
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float depth;
-		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0.0196078438f);
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		// first enabled camera tagged "MainCamera" among the live scene cameras; the last one found is
@@ -46,24 +35,6 @@ namespace UnityEngine
 
 		[Obsolete("use Camera.main")]
 		public static Camera mainCamera => main;
-
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (Camera c in FindObjectsOfType<Camera>())
-				{
-					if (c.isActiveAndEnabled)
-					{
-						list.Add(c);
-					}
-				}
-				return list.ToArray();
-			}
-		}
-
-		public static int allCamerasCount => allCameras.Length;
 
 		public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
 		public float pixelWidth => rect.width * Screen.width;
@@ -100,7 +71,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
-		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
 		public Ray ViewportPointToRay(Vector3 position)
 		{

@@ -59,11 +59,6 @@ public static class TransformExtensions
 	{
 		return c.GetComponentsInChildren<T>(true);
 	}
-
-	public static T[] GetAllComponentsInChildren<T>(this GameObject go) where T : Component
-	{
-		return go.GetComponentsInChildren<T>(true);
-	}
 }
 
 // A save file is JSON: each GameObject's name, tag, layer, active state, local transform, components
@@ -89,7 +84,7 @@ public static class LevelSerializer
 		File.WriteAllText(PathOf(file), SaveObject(root).ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
 	}
 
-	// Rebuilds the tree as live scene objects and calls back at once.
+	// Rebuilds the tree as live scene objects (through a LevelLoader, two frames later), then calls back.
 	public static void LoadObjectTreeFromFile(string file, Action<LevelLoader> onComplete)
 	{
 		string path = PathOf(file);

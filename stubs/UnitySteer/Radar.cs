@@ -12,12 +12,9 @@ public class Radar : MonoBehaviour, ITick
 	[SerializeField] private Tick _tick = new Tick(0.1f);
 	private Vehicle _vehicle;
 	private C5.ArrayList<Vehicle> _vehicles = new C5.ArrayList<Vehicle>();
-	private C5.IList<Collider> _detected = new C5.ArrayList<Collider>();
 
 	public Tick Tick { get { return _tick; } }
-	public LayerMask LayersChecked { get { return _layersChecked; } set { _layersChecked = value; } }
 	public C5.IList<Vehicle> Vehicles { get { return _vehicles; } }
-	public C5.IList<Collider> Detected { get { return _detected; } }
 
 	public Vehicle Vehicle
 	{
@@ -48,9 +45,8 @@ public class Radar : MonoBehaviour, ITick
 	/// </summary>
 	public void Refresh()
 	{
-		_detected = Detect();
 		_vehicles.Clear();
-		foreach (Collider c in _detected)
+		foreach (Collider c in Detect())
 		{
 			Vehicle v = c != null ? c.GetComponentInParent<Vehicle>() : null;
 			if (v != null && v != Vehicle && v.enabled && !_vehicles.Contains(v))

@@ -17,10 +17,6 @@ namespace UnitySteer.Helpers
 		public float TickLength;
 		[SerializeField] private float _nextTick = float.MinValue;
 
-		public Tick()
-		{
-		}
-
 		public Tick(float tickLength)
 		{
 			TickLength = tickLength;

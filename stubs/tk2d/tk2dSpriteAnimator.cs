@@ -9,8 +9,6 @@ public class tk2dSpriteAnimationFrame
 	public int spriteId;
 	public bool triggerEvent;
 	public string eventInfo = string.Empty;
-	public int eventInt;
-	public float eventFloat;
 }
 
 [Serializable]
@@ -22,8 +20,6 @@ public class tk2dSpriteAnimationClip
 		LoopSection,
 		Once,
 		PingPong,
-		RandomFrame,
-		RandomLoop,
 		Single,
 	}
 
@@ -65,7 +61,7 @@ public class tk2dSpriteAnimation : MonoBehaviour
 // Clip time runs in frames at ClipFps, on Time.deltaTime in LateUpdate. Each frame entered fires
 // AnimationEventTriggered when it has triggerEvent; a Once clip stops on its last frame and fires
 // AnimationCompleted when its time passes the end. Loop, LoopSection and PingPong never complete
-// (Random* modes loop in order); Single shows its first frame. A clip without frames times as one frame.
+// Single shows its first frame. A clip without frames times as one frame.
 public class tk2dSpriteAnimator : MonoBehaviour
 {
 	[SerializeField]
@@ -91,12 +87,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		set { library = value; }
 	}
 
-	public int DefaultClipId
-	{
-		get { return defaultClipId; }
-		set { defaultClipId = value; }
-	}
-
 	public tk2dSpriteAnimationClip DefaultClip
 	{
 		get { return GetClipById(defaultClipId); }
@@ -105,18 +95,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public tk2dSpriteAnimationClip CurrentClip
 	{
 		get { return currentClip; }
-	}
-
-	// True from Play until Stop or the end of a Once clip, paused or not.
-	public bool Playing
-	{
-		get { return playing; }
-	}
-
-	public bool Paused
-	{
-		get { return paused; }
-		set { paused = value; }
 	}
 
 	public float ClipFps
@@ -166,21 +144,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	public tk2dSpriteAnimationClip GetClipByName(string name)
 	{
 		return library != null ? library.GetClipByName(name) : null;
-	}
-
-	public bool IsPlaying(string name)
-	{
-		return playing && currentClip != null && currentClip.name == name;
-	}
-
-	public bool IsPlaying(tk2dSpriteAnimationClip clip)
-	{
-		return playing && currentClip == clip;
-	}
-
-	public void Play()
-	{
-		Play(currentClip ?? DefaultClip);
 	}
 
 	public void Play(string name)

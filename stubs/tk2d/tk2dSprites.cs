@@ -12,11 +12,6 @@ public class tk2dSpriteCollectionData : MonoBehaviour
 {
 	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
 
-	public int Count
-	{
-		get { return spriteDefinitions.Length; }
-	}
-
 	// -1 when no definition has that name.
 	public int GetSpriteIdByName(string name)
 	{
@@ -44,54 +39,21 @@ public class tk2dBaseSprite : MonoBehaviour
 {
 	[SerializeField]
 	tk2dSpriteCollectionData collection;
-	[SerializeField]
-	int _spriteId;
-	[SerializeField]
-	Color _color = Color.white;
-	[SerializeField]
-	Vector3 _scale = Vector3.one;
+	public int spriteId;
+	public Color color = Color.white;
+	public Vector3 scale = Vector3.one;
 	[SerializeField]
 	tk2dSpriteDefinition ownDefinition = new tk2dSpriteDefinition();
 
-	public tk2dSpriteCollectionData Collection
-	{
-		get { return collection; }
-		set { collection = value; }
-	}
-
-	public int spriteId
-	{
-		get { return _spriteId; }
-		set { _spriteId = value; }
-	}
-
-	public Color color
-	{
-		get { return _color; }
-		set { _color = value; }
-	}
-
-	public Vector3 scale
-	{
-		get { return _scale; }
-		set { _scale = value; }
-	}
-
 	public bool FlipX
 	{
-		get { return _scale.x < 0f; }
-		set { _scale.x = value ? -Mathf.Abs(_scale.x) : Mathf.Abs(_scale.x); }
-	}
-
-	public bool FlipY
-	{
-		get { return _scale.y < 0f; }
-		set { _scale.y = value ? -Mathf.Abs(_scale.y) : Mathf.Abs(_scale.y); }
+		get { return scale.x < 0f; }
+		set { scale.x = value ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x); }
 	}
 
 	public tk2dSpriteDefinition CurrentSprite
 	{
-		get { return collection != null && collection.IsValidSpriteId(_spriteId) ? collection.spriteDefinitions[_spriteId] : ownDefinition; }
+		get { return collection != null && collection.IsValidSpriteId(spriteId) ? collection.spriteDefinitions[spriteId] : ownDefinition; }
 	}
 
 	public int GetSpriteIdByName(string name)
@@ -99,15 +61,10 @@ public class tk2dBaseSprite : MonoBehaviour
 		return collection != null ? collection.GetSpriteIdByName(name) : -1;
 	}
 
-	public void SetSprite(int newSpriteId)
-	{
-		_spriteId = newSpriteId;
-	}
-
 	public bool SetSprite(string spriteName)
 	{
 		int id = GetSpriteIdByName(spriteName);
-		_spriteId = id;
+		spriteId = id;
 		if (id < 0)
 		{
 			ownDefinition = new tk2dSpriteDefinition { name = spriteName };
@@ -118,7 +75,7 @@ public class tk2dBaseSprite : MonoBehaviour
 	public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
 	{
 		collection = newCollection;
-		_spriteId = newSpriteId;
+		spriteId = newSpriteId;
 	}
 
 	public bool SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)
@@ -134,15 +91,7 @@ public class tk2dSprite : tk2dBaseSprite
 
 public class tk2dTextMesh : MonoBehaviour
 {
-	[SerializeField]
-	string _text = string.Empty;
-	public Color color = Color.white;
-
-	public string text
-	{
-		get { return _text; }
-		set { _text = value; }
-	}
+	public string text = string.Empty;
 
 	// Nothing to rebuild: the text is stored as set.
 	public void Commit()
