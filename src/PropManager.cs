@@ -7,11 +7,8 @@ public class PropManager : Singleton<PropManager>
 {
 	public event PropEventHandler OnPropDestroyed;
 
-	public int destroyedPropCount;
-
 	public void NotifyPropDestroyed(Prop prop)
 	{
-		destroyedPropCount++;
 		if (OnPropDestroyed == null)
 		{
 			return;

@@ -18,11 +18,6 @@ public class QuestManager : Singleton<QuestManager>
 	private int questLevelIndex;
 	private int questVersion;
 
-	public Quest GetCurrentQuest()
-	{
-		return currentQuest;
-	}
-
 	public void AddDefeatEnemiesQuest(int count)
 	{
 		queuedEnemyCounts.Add(count);

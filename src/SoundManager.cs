@@ -49,16 +49,6 @@ public class SoundManager : Singleton<SoundManager>
 		return clip;
 	}
 
-	public string GetCurrentMusic()
-	{
-		return currentMusic;
-	}
-
-	public float GetMusicVolume()
-	{
-		return musicSource.volume;
-	}
-
 	/// <summary>
 	/// The same track asked for again keeps playing; the world's music triggers call this on entry.
 	/// </summary>

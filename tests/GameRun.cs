@@ -43,6 +43,12 @@ public static class GameRun
 		get { return Singleton<GameManager>.Instance; }
 	}
 
+	/// <summary>The SoundManager's music source, the first AudioSource on it.</summary>
+	public static AudioSource Music
+	{
+		get { return SoundManager.Instance.GetComponent<AudioSource>(); }
+	}
+
 	public static string States
 	{
 		get { return "[" + string.Join(", ", GameHost.StateNames()) + "]"; }

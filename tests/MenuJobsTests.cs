@@ -75,7 +75,7 @@ public class MenuJobsTests
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(Object.FindObjectsOfType<GUIWindowIntro>());
 		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
-		Assert.Equal(Constants.MUSIC_VOLUME, SoundManager.Instance.GetMusicVolume());
+		Assert.Equal(Constants.MUSIC_VOLUME, GameRun.Music.volume);
 		GameRun.Do("hold HorizontalLeader 1 10");
 		Assert.True(GameRun.Game.GetTargetController().transform.position.x > start.x + 0.5f);
 	}

@@ -33,13 +33,13 @@ public class MiscJobsTests
 		GameRun.Do("press Pause", "frames 15");
 		Assert.Equal("[ActionPhase, Pause]", GameRun.States);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal(Constants.TONED_DOWN_MUSIC_VOLUME, SoundManager.Instance.GetMusicVolume());
+		Assert.Equal(Constants.TONED_DOWN_MUSIC_VOLUME, GameRun.Music.volume);
 		Assert.Contains("Resume", GameHost.Labels());
 
 		GameRun.Do("click ButtonResume", "frames 15");
 		Assert.Equal("[ActionPhase]", GameRun.States);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(Constants.MUSIC_VOLUME, SoundManager.Instance.GetMusicVolume());
+		Assert.Equal(Constants.MUSIC_VOLUME, GameRun.Music.volume);
 		Assert.True(Gui.IsGUIShown());
 		Assert.Empty(Object.FindObjectsOfType<GUIWindowPause>());
 	}
@@ -76,6 +76,12 @@ public class MiscJobsTests
 
 		// Three "-" cheats: below the negative area; the vignette fades in and, the mob being the leader
 		// alone (no more than heroes + 1), death mode pushes it past its target.
+		Mob mob = GameRun.Game.GetMob();
+		foreach (GameObject pedestrian in GameObject.FindGameObjectsWithTag("Pedestrian"))
+		{
+			Object.Destroy(pedestrian);
+		}
+		mob.KillSomeMobsters(mob.GetAllActors().Length);
 		GameRun.Do("type -", "type -", "type -", "frames 120");
 		Assert.Contains("Depressing Mob", GameHost.Labels());
 		Vignetting vignette = Camera.main.GetComponent<Vignetting>();
@@ -181,8 +187,8 @@ public class MiscJobsTests
 		string log = GameRun.Log.ToString();
 		Assert.Contains("[Sound] music fading out Music/BGM_Apollo_Gordon01", log);
 		Assert.Contains("[Sound] music stopped Music/BGM_Apollo_Gordon01", log);
-		Assert.Equal("Music/BGM_Apollo_Gordon01", SoundManager.Instance.GetCurrentMusic());
-		Assert.Equal(Constants.MUSIC_VOLUME, SoundManager.Instance.GetMusicVolume());
+		Assert.Equal("Music/BGM_Apollo_Gordon01", GameRun.Music.clip.name);
+		Assert.Equal(Constants.MUSIC_VOLUME, GameRun.Music.volume);
 		for (int i = 0; i < 5; i++)
 		{
 			Assert.NotNull(GameObject.Find("LevelHolder" + i));

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Events reach project scripts through SendMessage: OnClick(), OnHover(bool), OnSelect(bool), OnKey(KeyCode).
+// Events reach project scripts through SendMessage: OnClick(), OnSelect(bool), OnKey(KeyCode).
 // The first enabled UICamera reads the keyboard each Update while every UICamera has useKeyboard on:
 // arrows, Tab and Escape send OnKey to the selected object, Return / KeypadEnter send it OnClick
 // (JoystickButton0 too while useController is on everywhere).

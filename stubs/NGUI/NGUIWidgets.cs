@@ -1,5 +1,4 @@
 // Stand-in for NGUI 3.x widgets and layout (UIRect, UIWidget, UILabel, UISprite, UIPanel, UIAtlas, UIAnchor, UIGrid, UIScrollView, SpringPanel, UIButtonOffset), written from this game's calls: they store what is set.
-using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -103,12 +102,7 @@ public class UIGrid : MonoBehaviour
 	{
 		int x = 0;
 		int y = 0;
-		List<Transform> children = new List<Transform>();
-		for (int i = 0; i < transform.childCount; i++)
-		{
-			children.Add(transform.GetChild(i));
-		}
-		foreach (Transform t in children)
+		foreach (Transform t in transform)
 		{
 			if (!t.gameObject.activeSelf)
 			{

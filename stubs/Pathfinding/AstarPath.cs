@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Pathfinding;
 
-/// <summary>
-/// Holds the graphs; the last one woken is the active instance. Scans and updates run at once on the calling thread.
-/// </summary>
+// Holds the graphs; the last one woken is the active instance. Scans and updates run at once on the calling thread.
 public class AstarPath : MonoBehaviour
 {
 	private static AstarPath _active;
@@ -44,9 +42,7 @@ public class AstarPath : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Rechecks the nodes under bounds (in the XZ plane) against the colliders.
-	/// </summary>
+	// Rechecks the nodes under bounds (in the XZ plane) against the colliders.
 	public void UpdateGraphs(Bounds bounds)
 	{
 		foreach (NavGraph graph in astarData.graphs)
@@ -55,9 +51,7 @@ public class AstarPath : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Searches the graph nearest to the start point (not a Unity/A* API call of the game; used by Seeker).
-	/// </summary>
+	// Searches the graph nearest to the start point (not a Unity/A* API call of the game; used by Seeker).
 	public void FindPath(Path p, Vector3 start, Vector3 end)
 	{
 		GridGraph best = null;
@@ -81,9 +75,7 @@ public class AstarPath : MonoBehaviour
 	}
 }
 
-/// <summary>
-/// Requests paths; the callback runs before StartPath returns, after this GameObject's enabled modifiers.
-/// </summary>
+// Requests paths; the callback runs before StartPath returns, after this GameObject's enabled modifiers.
 public class Seeker : MonoBehaviour
 {
 	public Path StartPath(Vector3 start, Vector3 end, OnPathDelegate callback)
@@ -122,17 +114,13 @@ namespace Pathfinding
 
 	public class Path
 	{
-		/// <summary>
-		/// Start point, the nodes between, end point; empty on error.
-		/// </summary>
+		// Start point, the nodes between, end point; empty on error.
 		public List<Vector3> vectorPath = new List<Vector3>();
 		public bool error;
 	}
 
-	/// <summary>
-	/// Cuts the path into pieces of at most maxSegmentLength, then moves each inner point towards the
-	/// middle of its neighbours by strength, iterations times.
-	/// </summary>
+	// Cuts the path into pieces of at most maxSegmentLength, then moves each inner point towards the
+	// middle of its neighbours by strength, iterations times.
 	public class SimpleSmoothModifier : MonoBehaviour
 	{
 		public float maxSegmentLength = 2;

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.Component, Behaviour, MonoBehaviour), written from this game's calls.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

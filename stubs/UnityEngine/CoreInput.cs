@@ -122,7 +122,6 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
 		public static void SetInt(string key, int value) => Data.ints[key] = value;
-		public static void DeleteKey(string key) => Data.ints.Remove(key);
 		public static void Save() => File.WriteAllText(s_Path, JsonSerializer.Serialize(Data));
 
 		internal static void Reset() => s_Store = null;

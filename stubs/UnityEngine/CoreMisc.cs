@@ -53,11 +53,10 @@ namespace UnityEngine
 			"", "", "", "", "", "", "", ""
 		};
 
-		int m_Mask;
+		public int value;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-		public static implicit operator int(LayerMask mask) => mask.m_Mask;
-		public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
+		public static implicit operator int(LayerMask mask) => mask.value;
+		public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
 
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
 	}

@@ -135,10 +135,4 @@ namespace UnityEngine
 		Low = 0,
 		Normal = 2
 	}
-
-	public enum Space
-	{
-		World = 0,
-		Self = 1
-	}
 }

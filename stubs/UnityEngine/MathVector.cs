@@ -101,9 +101,6 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static Vector2 zero => new Vector2(0f, 0f);
-		public static Vector2 one => new Vector2(1f, 1f);
-
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
 		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
@@ -132,7 +129,6 @@ namespace UnityEngine
 			this.w = w;
 		}
 
-		public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
 		public float sqrMagnitude => x * x + y * y + z * z + w * w;
 
 		public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);

@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 		const float Skin = 0.01f;
@@ -242,16 +241,8 @@ namespace UnityEngine
 			self.GetAabb(out amin, out amax);
 			other.GetAabb(out bmin, out bmax);
 			Collision c = new Collision();
-			c.m_This = self;
 			c.m_Other = other;
-			float px = Math.Min(amax.x, bmax.x) - Math.Max(amin.x, bmin.x);
-			float py = Math.Min(amax.y, bmax.y) - Math.Max(amin.y, bmin.y);
-			float pz = Math.Min(amax.z, bmax.z) - Math.Max(amin.z, bmin.z);
-			int axis = px <= py ? (px <= pz ? 0 : 2) : (py <= pz ? 1 : 2);
-			c.m_Normal = WithAxis(Vector3.zero, axis, Axis(amin + amax, axis) >= Axis(bmin + bmax, axis) ? 1f : -1f);
 			c.m_Point = new Vector3(Mid(amin.x, amax.x, bmin.x, bmax.x), Mid(amin.y, amax.y, bmin.y, bmax.y), Mid(amin.z, amax.z, bmin.z, bmax.z));
-			Rigidbody ra = self.attachedRigidbody, rb = other.attachedRigidbody;
-			c.m_RelativeVelocity = (rb != null ? rb.velocity : Vector3.zero) - (ra != null ? ra.velocity : Vector3.zero);
 			return c;
 		}
 
@@ -344,21 +335,9 @@ namespace UnityEngine
 			return hitInfo.m_Collider != null;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, maxDistance, layerMask);
-		}
-
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
 		}
 
 		// Hits come nearest first.
@@ -432,7 +411,6 @@ namespace UnityEngine
 				Vector3 min, max;
 				c.GetAabb(out min, out max);
 				float tn = float.NegativeInfinity, tf = float.PositiveInfinity;
-				int axis = 0;
 				bool miss = false;
 				for (int k = 0; k < 3 && !miss; k++)
 				{
@@ -450,10 +428,7 @@ namespace UnityEngine
 						t2 = tmp;
 					}
 					if (t1 > tn)
-					{
 						tn = t1;
-						axis = k;
-					}
 					if (t2 < tf)
 						tf = t2;
 					miss = tn > tf;
@@ -463,7 +438,6 @@ namespace UnityEngine
 				RaycastHit h = new RaycastHit();
 				h.m_Collider = c;
 				h.m_Distance = tn;
-				h.m_Normal = WithAxis(Vector3.zero, axis, Axis(d, axis) > 0f ? -1f : 1f);
 				h.m_Point = Clamp(origin + d * tn, min, max);
 				s_Hits.Add(h);
 			}

@@ -6,27 +6,17 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		[SerializeField] float m_Mass = 1f;
-		[SerializeField] float m_Drag;
 		[SerializeField] float m_AngularDrag = 0.05f;
-		[SerializeField] bool m_UseGravity = true;
-		[SerializeField] bool m_IsKinematic;
-		[SerializeField] RigidbodyConstraints m_Constraints;
+		public float drag;
+		public bool useGravity = true;
+		public bool isKinematic;
+		public RigidbodyConstraints constraints;
 		Vector3 m_Velocity, m_AngularVelocity, m_Accel, m_DeltaV, m_AngAccel, m_DeltaW;
 
 		public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 		public Vector3 angularVelocity { get { return m_AngularVelocity; } set { m_AngularVelocity = value; } }
 		public float mass { get { return m_Mass; } set { m_Mass = value > 1e-7f ? value : 1e-7f; } }
-		public float drag { get { return m_Drag; } set { m_Drag = value; } }
-		public float angularDrag { get { return m_AngularDrag; } set { m_AngularDrag = value; } }
-		public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
-		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
-		public RigidbodyConstraints constraints { get { return m_Constraints; } set { m_Constraints = value; } }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-
-		public void MovePosition(Vector3 position)
-		{
-			transform.position = position;
-		}
 
 		public void AddForce(float x, float y, float z)
 		{
@@ -40,7 +30,6 @@ namespace UnityEngine
 				case ForceMode.Force: m_Accel += force * (1f / m_Mass); break;
 				case ForceMode.Acceleration: m_Accel += force; break;
 				case ForceMode.Impulse: m_DeltaV += force * (1f / m_Mass); break;
-				default: m_DeltaV += force; break;
 			}
 		}
 
@@ -57,7 +46,6 @@ namespace UnityEngine
 				case ForceMode.Force: m_AngAccel += torque * (1f / m_Mass); break;
 				case ForceMode.Acceleration: m_AngAccel += torque; break;
 				case ForceMode.Impulse: m_DeltaW += torque * (1f / m_Mass); break;
-				default: m_DeltaW += torque; break;
 			}
 		}
 
@@ -68,27 +56,27 @@ namespace UnityEngine
 
 		internal bool Frozen(int axis)
 		{
-			return ((int)m_Constraints & (2 << axis)) != 0;
+			return ((int)constraints & (2 << axis)) != 0;
 		}
 
 		// One fixed step: forces and gravity to velocity, Unity's linear drag, freeze masks, then the move.
 		internal void Step(float dt)
 		{
 			Vector3 zero = Vector3.zero;
-			if (m_IsKinematic)
+			if (isKinematic)
 			{
 				m_Accel = m_DeltaV = m_AngAccel = m_DeltaW = zero;
 				return;
 			}
-			Vector3 a = m_UseGravity ? m_Accel + Physics.gravity : m_Accel;
+			Vector3 a = useGravity ? m_Accel + Physics.gravity : m_Accel;
 			Vector3 v = m_Velocity + m_DeltaV + a * dt;
 			Vector3 w = m_AngularVelocity + m_DeltaW + m_AngAccel * dt;
 			m_Accel = m_DeltaV = m_AngAccel = m_DeltaW = zero;
-			float k = 1f - m_Drag * dt;
+			float k = 1f - drag * dt;
 			v = v * (k > 0f ? k : 0f);
 			k = 1f - m_AngularDrag * dt;
 			w = w * (k > 0f ? k : 0f);
-			int c = (int)m_Constraints;
+			int c = (int)constraints;
 			if ((c & 2) != 0) v.x = 0f;
 			if ((c & 4) != 0) v.y = 0f;
 			if ((c & 8) != 0) v.z = 0f;
@@ -116,11 +104,8 @@ namespace UnityEngine
 
 	public abstract class Collider : Component
 	{
-		[SerializeField] bool m_Enabled = true;
-		[SerializeField] bool m_IsTrigger;
-
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
+		public bool enabled = true;
+		public bool isTrigger;
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
 		public Bounds bounds
@@ -147,7 +132,7 @@ namespace UnityEngine
 
 		internal bool Live
 		{
-			get { return m_Enabled && this != null && gameObject.activeInHierarchy; }
+			get { return enabled && this != null && gameObject.activeInHierarchy; }
 		}
 
 		// World axis-aligned box from the transform's position, rotation and lossy scale.
@@ -177,54 +162,42 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		[SerializeField] Vector3 m_Center;
-		[SerializeField] Vector3 m_Size = Vector3.one;
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
-		internal override Vector3 LocalCenter { get { return m_Center; } }
+		internal override Vector3 LocalCenter { get { return center; } }
 
 		internal override Vector3 ScaledExtents(Vector3 s)
 		{
-			return new Vector3(Math.Abs(m_Size.x) * s.x * 0.5f, Math.Abs(m_Size.y) * s.y * 0.5f, Math.Abs(m_Size.z) * s.z * 0.5f);
+			return new Vector3(Math.Abs(size.x) * s.x * 0.5f, Math.Abs(size.y) * s.y * 0.5f, Math.Abs(size.z) * s.z * 0.5f);
 		}
 	}
 
+	// Centred on its transform (the game sets no center).
 	public class SphereCollider : Collider
 	{
-		[SerializeField] Vector3 m_Center;
-		[SerializeField] float m_Radius = 0.5f;
+		public float radius = 0.5f;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-		internal override Vector3 LocalCenter { get { return m_Center; } }
+		internal override Vector3 LocalCenter { get { return Vector3.zero; } }
 
 		internal override Vector3 ScaledExtents(Vector3 s)
 		{
-			float r = Math.Abs(m_Radius) * Math.Max(s.x, Math.Max(s.y, s.z));
+			float r = Math.Abs(radius) * Math.Max(s.x, Math.Max(s.y, s.z));
 			return new Vector3(r, r, r);
 		}
 	}
 
+	// Unity's default capsule: centred, upright (Y axis), 2 high (the game sets only the radius).
 	public class CapsuleCollider : Collider
 	{
-		[SerializeField] Vector3 m_Center;
-		[SerializeField] float m_Radius = 0.5f;
-		[SerializeField] float m_Height = 2f;
-		[SerializeField] int m_Direction = 1;
+		public float radius = 0.5f;
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public float radius { get { return m_Radius; } set { m_Radius = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
-		public int direction { get { return m_Direction; } set { m_Direction = value; } }
-		internal override Vector3 LocalCenter { get { return m_Center; } }
+		internal override Vector3 LocalCenter { get { return Vector3.zero; } }
 
 		internal override Vector3 ScaledExtents(Vector3 s)
 		{
-			float along = m_Direction == 0 ? s.x : m_Direction == 2 ? s.z : s.y;
-			float across = m_Direction == 0 ? Math.Max(s.y, s.z) : m_Direction == 2 ? Math.Max(s.x, s.y) : Math.Max(s.x, s.z);
-			float r = Math.Abs(m_Radius) * across, h = Math.Max(Math.Abs(m_Height) * along * 0.5f, r);
-			return new Vector3(m_Direction == 0 ? h : r, m_Direction == 1 ? h : r, m_Direction == 2 ? h : r);
+			float r = Math.Abs(radius) * Math.Max(s.x, s.z);
+			return new Vector3(r, Math.Max(s.y, r), r);
 		}
 	}
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		Force = 0,
 		Impulse = 1,
-		VelocityChange = 2,
 		Acceleration = 5
 	}
 
@@ -27,40 +26,30 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		internal Collider m_Collider;
-		internal Vector3 m_Point, m_Normal;
+		internal Vector3 m_Point;
 		internal float m_Distance;
 
 		public Collider collider { get { return m_Collider; } }
-		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
+		public Vector3 point { get { return m_Point; } }
+		public float distance { get { return m_Distance; } }
 	}
 
 	public struct ContactPoint
 	{
-		internal Vector3 m_Point, m_Normal;
-		internal Collider m_This, m_Other;
+		internal Vector3 m_Point;
 
 		public Vector3 point { get { return m_Point; } }
-		public Vector3 normal { get { return m_Normal; } }
-		public Collider thisCollider { get { return m_This; } }
-		public Collider otherCollider { get { return m_Other; } }
 	}
 
 	// What OnCollisionEnter/Stay/Exit receive; seen from one side of the pair.
 	public class Collision
 	{
-		internal Collider m_This, m_Other;
-		internal Vector3 m_RelativeVelocity, m_Point, m_Normal;
+		internal Collider m_Other;
+		internal Vector3 m_Point;
 		ContactPoint[] m_Contacts;
 
 		public Collider collider { get { return m_Other; } }
 		public GameObject gameObject { get { return m_Other != null ? m_Other.gameObject : null; } }
-		public Transform transform { get { return m_Other != null ? m_Other.transform : null; } }
-		public Rigidbody rigidbody { get { return m_Other != null ? m_Other.attachedRigidbody : null; } }
-		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
 
 		public ContactPoint[] contacts
 		{
@@ -70,9 +59,6 @@ namespace UnityEngine
 				{
 					ContactPoint c = new ContactPoint();
 					c.m_Point = m_Point;
-					c.m_Normal = m_Normal;
-					c.m_This = m_This;
-					c.m_Other = m_Other;
 					m_Contacts = new ContactPoint[] { c };
 				}
 				return m_Contacts;

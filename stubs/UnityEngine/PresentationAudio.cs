@@ -11,15 +11,12 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; set; }
-		public int samples { get; private set; }
-		public int frequency { get; private set; } = 44100;
 
 		// host side: a clip of the given length in seconds
 		public AudioClip(string name, float length)
 		{
 			this.name = name;
 			this.length = length;
-			samples = (int)(length * frequency);
 		}
 	}
 

@@ -5,30 +5,15 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		[SerializeField] bool m_Enabled = true;
 		[SerializeField] Material[] m_Materials = new Material[0];
 		bool[] m_Owned = new bool[0];
-		public bool castShadows = true;
-		public bool receiveShadows = true;
-		public int sortingOrder;
 
-		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-		public bool isVisible => m_Enabled && gameObject.activeInHierarchy;
+		public bool enabled = true;
 
 		public Material sharedMaterial
 		{
 			get => m_Materials.Length > 0 ? m_Materials[0] : null;
 			set => SetSlot(0, value, false);
-		}
-
-		public Material[] sharedMaterials
-		{
-			get => (Material[])m_Materials.Clone();
-			set
-			{
-				m_Materials = value == null ? new Material[0] : (Material[])value.Clone();
-				m_Owned = new bool[m_Materials.Length];
-			}
 		}
 
 		// Like Unity: the first read gives this renderer its own copy of the shared material; later reads return that copy.
@@ -57,14 +42,6 @@ namespace UnityEngine
 				}
 				return result;
 			}
-			set
-			{
-				sharedMaterials = value;
-				for (int i = 0; i < m_Owned.Length; i++)
-				{
-					m_Owned[i] = true;
-				}
-			}
 		}
 
 		Material Own(int i)
@@ -90,19 +67,6 @@ namespace UnityEngine
 			System.Array.Resize(ref m_Owned, m_Materials.Length);
 			m_Materials[i] = m;
 			m_Owned[i] = owned;
-		}
-
-		// world box of the mesh (or of a unit cube) under the transform's position and scale; rotation ignored
-		public Bounds bounds
-		{
-			get
-			{
-				MeshFilter filter = GetComponent<MeshFilter>();
-				Bounds local = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one);
-				Vector3 s = transform.lossyScale;
-				Vector3 e = Vector3.Scale(local.extents, new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), System.Math.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(local.center), e * 2f);
-			}
 		}
 	}
 
@@ -136,17 +100,10 @@ namespace UnityEngine
 
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public Vector2 mainTextureOffset { get => Get("_MainTex_ST_Offset", Vector2.zero); set => m_Props["_MainTex_ST_Offset"] = value; }
-		public Vector2 mainTextureScale { get => Get("_MainTex_ST_Scale", Vector2.one); set => m_Props["_MainTex_ST_Scale"] = value; }
 
 		T Get<T>(string key, T fallback) => m_Props.TryGetValue(key, out object v) && v is T t ? t : fallback;
-		public bool HasProperty(string propertyName) => m_Props.ContainsKey(propertyName);
 		public void SetColor(string propertyName, Color color) => m_Props[propertyName] = color;
 		public Color GetColor(string propertyName) => Get(propertyName, Color.white);
-		public void SetFloat(string propertyName, float value) => m_Props[propertyName] = value;
-		public float GetFloat(string propertyName) => Get(propertyName, 0f);
-		public void SetVector(string propertyName, Vector4 vector) => m_Props[propertyName] = vector;
-		public Vector4 GetVector(string propertyName) => Get(propertyName, Vector4.zero);
 		public void SetTexture(string propertyName, Texture texture) => m_Props[propertyName] = texture;
 		public Texture GetTexture(string propertyName) => Get<Texture>(propertyName, null);
 	}
@@ -155,8 +112,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		static readonly Dictionary<string, Shader> s_Found = new Dictionary<string, Shader>();
-
-		public bool isSupported => true;
 
 		public static Shader Find(string name)
 		{
@@ -171,38 +126,26 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		public Texture2D()
-		{
-		}
-
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
 	}
 
 	public class Mesh : Object
 	{
-		public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
 	}
 
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
 
-		public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
+		public Mesh mesh => sharedMesh;
 	}
 
 	public enum LightType
 	{
-		Spot = 0, Directional = 1, Point = 2, Area = 3,
+		Directional = 1, Point = 2,
 	}
 
 	public class Light : Behaviour
@@ -210,56 +153,28 @@ namespace UnityEngine
 		public LightType type = LightType.Point;
 		public Color color = Color.white;
 		public float intensity = 1f;
-		public float range = 10f;
-		public float spotAngle = 30f;
-		public int cullingMask = -1;
 	}
 
 	public static class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawRay(Vector3 from, Vector3 direction) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 
 	public class Font : Object
 	{
-		public Font()
-		{
-		}
-
-		public Font(string name)
-		{
-			this.name = name;
-		}
 	}
 
 	public class GUIText : Behaviour
 	{
 		Material m_Material;
 		public string text = "";
-		public Color color = Color.white;
 		public Font font;
-		public int fontSize;
-		public Vector2 pixelOffset;
 
-		public Material material
-		{
-			get => m_Material ?? (m_Material = new Material { name = "Font Material" });
-			set => m_Material = value;
-		}
+		public Material material => m_Material ?? (m_Material = new Material { name = "Font Material" });
 	}
 
 	public class TextMesh : Component
 	{
-		public string text = "";
-		public Color color = Color.white;
-		public Font font;
-		public int fontSize;
-		public float characterSize = 1f;
 	}
 }

@@ -4,18 +4,14 @@ using UnityEngine;
 
 namespace UnitySteer
 {
-	/// <summary>
-	/// outside: distance from the path's centre line minus its radius (negative = within the path); tangent: segment direction.
-	/// </summary>
+	// outside: distance from the path's centre line minus its radius (negative = within the path); tangent: segment direction.
 	public struct mapReturnStruct
 	{
 		public float outside;
 		public Vector3 tangent;
 	}
 
-	/// <summary>
-	/// Polyline pathway with a radius; distances are measured along the line from its first point.
-	/// </summary>
+	// Polyline pathway with a radius; distances are measured along the line from its first point.
 	public class Pathway
 	{
 		private Vector3[] _points;

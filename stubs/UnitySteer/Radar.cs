@@ -2,9 +2,7 @@
 using UnityEngine;
 using UnitySteer.Helpers;
 
-/// <summary>
-/// Detects colliders around its Vehicle on each tick and keeps the other Vehicles among them.
-/// </summary>
+// Detects colliders around its Vehicle on each tick and keeps the other Vehicles among them.
 public class Radar : MonoBehaviour, ITick
 {
 	[SerializeField] protected LayerMask _layersChecked = new LayerMask { value = -1 };
@@ -40,9 +38,7 @@ public class Radar : MonoBehaviour, ITick
 		}
 	}
 
-	/// <summary>
-	/// Detects now, outside the tick.
-	/// </summary>
+	// Detects now, outside the tick.
 	public void Refresh()
 	{
 		_vehicles.Clear();

@@ -8,9 +8,7 @@ namespace UnitySteer.Helpers
 		Tick Tick { get; }
 	}
 
-	/// <summary>
-	/// Throttle: ShouldTick is true at most once per TickLength seconds of game time (the first call is always true).
-	/// </summary>
+	// Throttle: ShouldTick is true at most once per TickLength seconds of game time (the first call is always true).
 	[System.Serializable]
 	public class Tick
 	{

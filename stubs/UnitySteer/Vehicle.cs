@@ -1,30 +1,21 @@
 // Stand-in for UnitySteer (Vehicle, AutonomousVehicle, with this project's GetSeekVector(Vector3, float), SetSteering, _moveDir), written from this game's calls.
 using UnityEngine;
 
-/// <summary>
-/// A steered body. Its velocity is its Rigidbody's (when one is attached and not kinematic), otherwise its own.
-/// </summary>
+// A steered body. Its velocity is its Rigidbody's (when one is attached and not kinematic), otherwise its own.
 public class Vehicle : MonoBehaviour
 {
-	[SerializeField] protected float _maxSpeed = 1;
-	[SerializeField] protected float _maxForce = 10;
-	[SerializeField] protected float _radius = 1;
-	/// <summary>
-	/// Forces and steered velocity stay in the XZ plane; the vertical velocity is left to physics.
-	/// </summary>
+	public float MaxSpeed = 1;
+	public float MaxForce = 10;
+	public float Radius = 1;
+	// Forces and steered velocity stay in the XZ plane; the vertical velocity is left to physics.
 	public bool IsPlanar = true;
-	/// <summary>
-	/// Direction of the last steered movement (unit length, zero until the vehicle has moved).
-	/// </summary>
+	// Direction of the last steered movement (unit length, zero until the vehicle has moved).
 	public Vector3 _moveDir;
 	protected Steering[] _steerings;
 	private Radar _radar;
 	private Vector3 _velocity;
 
 	public Vector3 Position { get { return transform.position; } }
-	public float Radius { get { return _radius; } set { _radius = value; } }
-	public float MaxSpeed { get { return _maxSpeed; } set { _maxSpeed = value; } }
-	public float MaxForce { get { return _maxForce; } set { _maxForce = value; } }
 
 	public float Mass
 	{
@@ -67,18 +58,14 @@ public class Vehicle : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Re-reads the Steering components on this GameObject (each Steering calls this in its Start).
-	/// </summary>
+	// Re-reads the Steering components on this GameObject (each Steering calls this in its Start).
 	public void SetSteering()
 	{
 		_steerings = GetComponents<Steering>();
 	}
 
-	/// <summary>
-	/// Force towards target: the offset to it minus the current velocity scaled by speedAdjustment
-	/// (1 = classic seek, 0 = pure offset). Planar vehicles ignore the height difference.
-	/// </summary>
+	// Force towards target: the offset to it minus the current velocity scaled by speedAdjustment
+	// (1 = classic seek, 0 = pure offset). Planar vehicles ignore the height difference.
 	public Vector3 GetSeekVector(Vector3 target, float speedAdjustment)
 	{
 		Vector3 force = (target - Position) - Velocity * speedAdjustment;
@@ -94,10 +81,8 @@ public class Vehicle : MonoBehaviour
 		return Position + Velocity * predictionTime;
 	}
 
-	/// <summary>
-	/// True when other is closer than minDistance, or within maxDistance and inside the cone
-	/// (cosMaxAngle) around this vehicle's heading.
-	/// </summary>
+	// True when other is closer than minDistance, or within maxDistance and inside the cone
+	// (cosMaxAngle) around this vehicle's heading.
 	public bool IsInNeighborhood(Vehicle other, float minDistance, float maxDistance, float cosMaxAngle)
 	{
 		if (other == null || other == this)
@@ -119,9 +104,7 @@ public class Vehicle : MonoBehaviour
 	}
 }
 
-/// <summary>
-/// Moves itself every physics step from the weighed forces of its enabled, started Steering components.
-/// </summary>
+// Moves itself every physics step from the weighed forces of its enabled, started Steering components.
 public class AutonomousVehicle : Vehicle
 {
 	protected void FixedUpdate()

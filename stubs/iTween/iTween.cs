@@ -2,12 +2,10 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// Tweens run on game time (Time.deltaTime) by an iTweenRunner added to the target. Moves, scales and shakes are
-/// applied as changes since the previous frame, so they add up with each other and with other movement.
-/// Eased tweens use iTween's default ease (easeOutExpo); shakes fade out linearly and leave no offset.
-/// Keys read: "time", "delay", "x"/"y"/"z" (ScaleTo), "amount" (ShakePosition), "from"/"to"/"onupdate" (ValueTo).
-/// </summary>
+// Tweens run on game time (Time.deltaTime) by an iTweenRunner added to the target. Moves, scales and shakes are
+// applied as changes since the previous frame, so they add up with each other and with other movement.
+// Eased tweens use iTween's default ease (easeOutExpo); shakes fade out linearly and leave no offset.
+// Keys read: "time", "delay", "x"/"y"/"z" (ScaleTo), "amount" (ShakePosition), "from"/"to"/"onupdate" (ValueTo).
 public static class iTween
 {
 	public static Hashtable Hash(params object[] args)
@@ -62,9 +60,7 @@ public static class iTween
 	}
 }
 
-/// <summary>
-/// One running tween (added by iTween; removes itself when done).
-/// </summary>
+// One running tween (added by iTween; removes itself when done).
 public class iTweenRunner : MonoBehaviour
 {
 	public enum Kind

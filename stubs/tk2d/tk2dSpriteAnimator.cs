@@ -60,14 +60,12 @@ public class tk2dSpriteAnimation : MonoBehaviour
 
 // Clip time runs in frames at ClipFps, on Time.deltaTime in LateUpdate. Each frame entered fires
 // AnimationEventTriggered when it has triggerEvent; a Once clip stops on its last frame and fires
-// AnimationCompleted when its time passes the end. Loop, LoopSection and PingPong never complete
+// AnimationCompleted when its time passes the end. Loop, LoopSection and PingPong never complete;
 // Single shows its first frame. A clip without frames times as one frame.
 public class tk2dSpriteAnimator : MonoBehaviour
 {
 	[SerializeField]
 	tk2dSpriteAnimation library;
-	[SerializeField]
-	int defaultClipId;
 	public bool playAutomatically;
 
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
@@ -87,9 +85,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		set { library = value; }
 	}
 
+	// The first clip: the game sets no default clip id.
 	public tk2dSpriteAnimationClip DefaultClip
 	{
-		get { return GetClipById(defaultClipId); }
+		get { return GetClipById(0); }
 	}
 
 	public tk2dSpriteAnimationClip CurrentClip
