@@ -7,7 +7,7 @@ using UnityEngine;
 //   Leader Up/Down/Left/Right  W / S / A / D          -> axes VerticalLeader, HorizontalLeader
 //   Mob Up/Down/Left/Right     arrow keys             -> axes VerticalMob, HorizontalMob
 //   Dash Space / JoystickButton0      ItemBomb 1      ItemShield 2      ItemHealing 3      ItemPhantomMob 4
-//   Expand E      Attack Q      Defend R      MapMode M / Tab      QuickRestart F5      FullScreen F11
+//   Expand E      Attack Q      Defend R      QuickRestart F5      FullScreen F11
 //   Pause Escape / P      B, X, Y = JoystickButton1, 2, 3 (the keyboard letters are read by GlobalStuff itself)
 // A name the host sets on the engine's Input (Input.SetButton / Input.SetAxis) counts as well.
 // While ChangeKey scans, the first key pressed on a later frame becomes the binding (Escape cancels) and
@@ -52,7 +52,6 @@ public static class cInput
 		SetKey("Expand", KeyCode.E);
 		SetKey("Attack", KeyCode.Q);
 		SetKey("Defend", KeyCode.R);
-		SetKey("MapMode", KeyCode.M, KeyCode.Tab);
 		SetKey("QuickRestart", KeyCode.F5);
 		SetKey("FullScreen", KeyCode.F11);
 		SetKey("Pause", KeyCode.Escape, KeyCode.P);
