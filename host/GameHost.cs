@@ -114,9 +114,15 @@ public static class GameHost
 		sb.AppendLine("scene: " + Application.loadedLevelName);
 		sb.AppendLine("timeScale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
 		Mob mob = Singleton<GameManager>.Instance != null ? Singleton<GameManager>.Instance.GetMob() : null;
-		if (mob != null && mob.GetChaseeActor() != null) sb.AppendLine("mob: " + mob.GetMobCount() + ", leader " + mob.GetChaseeActor().name + " at " + mob.GetLeaderPos() + " " + mob.GetChaseeActor().unit.GetCurrentState()?.GetType().Name + ", target " + mob.GetChaseePos() + ", separation " + mob.separation_Weight + ", targetWeight " + mob.targetWeight);
+		if (mob != null && mob.GetChaseeActor() != null)
+		{
+			sb.AppendLine("mob: " + mob.GetMobCount() + ", leader " + mob.GetChaseeActor().name + " at " + mob.GetLeaderPos() + " " + mob.GetChaseeActor().unit.GetCurrentState()?.GetType().Name + ", target " + mob.GetChaseePos() + ", separation " + mob.separation_Weight + ", targetWeight " + mob.targetWeight);
+		}
 		StatsManager stats = Singleton<StatsManager>.Instance;
-		if (stats != null) sb.AppendLine("stats: enemies " + stats.enemiesDefeatedCL + ", damage " + stats.totalDamageCL + ", props " + stats.propsDestroyedCL + ", buildings " + stats.buildingsDestroyedCL + ", mobsters dead " + stats.mobsterDeadCL + ", items used " + (stats.bombUseCL + stats.shieldUseCL + stats.healingUseCL + stats.phantomMobUseCL) + ", sold " + stats.unitsSoldCL);
+		if (stats != null)
+		{
+			sb.AppendLine("stats: enemies " + stats.enemiesDefeatedCL + ", damage " + stats.totalDamageCL + ", props " + stats.propsDestroyedCL + ", buildings " + stats.buildingsDestroyedCL + ", mobsters dead " + stats.mobsterDeadCL + ", items used " + (stats.bombUseCL + stats.shieldUseCL + stats.healingUseCL + stats.phantomMobUseCL) + ", sold " + stats.unitsSoldCL);
+		}
 		foreach (string text in Labels())
 		{
 			sb.AppendLine("label: " + text);
