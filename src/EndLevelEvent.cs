@@ -13,10 +13,9 @@ public class EndLevelEvent : MonoBehaviour {
 
     private IEnumerator VictoryWalk()
     {
-        // The 1.5 s pause runs before the interface is hidden, and the autowalk lasts 3 s before
-        // the victory scene loads.
+        // The 1.5 s pause runs before the autowalk, which lasts 3 s before the victory scene loads
+        // (its fade-out hides the interface).
         yield return new WaitForSeconds(1.5f);
-        Singleton<GameManager>.Instance.GetPlayerManager().myGUIManager.HideInterface();
         Singleton<GameManager>.Instance.GetCameraController().StartDeathCamera();
         Singleton<GameManager>.Instance.GetTargetController().StartAutoWalk(Vector3.right);
         yield return new WaitForSeconds(3f);

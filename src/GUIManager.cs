@@ -574,8 +574,8 @@ public class GUIManager : MonoBehaviour
 		
 		currentMobMeterState = MobMeterState.Normal;
 		
-		// Item slots 0 to 2 are cleared here, so SetItemActive must accept those indexes.
-		for (int i = 0; i < 3; i++) {
+		// Every item slot is cleared here.
+		for (int i = 0; i < playerGUIInstance.itemActive.Length; i++) {
 			SetItemActive(i, false);
 		}
 		

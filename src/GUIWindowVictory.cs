@@ -12,14 +12,14 @@ public class GUIWindowVictory : GUIWindow
 	}
 
 	/// <summary>
-	/// The state that opened the window is popped first: LoadNewWorld ends with a PopState, which
-	/// would otherwise enter Victory again and reopen this window.
+	/// The stack is set back to the action phase first: LoadNewWorld ends with a PopState, which
+	/// would otherwise enter Victory again, or the FadeOut left under it, and hide the interface.
 	/// </summary>
 	void NextWorld()
 	{
 		if (Close())
 		{
-			Singleton<GameManager>.Instance.stateManager.PopState();
+			Singleton<GameManager>.Instance.stateManager.SetState(Singleton<GameManager>.Instance.gameStates.actionPhase);
 			Singleton<GameManager>.Instance.LoadVictory();
 		}
 	}

@@ -264,7 +264,9 @@ public class GameManager : Singleton<GameManager>
 			StartCoroutine (QuickRetryGameRoutine());
 		}
 
-		if (Screen.fullScreen == true && itemHintShown == false) 
+		bool hudExists = playerManager != null && playerManager.GetGUIManager ().GetPlayerGUIInstance () != null;
+
+		if (hudExists && Screen.fullScreen == true && itemHintShown == false) 
 		{
 			//GameAnalytics:
 			GA.API.Design.NewEvent("Switch to Fullscreen");
@@ -277,7 +279,7 @@ public class GameManager : Singleton<GameManager>
 			}
 		}
 
-		if (Screen.fullScreen == false && itemHintShown == true) 
+		if (hudExists && Screen.fullScreen == false && itemHintShown == true) 
 		{
 			//GameAnalytics:
 			GA.API.Design.NewEvent("Switch out of Fullscreen");
@@ -426,6 +428,7 @@ public class GameManager : Singleton<GameManager>
 		GameObject go_players = (GameObject) Instantiate (prefabs.playerControllerPrefab);
 		
 		playerManager = go_players.GetComponent<PlayerManager> ();
+		itemHintShown = false;
 
 		// Set each component with a reference to mobs and player.
 		playerManager.Initialize (mobInstance);
@@ -645,6 +648,7 @@ public class GameManager : Singleton<GameManager>
 
 		//Creo una nueva instancia de GameObjects necesarios en la escena del mob.
 		GameObject go_00 = (GameObject) Instantiate (prefabs.boidControllerPrefab);
+		Destroy(mobInstance.gameObject);
 		mobInstance = go_00.GetComponent <Mob> ();		
 		mobInstance.Initialize ();
 		mobInstance.LoadMob(mobSaveInfo);
@@ -709,6 +713,7 @@ public class GameManager : Singleton<GameManager>
 		mobLeaderIndex = Random.Range (0, prefabs.chaseeConstructor.prefabs.Length);
 		mobClassIndex = UnitTypes.Philosopher;
 		
+		SaveMobInfo();
 		GameObject controller = GameObject.FindGameObjectWithTag("Controller");
 		Destroy(controller.transform.parent.gameObject);
 		

@@ -64,7 +64,7 @@ public class Hermes : Boss
 	//Initialize values
     void Start()
     {	
-		SetBasicStats(UnitTypes.Apollo, false);
+		SetBasicStats(UnitTypes.Hermes, false);
 		
 		areaAttackTargets = new List<IDestructible>();
 		

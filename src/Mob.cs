@@ -345,10 +345,6 @@ public class Mob : BoidController
 
 	public Actor GetTopActor()
 	{
-		if (chaseeActor != null && !chaseeActor.unit.isDestroyed())
-		{
-			return chaseeActor;
-		}
 		return Members.Count > 0 ? members[0] : null;
 	}
 

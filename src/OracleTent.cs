@@ -61,7 +61,7 @@ public class OracleTent : Building
         if(heroFound)
         {
             GameObject pedestrianHolder = GameObject.Find("PedestrianHolder");
-            GameObject prefab = (GameObject)Instantiate(Singleton<WorldGenerator>.Instance.heroConstructorDictionary[(UnitTypes)randomHeroTypeIndex]);
+            GameObject prefab = Singleton<WorldGenerator>.Instance.heroConstructorDictionary[(UnitTypes)randomHeroTypeIndex];
             GameObject newPedestrian = (GameObject)Instantiate(prefab);
             
             newPedestrian.transform.rotation = prefab.transform.rotation;

@@ -28,8 +28,8 @@ public class Snake : Hero
 	/// </summary>
 	protected override void DeactivateAbility()
 	{
-		// Passes 1 / 1.25 = 0.8, the reciprocal of the value given on activation.
-		Singleton<GameManager>.Instance.GetMob().SetThreatRadiusModifier(1f/THREAT_RADIUS_INCREMENT);
+		// Takes back what activation added.
+		Singleton<GameManager>.Instance.GetMob().SetThreatRadiusModifier(-THREAT_RADIUS_INCREMENT);
 	}
 	
 	

@@ -89,6 +89,16 @@ public class FightJobsTests
 		Assert.False(hud.itemActive[(int)itemType.Shield - 1].gameObject.activeSelf);
 		GameRun.Do("press ItemShield");
 		Assert.Equal(0, Stats.shieldUseCL);
+
+		// A phantom mob carried into a world change goes with the old mob: its slot goes off too.
+		Mob.SpawnAndAddUnit(UnitTypes.Slave, false);
+		slave = (Slave)Members(UnitTypes.Slave).Single();
+		Spawn<Item>(GamePrefabs.items.Single(c => c.itemType == itemType.PhantomMob).prefab, slave.transform.position + new Vector3(0.3f, 0f, 0f));
+		GameRun.Do("frames 5");
+		Assert.True(hud.itemActive[(int)itemType.PhantomMob - 1].gameObject.activeSelf);
+		GameRun.Do("type autowin", "frames 450");
+		Assert.Equal("WorldDelphi", Application.loadedLevelName);
+		Assert.All(hud.itemActive, slot => Assert.False(slot.gameObject.activeSelf));
 	}
 
 	[Fact]

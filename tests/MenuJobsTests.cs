@@ -111,8 +111,14 @@ public class MenuJobsTests
 		Assert.Equal(2, mob.GetUnitTypeCount(UnitTypes.Citizen));
 		Assert.Equal(leaderPrefab, GameRun.Game.GetTargetController().GetComponent<Unit>().prefabIndex);
 		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
-		// No exception on the way (but the boot's fullscreen one, J34's).
-		Assert.DoesNotContain(GameRun.Log.ToString().Split('\n'), l => l.Contains("Exception") && !l.Contains("GameManager.Update()"));
+
+		// Back to the menu and Continue again: the mob was saved on the way out.
+		mob.SpawnAndAddUnit(UnitTypes.Citizen, false);
+		GameRun.Do("press Pause", "frames 15", "click ButtonMainMenu", "frames 30", "click ButtonContinue", "frames 90");
+		Assert.Equal(4, GameRun.Game.GetMob().GetMobCount());
+		Assert.Equal(3, GameRun.Game.GetMob().GetUnitTypeCount(UnitTypes.Citizen));
+		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
+		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
 	}
 
 	[Fact]

@@ -75,13 +75,14 @@ public class MiscJobsTests
 		Assert.True(Gui.GetMobMeterValue() < before);
 
 		// Three "-" cheats: below the negative area; the vignette fades in and, the mob being the leader
-		// alone (no more than heroes + 1), death mode pushes it past its target.
+		// and a hero (no more than heroes + 1), death mode pushes it past its target.
 		Mob mob = GameRun.Game.GetMob();
 		foreach (GameObject pedestrian in GameObject.FindGameObjectsWithTag("Pedestrian"))
 		{
 			Object.Destroy(pedestrian);
 		}
 		mob.KillSomeMobsters(mob.GetAllActors().Length);
+		mob.SpawnAndAddUnit(UnitTypes.HeroAchilles, false);
 		GameRun.Do("type -", "type -", "type -", "frames 120");
 		Assert.Contains("Depressing Mob", GameHost.Labels());
 		Vignetting vignette = Camera.main.GetComponent<Vignetting>();
@@ -99,18 +100,28 @@ public class MiscJobsTests
 	[Fact]
 	public void J34_FullScreenTogglesTheItemHints()
 	{
-		Play();
-		PlayerGUI hud = Gui.GetPlayerGUIInstance();
-		// GameManager.Awake asks for a full screen: the first toggle leaves it.
-		GameRun.Do("key F11", "frames 2");
+		// At the menu there is no HUD for the hints: the toggles change the screen only.
+		GameRun.Start();
+		GameRun.Do("frames 2", "key F11", "frames 2");
 		Assert.False(Screen.fullScreen);
-		Assert.False(hud.itemHintFondo.activeSelf);
-		Assert.Contains("design event: Switch out of Fullscreen", GameRun.Log.ToString());
-
 		GameRun.Do("key F11", "frames 2");
+		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
+
+		// GameManager.Awake asks for a full screen: the first game shows the hints, the toggle hides them.
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 10");
+		PlayerGUI hud = Gui.GetPlayerGUIInstance();
 		Assert.True(Screen.fullScreen);
 		Assert.True(hud.itemHintFondo.activeSelf);
 		Assert.All(hud.itemHint, hint => Assert.True(hint.activeSelf));
+		GameRun.Do("key F11", "frames 2");
+		Assert.False(Screen.fullScreen);
+		Assert.False(hud.itemHintFondo.activeSelf);
+		Assert.All(hud.itemHint, hint => Assert.False(hint.activeSelf));
+
+		// Shown again, then a new game from the menu: its new HUD shows them too.
+		GameRun.Do("key F11", "frames 2", "press Pause", "frames 15", "click ButtonMainMenu", "frames 30");
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 10");
+		Assert.True(Gui.GetPlayerGUIInstance().itemHintFondo.activeSelf);
 	}
 
 	[Fact]
@@ -129,6 +140,11 @@ public class MiscJobsTests
 		GameRun.Do("type mute");
 		Assert.False(SoundManager.Instance.musicEnabled);
 		Assert.False(SoundManager.Instance.soundEnabled);
+
+		// The leader alone kills nobody.
+		GameRun.Do("type idkfa");
+		Assert.Contains("CHEAT ENABLED: YOU NEED AT LEAST ONE OTHER MOBSTER", GameHost.Labels());
+		Assert.Contains(Object.FindObjectsOfType<Enemy>(), e => !e.isDestroyed());
 
 		// The teaser's two pedestrians are brought to the leader and join the mob.
 		GameRun.Do("type attractall", "frames 30");

@@ -252,6 +252,14 @@ public class MobJobsTests
 		GameRun.Do("frames 5");
 		Assert.Equal(2, Mob.GetHeroCount());
 		Assert.Contains(captive, Mob.GetAllActors());
+		// Snake widens the threat radius while it is in the mob; its death takes back what it added.
+		float threat = Mob.GetThreatRadiusModifier();
+		Actor snake = Pedestrian(UnitTypes.HeroSnake, -0.3f);
+		GameRun.Do("frames 150");
+		Assert.Equal(threat + 1.25f, Mob.GetThreatRadiusModifier(), 3);
+		snake.unit.AutoDeath();
+		GameRun.Do("frames 2");
+		Assert.Equal(threat, Mob.GetThreatRadiusModifier(), 3);
 	}
 
 	[Fact]

@@ -156,10 +156,13 @@ public class WorldJobsTests
 		Assert.NotNull(Object.FindObjectOfType<GUIWindowVictory>());
 		Assert.Equal(0f, Time.timeScale);
 
-		// J28: the victory window goes on to the next world.
+		// J28: the victory window goes on to the next world, with the HUD back.
 		GameRun.Do("click ButtonContinue");
 		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
 		Assert.Equal(1f, Time.timeScale);
+		GameRun.Do("frames 30");
+		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
+		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
 	}
 
 	[Fact]
@@ -186,6 +189,33 @@ public class WorldJobsTests
 		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
 		Assert.Equal(2, GameRun.Game.GetCurrentWorldIndex());
 		Assert.Contains("Sparta 2 - 1", GameHost.Labels());
+		GameRun.Do("frames 30");
+		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
+		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
+	}
+
+	[Fact]
+	public void J27_HermesIsHisOwnQuestAndHisMirrorImagesDoNotCountAsHim()
+	{
+		ToDelphi();
+		for (int world = 2; world <= 4; world++)
+		{
+			GameRun.Do("type autowin");
+			Until(() => GameRun.States == "[ActionPhase]" && GameRun.Game.GetCurrentWorldIndex() == world && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		}
+		Assert.Equal("WorldAtlantis", Application.loadedLevelName);
+		ToArena();
+		Hermes hermes = Object.FindObjectOfType<Hermes>();
+		Assert.Equal(UnitTypes.Hermes, hermes.unitClass);
+		Assert.Contains("Defeat Hermes 0%", GameHost.Labels());
+
+		hermes.SpecialAttack(0);
+		GameRun.Do("frames 2");
+		HermesMirrorImage image = Object.FindObjectOfType<HermesMirrorImage>();
+		image.AutoDeath();
+		GameRun.Do("frames 120");
+		Assert.Equal("WorldAtlantis", Application.loadedLevelName);
+		Assert.Contains(GameHost.Labels(), l => l.StartsWith("Defeat Hermes"));
 	}
 
 	[Fact]
@@ -203,6 +233,7 @@ public class WorldJobsTests
 		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldDelphi", 600);
 		Assert.Equal(1, GameRun.Game.GetCurrentWorldIndex());
 		Assert.NotSame(mob, GameRun.Game.GetMob());
+		Assert.Single(Object.FindObjectsOfType<Mob>());
 		// Carried over (a pedestrian may still join on the way out).
 		Assert.True(GameRun.Game.GetMob().GetMobCount() >= count);
 		Assert.Contains(GameRun.Game.GetMob().GetAllActors(), a => a.unit.unitClass == UnitTypes.Fighter);
@@ -216,6 +247,8 @@ public class WorldJobsTests
 		Until(() => GameRun.States == "[Initial]", 600);
 		Assert.NotNull(Object.FindObjectOfType<GUIWindowMainMenu>());
 		Assert.Null(Object.FindObjectOfType<PlayerManager>());
+		Assert.Empty(Object.FindObjectsOfType<Mob>());
+		Assert.Empty(Object.FindObjectsOfType<TargetController>());
 		Assert.Equal(0, GameRun.Game.GetCurrentWorldIndex());
 	}
 
