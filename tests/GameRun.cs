@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>Starts the game as the host does, with its save and settings files in a fresh folder, and records what it prints.</summary>
@@ -36,6 +37,12 @@ public static class GameRun
 		{
 			GameHost.Execute(line);
 		}
+	}
+
+	/// <summary>The path of the save file GameManager writes (its SAVE_GAME_FILE) in the run's folder.</summary>
+	public static string SaveFile
+	{
+		get { return Path.Combine(Folder, (string)typeof(GameManager).GetField("SAVE_GAME_FILE", BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue()); }
 	}
 
 	public static GameManager Game

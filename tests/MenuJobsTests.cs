@@ -19,7 +19,7 @@ public class MenuJobsTests
 
 	static string Save
 	{
-		get { return File.ReadAllText(Path.Combine(GameRun.Folder, "okhlos.sav")); }
+		get { return File.ReadAllText(GameRun.SaveFile); }
 	}
 
 	static GameObject Find(string name)
@@ -99,7 +99,7 @@ public class MenuJobsTests
 		string prefs = Prefs.Replace("\"WorldIndexKey\":0", "\"WorldIndexKey\":1");
 		GameRun.Start(false, () =>
 		{
-			File.WriteAllText(Path.Combine(GameRun.Folder, "okhlos.sav"), save);
+			File.WriteAllText(GameRun.SaveFile, save);
 			File.WriteAllText(PlayerPrefs.filePath, prefs);
 		});
 		Assert.Contains("Continue", GameHost.Labels());
@@ -204,14 +204,14 @@ public class MenuJobsTests
 		Assert.True(pause.activeSelf);
 		Assert.Equal("[ActionPhase, Pause]", GameRun.States);
 
-		File.Delete(Path.Combine(GameRun.Folder, "okhlos.sav"));
+		File.Delete(GameRun.SaveFile);
 		GameRun.Do("click ButtonRestart", "frames 90");
 		Assert.Equal("[ActionPhase]", GameRun.States);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(Object.FindObjectsOfType<GUIWindowPause>());
 		Assert.Single(Object.FindObjectsOfType<Mob>());
 		Assert.Equal(0, GameRun.Game.GetCurrentWorldIndex());
-		Assert.True(File.Exists(Path.Combine(GameRun.Folder, "okhlos.sav")));
+		Assert.True(File.Exists(GameRun.SaveFile));
 		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
 	}
 }

@@ -227,7 +227,7 @@ public class WorldJobsTests
 		Until(() => GameRun.States == "[ActionPhase, Defeat]" && Object.FindObjectOfType<GUIWindowFailure>() != null, 120);
 		Assert.False(GameRun.Game.GetPlayerManager().GetVictoryState());
 		Assert.Equal(0f, Time.timeScale);
-		string save = Path.Combine(GameRun.Folder, "okhlos.sav");
+		string save = GameRun.SaveFile;
 		File.Delete(save);
 
 		GameRun.Do("click ButtonRetry");
@@ -243,7 +243,7 @@ public class WorldJobsTests
 	public void J30_QuickRestartRestartsTheFirstWorldAndRewritesTheSave()
 	{
 		ToDelphi();
-		string save = Path.Combine(GameRun.Folder, "okhlos.sav");
+		string save = GameRun.SaveFile;
 		File.Delete(save);
 		GameRun.Do("press QuickRestart");
 		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "SandboxTeaser" && GameObject.FindGameObjectWithTag("Loading") == null, 300);
