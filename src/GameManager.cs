@@ -16,6 +16,7 @@ public class Prefabs
 	public GameObject boidControllerPrefab;
 	public GameObject cameraControllerPrefab;
 	public GameObject heroCage;
+	public GameObject timer;
 
 	public Actor testBoidToSpawn;
 

@@ -309,6 +309,22 @@ public static class GlobalStuff
 
 // enums
 
+public enum UnitState
+{
+  he,
+  hot,
+  estan
+}
+
+public enum SpawnPoolState
+{
+  notActive,
+  warning,
+  active,
+  lastStand,
+  end
+}
+
 public enum CameraAnims
 {
   CameraShakeWeak,
@@ -316,6 +332,66 @@ public enum CameraAnims
   ApolloEnters,
   OracleDefeated,
   CameraNone
+}
+
+public enum SpawnAnimType
+{
+  none,
+  spin,
+  spinUpGrow,
+  spinDownShrink,
+  explode,
+  implode,
+  poofAway
+}
+
+public enum RestoreHealthType
+{
+  heroHeart,
+  heart,
+  fairyHeart,
+  medicinalHerb
+}
+
+public enum ResourceBarType
+{
+  none,
+  fury,
+  faith,
+  mana
+}
+
+public enum ResourceType
+{
+  none,
+  meat,
+  wood,
+  stone,
+  marble
+}
+
+public enum MobState
+{
+  none,
+  patrolling,
+  attackingEnemy,
+  runningToAltar,
+  runningBackWithResource,
+  runningToSpawnPool,
+  recruitingHeroes,
+  killingFromSpawnPool
+}
+
+public enum TMPSet
+{
+  fontSpacing, 
+  fontSize,
+  fontMaterial, //shader Diffuse or any other to fade 
+}
+
+public enum TMPHeroText
+{
+  mapUnitStatus,
 }
 
 public enum KeyCombo
@@ -335,3 +411,63 @@ public enum KeyCombo
   DPADRIGHT,
   DPADUP
 }
+
+public enum TextStyle
+{
+  None,
+  Header,
+  Objetives,
+  Special,
+  ButtonOn, 
+  ButtonOff, 
+  Map,
+  InfoLeft, 
+  InfoRight, 
+  TopScore,
+  Prices
+}
+
+
+
+public enum CoinType
+{
+  silver,
+  gold,
+  none
+}
+
+#region inventory
+
+public enum ArmourType
+{
+  none,
+  WoodArmour,
+}
+
+public enum WeaponType
+{
+  none,
+  Sword,
+  fBall,
+  TwoSword,
+  hBalls,
+}
+public enum ShieldType
+{
+  none,
+}
+
+public enum ModifierType
+{
+  none,
+  FireDamage,
+}
+public enum FontStyle
+{
+  PirulenRegular,
+  ArebyArab, 
+  Trajan, 
+  MeliusScriptT, 
+  CinnamonCake
+}
+#endregion inventory

@@ -20,6 +20,7 @@ public class Constructors
 	public PedestrianInfo pedestrianInfo;
 	public ItemInfo itemInfo;
     public FoliageInfo foliageInfo;
+	public PropInfo propInfo;
 };
 
 public class WorldGenerator : Singleton<WorldGenerator> 

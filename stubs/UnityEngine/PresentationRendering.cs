@@ -176,5 +176,6 @@ namespace UnityEngine
 
 	public class TextMesh : Component
 	{
+		public string text = "";
 	}
 }
