@@ -55,7 +55,7 @@ public class Hermes : Boss
 	
 	float			elapsedTime					= 0;
 	
-	public AttackEventHandler 				OnMirrorImageAttack;
+	public MirrorImageAttackEvent 				OnMirrorImageAttack;
 	public MirrorImageMoveEvent 				OnMirrorImageMove;
 	public MirrorImageImageNumUpdatedEvent 		OnMirrorImageNumUpdated;
 	

@@ -21,6 +21,8 @@ public delegate void OnCollisionEventHandler(Collision collision);
 
 public delegate void UIButtonKeyEventHandler(UIButtonKeys buttonKey);
 
+public delegate void MirrorImageAttackEvent();
+
 public delegate void MirrorImageMoveEvent(float angle);
 
 public delegate void MirrorImageImageNumUpdatedEvent(int numCopies);
