@@ -45,7 +45,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
 		worldChunks.Clear();
 		int world = Singleton<GameManager>.Instance.GetCurrentWorldIndex();
 		List<Chunk> all = new List<Chunk>();
-		foreach (GameObject prefab in chunks ?? new GameObject[0])
+		foreach (GameObject prefab in chunks)
 		{
 			Chunk chunk = prefab != null ? prefab.GetComponent<Chunk>() : null;
 			if (chunk != null)
@@ -63,7 +63,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
 		}
 
 		// The boss arena is entered from its forced side, so the level before it lies beyond that side.
-		Chunk arena = Pick(c => c.hasBoss && c.forcedEntrance != ChunkEntrance.None);
+		Chunk arena = PickArena(ChunkEntrance.None, true);
 		if (arena != null)
 		{
 			bossDir = -SideVector(arena.forcedEntrance);
@@ -127,7 +127,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
 		ChunkEntrance entrance = levelIndex > 0 ? SideOf(-lastDir) : ChunkEntrance.None;
 		ChunkEntrance exit = SideOf(nextLevelDir);
 
-		Chunk arena = isBossArena ? Pick(c => c.hasBoss && (c.forcedEntrance == ChunkEntrance.None || c.forcedEntrance == entrance)) : null;
+		Chunk arena = isBossArena ? PickArena(entrance, false) : null;
 		if (arena != null)
 		{
 			Place(arena, position, holder, levelIndex);
@@ -145,10 +145,10 @@ public class LevelGenerator : Singleton<LevelGenerator>
 					ChunkEntrance side = IsSideMiddle(x, z, n, mid, entrance) ? entrance : IsSideMiddle(x, z, n, mid, exit) ? exit : ChunkEntrance.None;
 					bool start = levelIndex == 0 && x == mid && z == mid;
 					bool hero = heroPlaced;
-					Chunk chunk = Pick(c => !c.hasBoss && c.forcedEntrance == side && c.startingChunk == start && !(hero && c.hasHero));
+					Chunk chunk = PickChunk(side, false, start, hero);
 					if (chunk == null)
 					{
-						chunk = Pick(c => !c.hasBoss && c.forcedEntrance == side && !(hero && c.hasHero));
+						chunk = PickChunk(side, true, false, hero);
 					}
 					if (chunk == null)
 					{
@@ -196,9 +196,38 @@ public class LevelGenerator : Singleton<LevelGenerator>
 		return Vector3.zero;
 	}
 
-	Chunk Pick(System.Predicate<Chunk> fits)
+	// A boss arena: with a forced entrance (forcedOnly), else entered from that side or from any.
+	Chunk PickArena(ChunkEntrance entrance, bool forcedOnly)
 	{
-		List<Chunk> candidates = worldChunks.FindAll(fits);
+		List<Chunk> candidates = new List<Chunk>();
+		foreach (Chunk chunk in worldChunks)
+		{
+			bool fits = forcedOnly ? chunk.forcedEntrance != ChunkEntrance.None : chunk.forcedEntrance == ChunkEntrance.None || chunk.forcedEntrance == entrance;
+			if (chunk.hasBoss && fits)
+			{
+				candidates.Add(chunk);
+			}
+		}
+		return Pick(candidates);
+	}
+
+	// A plain chunk with that forced side, a starting chunk or not (unless anyStart), and no hero
+	// chunk once a hero is placed.
+	Chunk PickChunk(ChunkEntrance side, bool anyStart, bool start, bool hero)
+	{
+		List<Chunk> candidates = new List<Chunk>();
+		foreach (Chunk chunk in worldChunks)
+		{
+			if (!chunk.hasBoss && chunk.forcedEntrance == side && (anyStart || chunk.startingChunk == start) && !(hero && chunk.hasHero))
+			{
+				candidates.Add(chunk);
+			}
+		}
+		return Pick(candidates);
+	}
+
+	Chunk Pick(List<Chunk> candidates)
+	{
 		return candidates.Count > 0 ? candidates[Random.Range(0, candidates.Count)] : null;
 	}
 
@@ -364,7 +393,14 @@ public class LevelGenerator : Singleton<LevelGenerator>
 	PedestrianConstructor PickPedestrian(PedestrianInfo info)
 	{
 		RarityType rarity = Rarity.GetRarityFromPercentage(Random.Range(0f, 1f));
-		List<PedestrianConstructor> candidates = new List<PedestrianConstructor>(info.pedestrians).FindAll(p => p.rarity == rarity);
+		List<PedestrianConstructor> candidates = new List<PedestrianConstructor>();
+		foreach (PedestrianConstructor pedestrian in info.pedestrians)
+		{
+			if (pedestrian.rarity == rarity)
+			{
+				candidates.Add(pedestrian);
+			}
+		}
 		if (candidates.Count == 0)
 		{
 			candidates.AddRange(info.pedestrians);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 /// <summary>
 /// The player's crowd: the leader (chasee actor) with its ChaseePrimary target point, the mobsters
@@ -365,7 +364,13 @@ public class Mob : BoidController
 		{
 			leaders.Add(chaseeActor);
 		}
-		leaders.AddRange(Members.Where(a => a.unit is Philosopher || a.unit is HeroPhilosopher));
+		foreach (Actor actor in Members)
+		{
+			if (actor.unit is Philosopher || actor.unit is HeroPhilosopher)
+			{
+				leaders.Add(actor);
+			}
+		}
 		return leaders.ToArray();
 	}
 
@@ -560,8 +565,14 @@ public class Mob : BoidController
 
 	private List<Actor> PickMobsters(int count, UnitTypes unitType)
 	{
-		List<Actor> pool = Members.Where(a => !(a.unit is Hero) && !a.unit.isDestroyed()
-			&& (unitType == UnitTypes.NoType || a.unit.unitClass == unitType)).ToList();
+		List<Actor> pool = new List<Actor>();
+		foreach (Actor actor in Members)
+		{
+			if (!(actor.unit is Hero) && !actor.unit.isDestroyed() && (unitType == UnitTypes.NoType || actor.unit.unitClass == unitType))
+			{
+				pool.Add(actor);
+			}
+		}
 		List<Actor> picked = new List<Actor>();
 		while (picked.Count < count && pool.Count > 0)
 		{
@@ -730,7 +741,13 @@ public class Mob : BoidController
 	{
 		get
 		{
-			members.RemoveAll(a => a == null);
+			for (int i = members.Count - 1; i >= 0; i--)
+			{
+				if (members[i] == null)
+				{
+					members.RemoveAt(i);
+				}
+			}
 			return members;
 		}
 	}
@@ -754,22 +771,38 @@ public class Mob : BoidController
 	// The members that are not heroes.
 	public override Actor[] GetAllRegularActors()
 	{
-		return Members.Where(a => !(a.unit is Hero)).ToArray();
+		List<Actor> regulars = new List<Actor>();
+		foreach (Actor actor in Members)
+		{
+			if (!(actor.unit is Hero))
+			{
+				regulars.Add(actor);
+			}
+		}
+		return regulars.ToArray();
 	}
 
 	public Actor[] GetActorsOfType(UnitTypes unitType)
 	{
-		return Members.Where(a => a.unit.unitClass == unitType).ToArray();
+		List<Actor> actors = new List<Actor>();
+		foreach (Actor actor in Members)
+		{
+			if (actor.unit.unitClass == unitType)
+			{
+				actors.Add(actor);
+			}
+		}
+		return actors.ToArray();
 	}
 
 	public int GetUnitTypeCount(UnitTypes unitType)
 	{
-		return Members.Count(a => a.unit.unitClass == unitType);
+		return GetActorsOfType(unitType).Length;
 	}
 
 	public int GetHeroCount()
 	{
-		return Members.Count(a => a.unit is Hero);
+		return Members.Count - GetAllRegularActors().Length;
 	}
 
 	public int GetMobCount()
@@ -789,22 +822,42 @@ public class Mob : BoidController
 
 	public float GetAttackSum()
 	{
-		return GetAllActorsAndLeader().Sum(a => a.unit.GetAttack());
+		float sum = 0f;
+		foreach (Actor actor in GetAllActorsAndLeader())
+		{
+			sum += actor.unit.GetAttack();
+		}
+		return sum;
 	}
 
 	public float GetDefenseSum()
 	{
-		return GetAllActorsAndLeader().Sum(a => a.unit.GetDefense());
+		float sum = 0f;
+		foreach (Actor actor in GetAllActorsAndLeader())
+		{
+			sum += actor.unit.GetDefense();
+		}
+		return sum;
 	}
 
 	public float GetHPSum()
 	{
-		return GetAllActorsAndLeader().Sum(a => (float)a.unit.GetMaxHealth());
+		float sum = 0f;
+		foreach (Actor actor in GetAllActorsAndLeader())
+		{
+			sum += (float)actor.unit.GetMaxHealth();
+		}
+		return sum;
 	}
 
 	public float GetSpeedSum()
 	{
-		return GetAllActorsAndLeader().Sum(a => a.unit.GetSpeed());
+		float sum = 0f;
+		foreach (Actor actor in GetAllActorsAndLeader())
+		{
+			sum += actor.unit.GetSpeed();
+		}
+		return sum;
 	}
 
 	public void NotifyMobCountChanged()
@@ -970,7 +1023,17 @@ public class Mob : BoidController
 	// Members sorted by mobOrder and placed around the leader (in a line behind it in snake mode).
 	public void ReorderMob()
 	{
-		members = Members.OrderBy(a => a.unit.mobOrder).ToList();
+		List<Actor> sorted = new List<Actor>();
+		foreach (Actor actor in Members)
+		{
+			int i = sorted.Count;
+			while (i > 0 && sorted[i - 1].unit.mobOrder > actor.unit.mobOrder)
+			{
+				i--;
+			}
+			sorted.Insert(i, actor);
+		}
+		members = sorted;
 		Vector3 center = GetLeaderPos();
 		int ring = 1;
 		int slot = 0;
@@ -1232,7 +1295,14 @@ public class Mob : BoidController
 		info.leaderClassIndex = hasLeader ? chaseeActor.unit.unitClass : (game != null ? game.mobClassIndex : UnitTypes.Philosopher);
 		info.leaderPrefabIndex = hasLeader ? chaseeActor.unit.prefabIndex : (game != null ? game.mobLeaderIndex : 0);
 		info.randomModifiedStat = randomModifiedStat;
-		info.unitList = Members.Where(a => a.GetComponent<Phantom>() == null).Select(a => a.unit.GetSaveInfo()).ToList();
+		info.unitList = new List<UnitSaveInfo>();
+		foreach (Actor actor in Members)
+		{
+			if (actor.GetComponent<Phantom>() == null)
+			{
+				info.unitList.Add(actor.unit.GetSaveInfo());
+			}
+		}
 		return info;
 	}
 
@@ -1281,14 +1351,14 @@ public class Mob : BoidController
 		PedestrianInfo pedestrians = world != null && world.constructors != null ? world.constructors.pedestrianInfo : null;
 		if (pedestrians != null)
 		{
-			foreach (PedestrianConstructor constructor in pedestrians.pedestrians ?? new PedestrianConstructor[0])
+			foreach (PedestrianConstructor constructor in pedestrians.pedestrians)
 			{
 				if (constructor.type == unitType && constructor.prefabs != null && constructor.prefabs.Length > 0)
 				{
 					return constructor.prefabs[Mathf.Clamp(prefabIndex, 0, constructor.prefabs.Length - 1)];
 				}
 			}
-			foreach (GameObject hero in pedestrians.heroes ?? new GameObject[0])
+			foreach (GameObject hero in pedestrians.heroes)
 			{
 				if (hero != null && hero.GetComponent<Unit>() != null && hero.GetComponent<Unit>().unitClass == unitType)
 				{
