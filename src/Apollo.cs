@@ -22,7 +22,7 @@ public class Apollo : Boss
 
 	public override void AttackTarget()
 	{
-		PlayEffect(Fxs == null ? null : Fxs.ApolloPisoton, gameObject);
+		PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.ApolloPisoton, gameObject);
 		DamageArea(GetAttackRadius(), 1f);
 	}
 
@@ -30,7 +30,7 @@ public class Apollo : Boss
 	{
 		if (index == 0)
 		{
-			PlayEffect(Fxs == null ? null : Fxs.ApolloAtacaEspecial, gameObject);
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.ApolloAtacaEspecial, gameObject);
 			DamageArea(BLAST_RADIUS, 2f);
 		}
 		else

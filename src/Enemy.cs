@@ -56,7 +56,7 @@ public class Enemy : Unit
 	protected virtual void TodayIDied(Actor actorToDie)
 	{
 		SetHealthBarActive(false);
-		PlayEffect(Fxs == null ? null : Fxs.enemigoMuere, gameObject);
+		PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.enemigoMuere, gameObject);
 	}
 
 	/// <summary>

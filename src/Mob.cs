@@ -264,7 +264,7 @@ public class Mob : BoidController
 		}
 		Leave(next);
 		SetLeader(next);
-		Unit.PlayEffect(Unit.Fxs == null ? null : Unit.Fxs.unidadCambioLider, next.gameObject);
+		Unit.PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadCambioLider, next.gameObject);
 		if (OnNewTargetSet != null)
 		{
 			OnNewTargetSet(next);

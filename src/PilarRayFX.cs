@@ -12,9 +12,9 @@ public class PilarRayFX : MonoBehaviour
 	public void Initialize(Vector3 target)
 	{
 		transform.LookAt(target);
-		if (Unit.Fxs != null && Unit.Fxs.ApolloRayoEntrePilares != null && Singleton<EffectsManager>.Instance != null)
+		if (Singleton<GameManager>.Instance.prefabs.fxs.ApolloRayoEntrePilares != null && Singleton<EffectsManager>.Instance != null)
 		{
-			Singleton<EffectsManager>.Instance.PlayEffect(Unit.Fxs.ApolloRayoEntrePilares, gameObject, 0f, true);
+			Singleton<EffectsManager>.Instance.PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.ApolloRayoEntrePilares, gameObject, 0f, true);
 		}
 	}
 }

@@ -14,9 +14,9 @@ public class Plague : MonoBehaviour
 
 	private void Start()
 	{
-		if (Unit.Fxs != null && Unit.Fxs.plague != null && Singleton<EffectsManager>.Instance != null)
+		if (Singleton<GameManager>.Instance.prefabs.fxs.plague != null && Singleton<EffectsManager>.Instance != null)
 		{
-			Singleton<EffectsManager>.Instance.PlayEffect(out plagueEffect, Unit.Fxs.plague, gameObject, 0f, true);
+			Singleton<EffectsManager>.Instance.PlayEffect(out plagueEffect, Singleton<GameManager>.Instance.prefabs.fxs.plague, gameObject, 0f, true);
 		}
 		StartCoroutine(PlagueRoutine());
 	}
@@ -31,7 +31,7 @@ public class Plague : MonoBehaviour
 			{
 				break;
 			}
-			Unit.PlayEffect(Unit.Fxs == null ? null : Unit.Fxs.unidadRecibeDanioPlaga, gameObject);
+			Unit.PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadRecibeDanioPlaga, gameObject);
 			unit.TakeDamage(null, DAMAGE, true);
 		}
 		RemovePlagueEffect();

@@ -290,7 +290,7 @@ public class Unit : MonoBehaviour, IDestructible
 		}
 		Deactivate();
 		gameObject.tag = "Pedestrian";
-		PlayEffect(Fxs == null ? null : Fxs.unidadDeserta, gameObject);
+		PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadDeserta, gameObject);
 		if (OnDisband != null)
 		{
 			OnDisband(myActor, true);
@@ -542,7 +542,7 @@ public class Unit : MonoBehaviour, IDestructible
 		}
 		if (isInvulnerable)
 		{
-			PlayEffect(Fxs == null ? null : Fxs.unidadGolpeDefendido, gameObject);
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpeDefendido, gameObject);
 			return AttackResult.Miss;
 		}
 		bool critical = attacker != null && attacker.lastAttackCritical;
@@ -551,7 +551,7 @@ public class Unit : MonoBehaviour, IDestructible
 		if (!pierceDefense && unitStates.defending != null && currentState == unitStates.defending)
 		{
 			damageTaken *= DEFENDING_DAMAGE_FACTOR;
-			PlayEffect(Fxs == null ? null : Fxs.unidadGolpeDefendido, gameObject);
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpeDefendido, gameObject);
 		}
 		currentHealth -= damageTaken;
 		UpdateHealthBar();
@@ -579,10 +579,11 @@ public class Unit : MonoBehaviour, IDestructible
 		{
 			PushState(unitStates.takingDamage);
 		}
-		if (Fxs != null && Singleton<EffectsManager>.Instance != null && Fxs.unidadRecibeDanio != null
-			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(Fxs.unidadRecibeDanio, gameObject))
+		GameObject damageEffect = Singleton<GameManager>.Instance.prefabs.fxs.unidadRecibeDanio;
+		if (Singleton<EffectsManager>.Instance != null && damageEffect != null
+			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(damageEffect, gameObject))
 		{
-			PlayEffect(Fxs.unidadRecibeDanio, gameObject);
+			PlayEffect(damageEffect, gameObject);
 		}
 		if (!isPlayingColorAnim && gameObject.activeInHierarchy)
 		{
@@ -601,10 +602,11 @@ public class Unit : MonoBehaviour, IDestructible
 		}
 		currentHealth = Mathf.Min(currentHealth + amount, GetMaxHealth());
 		UpdateHealthBar();
-		if (showEffect && Fxs != null && Fxs.unidadRecibeCura != null && Singleton<EffectsManager>.Instance != null
-			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(Fxs.unidadRecibeCura, gameObject))
+		GameObject healEffect = Singleton<GameManager>.Instance.prefabs.fxs.unidadRecibeCura;
+		if (showEffect && healEffect != null && Singleton<EffectsManager>.Instance != null
+			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(healEffect, gameObject))
 		{
-			PlayEffect(Fxs.unidadRecibeCura, gameObject);
+			PlayEffect(healEffect, gameObject);
 			PlayUnitHealedSound();
 		}
 	}
@@ -773,7 +775,7 @@ public class Unit : MonoBehaviour, IDestructible
 	/// </summary>
 	public void SetInvulnerabilityMode(float duration)
 	{
-		SetInvulnerableState(duration, Fxs == null ? null : Fxs.unidadEscudo);
+		SetInvulnerableState(duration, Singleton<GameManager>.Instance.prefabs.fxs.unidadEscudo);
 	}
 
 	private IEnumerator InvulnerabilityRoutine(int token, float time, GameObject fx)
@@ -784,7 +786,7 @@ public class Unit : MonoBehaviour, IDestructible
 		if (token == invulnerabilityToken)
 		{
 			isInvulnerable = false;
-			PlayEffect(Fxs == null ? null : Fxs.unidadEscudoFinaliza, gameObject);
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadEscudoFinaliza, gameObject);
 		}
 	}
 
@@ -944,7 +946,7 @@ public class Unit : MonoBehaviour, IDestructible
 		AttackResult result = myTarget.TakeDamage(this, damage, out damageTaken, false);
 		if (result == AttackResult.Miss)
 		{
-			PlayEffect(Fxs == null ? null : Fxs.unidadGolpeaFail, myTarget.GetGameObject());
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpeaFail, myTarget.GetGameObject());
 			return;
 		}
 		PlayHitEffect(myTarget.GetGameObject(), damage, isCritical);
@@ -957,7 +959,7 @@ public class Unit : MonoBehaviour, IDestructible
 
 	protected virtual void PlayHitEffect(GameObject target, float hitDamage, bool isCritical)
 	{
-		PlayEffect(Fxs == null ? null : Fxs.unidadGolpea, target);
+		PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpea, target);
 	}
 
 	private void NotifyKill(Unit killed)
@@ -1283,15 +1285,6 @@ public class Unit : MonoBehaviour, IDestructible
 
 	public virtual void PlayCheerSoundEffect()
 	{
-	}
-
-	internal static FXs Fxs
-	{
-		get
-		{
-			GameManager gameManager = Singleton<GameManager>.Instance;
-			return gameManager != null && gameManager.prefabs != null ? gameManager.prefabs.fxs : null;
-		}
 	}
 
 	/// <summary>
