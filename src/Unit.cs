@@ -15,7 +15,6 @@ public class Unit : MonoBehaviour, IDestructible
 	protected const float CRITICAL_MULTIPLIER = 2f;
 	protected const float DEFENDING_DAMAGE_FACTOR = 0.25f;
 	protected const float MORALE_DISTANCE_PENALTY = 0.05f;
-	protected const float EXPERIENCE_PER_KILL = 0.25f;
 	protected const float COLOR_ANIM_TIME = 0.15f;
 	protected const float JUMP_FORCE = 300f;
 	protected const float DRAG_SPEED_FACTOR = 10f;
@@ -201,6 +200,13 @@ public class Unit : MonoBehaviour, IDestructible
 	public void CustomClone(Unit target)
 	{
 		target.LoadSaveInfo(GetSaveInfo());
+		target.gender = gender;
+		target.currentHealth = currentHealth;
+		target.unitName = unitName;
+		target.unitNickName = unitNickName;
+		target.unitNameSuffix = unitNameSuffix;
+		target.uselessSkillName = uselessSkillName;
+		target.uselessSkillValue = uselessSkillValue;
 		target.attackLocalModifier = attackLocalModifier;
 		target.defenseLocalModifier = defenseLocalModifier;
 		target.speedLocalModifier = speedLocalModifier;
@@ -218,15 +224,6 @@ public class Unit : MonoBehaviour, IDestructible
 		info.unitClass = unitClass;
 		info.prefabIndex = prefabIndex;
 		info.mobOrder = mobOrder;
-		info.gender = gender;
-		info.currentHealth = currentHealth;
-		info.unitName = unitName;
-		info.unitNickName = unitNickName;
-		info.unitNameSuffix = unitNameSuffix;
-		info.uselessSkillName = uselessSkillName;
-		info.uselessSkillValue = uselessSkillValue;
-		info.level = level;
-		info.experience = experience;
 		return info;
 	}
 
@@ -239,18 +236,6 @@ public class Unit : MonoBehaviour, IDestructible
 		unitClass = info.unitClass;
 		prefabIndex = info.prefabIndex;
 		mobOrder = info.mobOrder;
-		gender = info.gender;
-		unitName = info.unitName;
-		unitNickName = info.unitNickName;
-		unitNameSuffix = info.unitNameSuffix;
-		uselessSkillName = info.uselessSkillName;
-		uselessSkillValue = info.uselessSkillValue;
-		level = info.level;
-		experience = info.experience;
-		if (info.currentHealth > 0f)
-		{
-			currentHealth = info.currentHealth;
-		}
 	}
 
 	#endregion
@@ -964,12 +949,6 @@ public class Unit : MonoBehaviour, IDestructible
 
 	private void NotifyKill(Unit killed)
 	{
-		experience += EXPERIENCE_PER_KILL;
-		if (experience >= 1f)
-		{
-			experience -= 1f;
-			level++;
-		}
 		if (killed != null && OnKill != null)
 		{
 			OnKill(this, killed);
