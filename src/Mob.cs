@@ -283,10 +283,6 @@ public class Mob : BoidController
 		{
 			yield break;
 		}
-		if (game.GetPlayerManager() != null)
-		{
-			game.GetPlayerManager().SetVictoryState(false);
-		}
 		if (game.stateManager.GetCurrentState() != game.gameStates.defeat)
 		{
 			game.stateManager.PushState(game.gameStates.defeat);

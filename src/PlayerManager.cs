@@ -76,14 +76,6 @@ public class PlayerManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Set before pushing the Defeat state, which then shows the victory or the failure window.
-	/// </summary>
-	public void SetVictoryState(bool victory)
-	{
-		this.victory = victory;
-	}
-
-	/// <summary>
 	/// A new world or a new game: starting speeds, no outcome, and a fresh mob meter.
 	/// </summary>
 	public void Reset()
