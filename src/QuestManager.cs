@@ -120,7 +120,6 @@ public class QuestManager : Singleton<QuestManager>
 		currentQuestCompleted = false;
 		quest.OnQuestCompleted += HandleQuestCompleted;
 		quest.Activate();
-		Debug.Log("[Quest] " + quest.GetDescription());
 		// The boss level shows the boss's life meter (GUIManager keeps it shown there once displayed).
 		if (quest is DefeatBoss && Singleton<GameManager>.Instance.GetPlayerManager() != null)
 		{
@@ -151,7 +150,6 @@ public class QuestManager : Singleton<QuestManager>
 			return;
 		}
 		currentQuestCompleted = true;
-		Debug.Log("[Quest] completed: " + quest.GetDescription());
 		OpenExit(questLevelIndex);
 		// The boss defeated ends the world: the victory walk, then the next world.
 		if (quest is DefeatBoss)

@@ -4,16 +4,15 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Plays music and sounds by their event path ("Music/BGM_Sparta", "Crowd/sfx_crowd_dash", ...).
-/// It keeps the music and mute state; playback goes to AudioSources on this object, and every play
-/// is written to the log.
+/// It keeps the music and mute state; playback goes to AudioSources on this object.
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
 	public float fadeOutTime = 2f;
 	public float clipLength = 1f;
 
-	public bool musicEnabled = true;
-	public bool soundEnabled = true;
+	private bool musicEnabled = true;
+	private bool soundEnabled = true;
 
 	private string currentMusic;
 	private string loopedSound;
@@ -65,7 +64,6 @@ public class SoundManager : Singleton<SoundManager>
 		if (musicEnabled)
 		{
 			musicSource.Play();
-			Debug.Log("[Sound] music " + path);
 		}
 	}
 
@@ -73,10 +71,6 @@ public class SoundManager : Singleton<SoundManager>
 	{
 		StopAllCoroutines();
 		musicSource.Stop();
-		if (currentMusic != null)
-		{
-			Debug.Log("[Sound] music stopped " + currentMusic);
-		}
 		currentMusic = null;
 	}
 
@@ -94,7 +88,6 @@ public class SoundManager : Singleton<SoundManager>
 
 	IEnumerator FadeOut()
 	{
-		Debug.Log("[Sound] music fading out " + currentMusic);
 		float startVolume = musicSource.volume;
 		for (float t = 0f; t < fadeOutTime; t += Time.unscaledDeltaTime)
 		{
@@ -136,7 +129,6 @@ public class SoundManager : Singleton<SoundManager>
 			return;
 		}
 		soundSource.PlayOneShot(GetClip(path));
-		Debug.Log("[Sound] " + path + (source != null ? " at " + source.name : ""));
 	}
 
 	/// <summary>
@@ -151,15 +143,10 @@ public class SoundManager : Singleton<SoundManager>
 		}
 		loopSource.clip = GetClip(path);
 		loopSource.Play();
-		Debug.Log("[Sound] loop " + path + (source != null ? " at " + source.name : ""));
 	}
 
 	public void StopLoopedSound()
 	{
-		if (loopedSound != null)
-		{
-			Debug.Log("[Sound] loop stopped " + loopedSound);
-		}
 		loopSource.Stop();
 		loopedSound = null;
 	}
@@ -168,13 +155,11 @@ public class SoundManager : Singleton<SoundManager>
 	{
 		musicEnabled = false;
 		musicSource.Stop();
-		Debug.Log("[Sound] music disabled");
 	}
 
 	public void DisableSound()
 	{
 		soundEnabled = false;
 		loopSource.Stop();
-		Debug.Log("[Sound] sound disabled");
 	}
 }

@@ -54,7 +54,8 @@ public class MiscJobsTests
 		Assert.Empty(Object.FindObjectsOfType<Mob>());
 		Assert.Empty(Object.FindObjectsOfType<PlayerManager>());
 		Assert.Empty(Object.FindObjectsOfType<CameraController>());
-		Assert.Contains("[Sound] music stopped Music/BGM_Apollo_Gordon01", GameRun.Log.ToString());
+		Assert.Equal("Music/BGM_Apollo_Gordon01", GameRun.Music.clip.name);
+		Assert.False(GameRun.Music.isPlaying);
 	}
 
 	// New game, then the "autowin" cheat: victory, and world 1 (Delphi) is loaded and generated.
@@ -127,8 +128,8 @@ public class MiscJobsTests
 		Assert.Equal(meter + 0.1f, Gui.GetMobMeterValue(), 3);
 
 		GameRun.Do("type mute");
-		Assert.False(SoundManager.Instance.musicEnabled);
-		Assert.False(SoundManager.Instance.soundEnabled);
+		Assert.False(GameRun.Music.isPlaying);
+		int muted = GameRun.Log.ToString().Length;
 
 		// The teaser's two pedestrians are brought to the leader and join the mob.
 		GameRun.Do("type attractall", "frames 30");
@@ -137,7 +138,9 @@ public class MiscJobsTests
 
 		GameRun.Do("type idkfa", "frames 5");
 		Assert.DoesNotContain(Object.FindObjectsOfType<Enemy>(), e => !e.isDestroyed());
-		Assert.Contains("[Quest] completed: Defeat 1 enemy", GameRun.Log.ToString());
+		Assert.Contains(new CompleteTutorial().GetDescription(), GameHost.Labels());
+		// Muted, the AudioSources play nothing.
+		Assert.DoesNotContain("Audio:", GameRun.Log.ToString().Substring(muted));
 
 		// The notices go after two seconds.
 		GameRun.Do("frames 70");
@@ -158,7 +161,8 @@ public class MiscJobsTests
 	public void J36_TutorialAreasOnTheWayToTheLevel()
 	{
 		Play();
-		Assert.Contains("[Sound] music Music/BGM_Apollo_Gordon01", GameRun.Log.ToString());
+		Assert.Equal("Music/BGM_Apollo_Gordon01", GameRun.Music.clip.name);
+		Assert.True(GameRun.Music.isPlaying);
 		Assert.Equal(new Vector3(36f, 40f, 0f), GameRun.Game.GetCameraController().myMinimapCamera.transform.position);
 		Assert.Contains("Tutorial 0 - 1", GameHost.Labels());
 		Vector3 camera = Camera.main.transform.position;
@@ -183,10 +187,16 @@ public class MiscJobsTests
 	[Fact]
 	public void J37_J38_J39_NextWorldIsGeneratedFromChunksAndPlaysItsMusic()
 	{
-		PlayWorldOne();
-		string log = GameRun.Log.ToString();
-		Assert.Contains("[Sound] music fading out Music/BGM_Apollo_Gordon01", log);
-		Assert.Contains("[Sound] music stopped Music/BGM_Apollo_Gordon01", log);
+		// The teaser's music fades out on the victory and stops before the next world starts its own.
+		Play();
+		GameRun.Do("type autowin", "frames 30");
+		Assert.True(GameRun.Music.isPlaying && GameRun.Music.volume < Constants.MUSIC_VOLUME);
+		GameRun.Do("frames 60");
+		Assert.False(GameRun.Music.isPlaying);
+		GameRun.Do("frames 240");
+		Assert.Equal("WorldDelphi", Application.loadedLevelName);
+		Assert.Equal("[ActionPhase]", GameRun.States);
+		Assert.True(GameRun.Music.isPlaying);
 		Assert.Equal("Music/BGM_Apollo_Gordon01", GameRun.Music.clip.name);
 		Assert.Equal(Constants.MUSIC_VOLUME, GameRun.Music.volume);
 		for (int i = 0; i < 5; i++)

@@ -101,7 +101,7 @@ public class MobJobsTests
 		Assert.Equal(speed * 4f, Controller.GetSpeed(), 3);
 		Assert.Equal(memberSpeed * 4f, member.GetComponent<Vehicle>().MaxSpeed, 3);
 		Assert.NotEqual(speedLabel, Hud.speedStat.text);
-		Assert.Contains("Crowd/sfx_crowd_dash", GameRun.Log.ToString());
+		Assert.Contains("Audio: Crowd/sfx_crowd_dash", GameRun.Log.ToString());
 		// Constants.DASH_TIME 0.5 s = 15 frames; still running, so the cooldown bar shows.
 		GameRun.Do("frames 15");
 		Input.SetAxis("HorizontalLeader", 0f);
@@ -180,7 +180,7 @@ public class MobJobsTests
 		// Frozen: not walked (a mobster's push may nudge it).
 		Assert.True(Leader.transform.position.x - start.x < 0.15f, start + " -> " + Leader.transform.position);
 		Assert.Contains("defenseText", GameHost.Labels());
-		Assert.Contains("Crowd/sfx_crowd_block", GameRun.Log.ToString());
+		Assert.Contains("Audio: Crowd/sfx_crowd_block", GameRun.Log.ToString());
 		Input.SetButton("Defend", false);
 		GameRun.Do("frames 10");
 		Input.SetAxis("HorizontalLeader", 0f);
@@ -218,7 +218,7 @@ public class MobJobsTests
 		Assert.Equal(3f, StatsManager.Instance.maxMobSizeCL);
 		Assert.True(StatsManager.Instance.maxMobAttackCL > 0f);
 		Assert.True(GameRun.Game.GetPlayerManager().speed > speed);
-		Assert.Contains("sfx_unit_acquire_gen_1 at Citizen", GameRun.Log.ToString());
+		Assert.Contains("Audio: UI & HUD/sfx_unit_acquire_gen_1", GameRun.Log.ToString());
 	}
 
 	[Fact]

@@ -90,8 +90,7 @@ public class WorldJobsTests
 		Assert.True(exit.mainCollider.enabled);
 		KillEnemies();
 		Assert.Contains(count + "/" + count, Hud);
-		Assert.Contains("[Quest] completed: Defeat " + count, GameRun.Log.ToString());
-		Assert.Contains("[Sound] UI & HUD/sfx_area_finished", GameRun.Log.ToString());
+		Assert.Contains("Audio: UI & HUD/sfx_area_finished", GameRun.Log.ToString());
 		PlayerGUI hud = GameRun.Game.GetPlayerManager().GetGUIManager().GetPlayerGUIInstance();
 		Assert.Single(new[] { hud.arrowNorth, hud.arrowSouth, hud.arrowEast, hud.arrowWest }, a => a.gameObject.activeSelf);
 		GameRun.Do("frames 45");
@@ -176,7 +175,7 @@ public class WorldJobsTests
 
 		Teleport(GameObject.Find("BossTrigger").transform.position);
 		GameRun.Do("frames 90");
-		Assert.Contains("[Sound] Enemies/Bosses/Apollo/sfx_boss_apollo_arrow_fly", GameRun.Log.ToString());
+		Assert.Contains("Audio: Enemies/Bosses/Apollo/sfx_boss_apollo_arrow_fly", GameRun.Log.ToString());
 		apollo.TakeDamage(null, apollo.GetMaxHealth() / 2f, true);
 		GameRun.Do("frames 2");
 		Assert.Equal(meter.MAX_SCALE_X / 2, meter.lifeBar.width);
@@ -274,8 +273,7 @@ public class WorldJobsTests
 		{
 			enemy.AutoDeath();
 		}
-		Assert.Contains("[Quest] completed: Defeat 3 enemies", GameRun.Log.ToString());
-		// The tutorial's next quest, which enemy counts leave alone.
+		// Done: the tutorial's next quest shows, which enemy counts leave alone.
 		GameRun.Do("frames 2");
 		Assert.Contains(new CompleteTutorial().GetDescription(), GameHost.Labels());
 		string progress = quests.GetCurrentQuestProgress();

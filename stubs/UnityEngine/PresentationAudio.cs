@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioListener, AudioClip, FFTWindow), written from this game's calls: nothing is heard, plays are timed and reported.
+// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioListener, AudioClip, FFTWindow), written from this game's calls: nothing is heard; plays are timed, and each one prints its clip (an "Audio:" line), as a device stand-in may.
 using System;
 
 namespace UnityEngine
@@ -22,9 +22,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		// not Unity API: raised for every Play/PlayOneShot, for hosts and tests
-		public static event Action<AudioSource, AudioClip> Played;
-
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
@@ -45,7 +42,7 @@ namespace UnityEngine
 			}
 			m_Playing = true;
 			m_Start = Time.realtimeSinceStartup;
-			Played?.Invoke(this, clip);
+			Console.Out.WriteLine("Audio: " + clip.name);
 		}
 
 		public void Stop()
@@ -59,7 +56,7 @@ namespace UnityEngine
 		{
 			if (clip != null)
 			{
-				Played?.Invoke(this, clip);
+				Console.Out.WriteLine("Audio: " + clip.name);
 			}
 		}
 	}
