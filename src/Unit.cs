@@ -15,7 +15,6 @@ public class Unit : MonoBehaviour, IDestructible
 	protected const float CRITICAL_MULTIPLIER = 2f;
 	protected const float DEFENDING_DAMAGE_FACTOR = 0.25f;
 	protected const float MORALE_DISTANCE_PENALTY = 0.05f;
-	protected const float EXPERIENCE_PER_KILL = 0.25f;
 	protected const float COLOR_ANIM_TIME = 0.15f;
 	protected const float JUMP_FORCE = 300f;
 	protected const float DRAG_SPEED_FACTOR = 10f;
@@ -201,6 +200,13 @@ public class Unit : MonoBehaviour, IDestructible
 	public void CustomClone(Unit target)
 	{
 		target.LoadSaveInfo(GetSaveInfo());
+		target.gender = gender;
+		target.currentHealth = currentHealth;
+		target.unitName = unitName;
+		target.unitNickName = unitNickName;
+		target.unitNameSuffix = unitNameSuffix;
+		target.uselessSkillName = uselessSkillName;
+		target.uselessSkillValue = uselessSkillValue;
 		target.attackLocalModifier = attackLocalModifier;
 		target.defenseLocalModifier = defenseLocalModifier;
 		target.speedLocalModifier = speedLocalModifier;
@@ -218,15 +224,6 @@ public class Unit : MonoBehaviour, IDestructible
 		info.unitClass = unitClass;
 		info.prefabIndex = prefabIndex;
 		info.mobOrder = mobOrder;
-		info.gender = gender;
-		info.currentHealth = currentHealth;
-		info.unitName = unitName;
-		info.unitNickName = unitNickName;
-		info.unitNameSuffix = unitNameSuffix;
-		info.uselessSkillName = uselessSkillName;
-		info.uselessSkillValue = uselessSkillValue;
-		info.level = level;
-		info.experience = experience;
 		return info;
 	}
 
@@ -239,18 +236,6 @@ public class Unit : MonoBehaviour, IDestructible
 		unitClass = info.unitClass;
 		prefabIndex = info.prefabIndex;
 		mobOrder = info.mobOrder;
-		gender = info.gender;
-		unitName = info.unitName;
-		unitNickName = info.unitNickName;
-		unitNameSuffix = info.unitNameSuffix;
-		uselessSkillName = info.uselessSkillName;
-		uselessSkillValue = info.uselessSkillValue;
-		level = info.level;
-		experience = info.experience;
-		if (info.currentHealth > 0f)
-		{
-			currentHealth = info.currentHealth;
-		}
 	}
 
 	#endregion
@@ -290,7 +275,7 @@ public class Unit : MonoBehaviour, IDestructible
 		}
 		Deactivate();
 		gameObject.tag = "Pedestrian";
-		PlayEffect(Fxs == null ? null : Fxs.unidadDeserta, gameObject);
+		PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadDeserta, gameObject);
 		if (OnDisband != null)
 		{
 			OnDisband(myActor, true);
@@ -542,7 +527,7 @@ public class Unit : MonoBehaviour, IDestructible
 		}
 		if (isInvulnerable)
 		{
-			PlayEffect(Fxs == null ? null : Fxs.unidadGolpeDefendido, gameObject);
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpeDefendido, gameObject);
 			return AttackResult.Miss;
 		}
 		bool critical = attacker != null && attacker.lastAttackCritical;
@@ -551,7 +536,7 @@ public class Unit : MonoBehaviour, IDestructible
 		if (!pierceDefense && unitStates.defending != null && currentState == unitStates.defending)
 		{
 			damageTaken *= DEFENDING_DAMAGE_FACTOR;
-			PlayEffect(Fxs == null ? null : Fxs.unidadGolpeDefendido, gameObject);
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpeDefendido, gameObject);
 		}
 		currentHealth -= damageTaken;
 		UpdateHealthBar();
@@ -579,10 +564,11 @@ public class Unit : MonoBehaviour, IDestructible
 		{
 			PushState(unitStates.takingDamage);
 		}
-		if (Fxs != null && Singleton<EffectsManager>.Instance != null && Fxs.unidadRecibeDanio != null
-			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(Fxs.unidadRecibeDanio, gameObject))
+		GameObject damageEffect = Singleton<GameManager>.Instance.prefabs.fxs.unidadRecibeDanio;
+		if (Singleton<EffectsManager>.Instance != null && damageEffect != null
+			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(damageEffect, gameObject))
 		{
-			PlayEffect(Fxs.unidadRecibeDanio, gameObject);
+			PlayEffect(damageEffect, gameObject);
 		}
 		if (!isPlayingColorAnim && gameObject.activeInHierarchy)
 		{
@@ -601,10 +587,11 @@ public class Unit : MonoBehaviour, IDestructible
 		}
 		currentHealth = Mathf.Min(currentHealth + amount, GetMaxHealth());
 		UpdateHealthBar();
-		if (showEffect && Fxs != null && Fxs.unidadRecibeCura != null && Singleton<EffectsManager>.Instance != null
-			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(Fxs.unidadRecibeCura, gameObject))
+		GameObject healEffect = Singleton<GameManager>.Instance.prefabs.fxs.unidadRecibeCura;
+		if (showEffect && healEffect != null && Singleton<EffectsManager>.Instance != null
+			&& !Singleton<EffectsManager>.Instance.IsEffectPlaying(healEffect, gameObject))
 		{
-			PlayEffect(Fxs.unidadRecibeCura, gameObject);
+			PlayEffect(healEffect, gameObject);
 			PlayUnitHealedSound();
 		}
 	}
@@ -773,7 +760,7 @@ public class Unit : MonoBehaviour, IDestructible
 	/// </summary>
 	public void SetInvulnerabilityMode(float duration)
 	{
-		SetInvulnerableState(duration, Fxs == null ? null : Fxs.unidadEscudo);
+		SetInvulnerableState(duration, Singleton<GameManager>.Instance.prefabs.fxs.unidadEscudo);
 	}
 
 	private IEnumerator InvulnerabilityRoutine(int token, float time, GameObject fx)
@@ -784,7 +771,7 @@ public class Unit : MonoBehaviour, IDestructible
 		if (token == invulnerabilityToken)
 		{
 			isInvulnerable = false;
-			PlayEffect(Fxs == null ? null : Fxs.unidadEscudoFinaliza, gameObject);
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadEscudoFinaliza, gameObject);
 		}
 	}
 
@@ -944,7 +931,7 @@ public class Unit : MonoBehaviour, IDestructible
 		AttackResult result = myTarget.TakeDamage(this, damage, out damageTaken, false);
 		if (result == AttackResult.Miss)
 		{
-			PlayEffect(Fxs == null ? null : Fxs.unidadGolpeaFail, myTarget.GetGameObject());
+			PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpeaFail, myTarget.GetGameObject());
 			return;
 		}
 		PlayHitEffect(myTarget.GetGameObject(), damage, isCritical);
@@ -957,17 +944,11 @@ public class Unit : MonoBehaviour, IDestructible
 
 	protected virtual void PlayHitEffect(GameObject target, float hitDamage, bool isCritical)
 	{
-		PlayEffect(Fxs == null ? null : Fxs.unidadGolpea, target);
+		PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.unidadGolpea, target);
 	}
 
 	private void NotifyKill(Unit killed)
 	{
-		experience += EXPERIENCE_PER_KILL;
-		if (experience >= 1f)
-		{
-			experience -= 1f;
-			level++;
-		}
 		if (killed != null && OnKill != null)
 		{
 			OnKill(this, killed);
@@ -1283,15 +1264,6 @@ public class Unit : MonoBehaviour, IDestructible
 
 	public virtual void PlayCheerSoundEffect()
 	{
-	}
-
-	internal static FXs Fxs
-	{
-		get
-		{
-			GameManager gameManager = Singleton<GameManager>.Instance;
-			return gameManager != null && gameManager.prefabs != null ? gameManager.prefabs.fxs : null;
-		}
 	}
 
 	/// <summary>
