@@ -237,6 +237,15 @@ public class MobJobsTests
 		Assert.Equal(attack * 1.5f, Leader.unit.GetAttack(), 3);
 		Assert.Equal(2f, StatsManager.Instance.maxMobSizeCL);
 
+		// Snake widens the threat radius while it is in the mob; its death takes back what it added.
+		float threat = Mob.GetThreatRadiusModifier();
+		Actor snake = Pedestrian(UnitTypes.HeroSnake, -0.3f);
+		GameRun.Do("frames 70");
+		Assert.Equal(threat + 1.25f, Mob.GetThreatRadiusModifier(), 3);
+		snake.unit.AutoDeath();
+		GameRun.Do("frames 2");
+		Assert.Equal(threat, Mob.GetThreatRadiusModifier(), 3);
+
 		// A prize spot with a cage: the hero is held until the cage breaks, then recruited.
 		PrizeInstantiator prize = new GameObject("Prize").AddComponent<PrizeInstantiator>();
 		prize.transform.position = Leader.transform.position + new Vector3(3f, 0f, 0f);
@@ -252,14 +261,6 @@ public class MobJobsTests
 		GameRun.Do("frames 5");
 		Assert.Equal(2, Mob.GetHeroCount());
 		Assert.Contains(captive, Mob.GetAllActors());
-		// Snake widens the threat radius while it is in the mob; its death takes back what it added.
-		float threat = Mob.GetThreatRadiusModifier();
-		Actor snake = Pedestrian(UnitTypes.HeroSnake, -0.3f);
-		GameRun.Do("frames 150");
-		Assert.Equal(threat + 1.25f, Mob.GetThreatRadiusModifier(), 3);
-		snake.unit.AutoDeath();
-		GameRun.Do("frames 2");
-		Assert.Equal(threat, Mob.GetThreatRadiusModifier(), 3);
 	}
 
 	[Fact]
