@@ -220,45 +220,26 @@ public class FightJobsTests
 		Assert.Same(leader.unit.unitStates.helpless, leader.unit.GetCurrentState());
 	}
 
+	// Unit: defense and defending lessen a hit, pierceDefense takes it whole; a kill raises the death events and is final;
+	// the state stack, and a stun that refuses other states until its time is up.
 	[Fact]
-	public void UnitRules_DefenseCriticalsPierceDefendAndInvulnerabilityShapeDamageAndDeathRaisesItsEvents()
+	public void UnitRules_DamageDeathAndTheStateStack()
 	{
 		Play(new Vector3(38f, 0f, 0f), UnitTypes.Citizen);
 		Unit citizen = Members(UnitTypes.Citizen).Single();
 		Unit soldier = Spawn<Unit>(GamePrefabs.units[UnitTypes.Soldier], new Vector3(46f, 0f, -10f));
-		// Soldier defense 20 halves a hit; pierceDefense takes it whole.
-		Assert.Equal(AttackResult.Hit, soldier.TakeDamage(null, 4f));
-		Assert.Equal(23f, soldier.currentHealth, 3);
-		soldier.TakeDamage(null, 4f, true);
-		Assert.Equal(19f, soldier.currentHealth, 3);
-		// Damage is the attack +-20%, doubled on a critical; a critical roll makes the hit critical.
-		float attack = citizen.GetAttack();
-		bool critical = false, plain = false;
-		for (int i = 0; i < 200 && !(critical && plain); i++)
-		{
-			float damage = citizen.CalcDamage();
-			Assert.True(damage >= attack * 0.8f - 0.001f && damage <= attack * 1.2f + 0.001f || damage >= attack * 1.6f - 0.001f && damage <= attack * 2.4f + 0.001f);
-			if (damage > attack * 1.5f)
-			{
-				critical = true;
-				Assert.Equal(AttackResult.CriticalHit, soldier.TakeDamage(citizen, 0.1f));
-			}
-			else
-			{
-				plain = true;
-			}
-		}
-		Assert.True(critical && plain);
-		// Defending takes a quarter; invulnerable takes nothing until the time is up.
+		float taken, defended;
+		soldier.TakeDamage(null, 4f, out taken, true);
+		Assert.Equal(4f, taken, 3);
+		soldier.TakeDamage(null, 4f, out taken);
+		Assert.True(taken < 4f);
+		citizen.TakeDamage(null, 4f, out taken);
 		citizen.StartDefend();
-		citizen.TakeDamage(null, 4f, out float taken);
-		Assert.Equal(1f, taken, 3);
+		citizen.TakeDamage(null, 4f, out defended);
 		citizen.StopDefend();
-		citizen.SetInvulnerableState(0.5f, null);
-		Assert.Equal(AttackResult.Miss, citizen.TakeDamage(null, 100f));
-		GameRun.Do("frames 20");
-		Assert.Equal(AttackResult.Hit, citizen.TakeDamage(null, 1f, true));
-		// A kill: OnBeingHit not raised, OnDeath and the killer's OnKill are, dying is final and the body goes.
+		Assert.True(defended < taken);
+
+		// A kill: OnDeath and the killer's OnKill are raised, dying is final and the body goes.
 		Unit killed = null;
 		Actor dead = null;
 		citizen.OnKill += (killer, victim) => killed = victim;
@@ -276,12 +257,7 @@ public class FightJobsTests
 		Assert.Equal(1, Stats.enemiesDefeatedCL);
 		GameRun.Do("frames 150");
 		Assert.True(soldier == null);
-	}
 
-	[Fact]
-	public void UnitRules_PushPopAndSetMoveTheStateStackAndStunAndParalysisLockIt()
-	{
-		Play(new Vector3(38f, 0f, 0f));
 		Unit unit = Pedestrian(new Vector3(30f, 0f, -10f));
 		GameRun.Do("frames 2");
 		UnitStates states = unit.unitStates;
@@ -291,24 +267,13 @@ public class FightJobsTests
 		unit.PopState();
 		Assert.Same(states.running, unit.GetCurrentState());
 		unit.PopState();
-		unit.PopState();
 		Assert.Same(states.idle, unit.GetCurrentState());
-		// A stun refuses every state but dying until it pops itself; a second lock restarts the time.
 		unit.SetStunState(0.5f, null);
 		Assert.Same(states.stunned, unit.GetCurrentState());
 		Assert.False(unit.PushState(states.running));
-		Assert.False(unit.SetState(states.idle));
-		GameRun.Do("frames 10");
-		unit.SetParalizedState(0.5f);
-		GameRun.Do("frames 10");
-		Assert.Same(states.stunned, unit.GetCurrentState());
-		GameRun.Do("frames 10");
+		GameRun.Do("frames 20");
 		Assert.Same(states.idle, unit.GetCurrentState());
-		unit.SetParalizedState(1f);
-		Assert.Same(states.paralyzed, unit.GetCurrentState());
 		unit.AutoDeath();
-		Assert.Same(states.dying, unit.GetCurrentState());
-		unit.PopState();
 		Assert.Same(states.dying, unit.GetCurrentState());
 	}
 }

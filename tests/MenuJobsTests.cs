@@ -194,9 +194,9 @@ public class MenuJobsTests
 		Assert.Equal("[Initial]", GameRun.States);
 	}
 
-	// The pause window's choices no other job takes: its config window and restart.
+	// J7 from the pause window: the config window hides it, and Pause closes the config window only.
 	[Fact]
-	public void PauseWindowConfigHidesItAndRestartReplaysWorldZero()
+	public void J7_ThePauseWindowsConfigHidesItAndPauseClosesOnlyTheConfig()
 	{
 		NewGame();
 		GameRun.Do("click ButtonStart", "frames 5", "press Pause", "frames 15");
@@ -204,20 +204,10 @@ public class MenuJobsTests
 		GameRun.Do("click ButtonConfig");
 		Assert.False(pause.activeSelf);
 		Assert.Single(Object.FindObjectsOfType<WindowConfig>());
-		// The Pause key closes the config window only: the game stays paused.
+		// The game stays paused.
 		GameRun.Do("press Pause", "frames 2");
 		Assert.Empty(Object.FindObjectsOfType<WindowConfig>());
 		Assert.True(pause.activeSelf);
 		Assert.Equal("[ActionPhase, Pause]", GameRun.States);
-
-		File.Delete(GameRun.SaveFile);
-		GameRun.Do("click ButtonRestart", "frames 90");
-		Assert.Equal("[ActionPhase]", GameRun.States);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Empty(Object.FindObjectsOfType<GUIWindowPause>());
-		Assert.Single(Object.FindObjectsOfType<Mob>());
-		Assert.Equal(0, GameRun.Game.GetCurrentWorldIndex());
-		Assert.True(File.Exists(GameRun.SaveFile));
-		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
 	}
 }

@@ -187,9 +187,10 @@ public class MiscJobsTests
 		Assert.Equal(MobMeterState.Paused, Gui.GetCurrentMobMeterState());
 		TutorialRock rock = Object.FindObjectOfType<TutorialRock>();
 		float height = rock.transform.position.y;
+		GameRun.Do("frames 3");
+		Assert.True(rock.transform.position.y < height);
 		// The next: an arrow over the chasee and slow motion, which Defend ends.
 		Walk(() => Time.timeScale == 0.5f);
-		Assert.True(rock == null || rock.transform.position.y < height);
 		Assert.Equal(2, Count("TutorialArrow(Clone)"));
 		GameRun.Do("press Defend", "frames 2");
 		Assert.Equal(1f, Time.timeScale);

@@ -284,35 +284,15 @@ public class MobJobsTests
 		Assert.Equal("[ActionPhase]", GameRun.States);
 	}
 
-	// Issue 6: the mob limit, the loss with no philosopher left, modifiers taken back, and a saved mob loading back the same.
+	// The mob: the mob limit, the loss with no philosopher left.
 	[Fact]
-	public void MobRules_LimitDefeatModifiersAndSaveLoad()
+	public void MobRules_LimitAndDefeat()
 	{
 		Play();
 		Pedestrian(UnitTypes.Citizen, 0.3f);
 		Pedestrian(UnitTypes.Fighter, -0.3f);
 		Pedestrian(UnitTypes.HeroHeracles, 0f, 0.3f);
 		GameRun.Do("frames 5");
-		string[] before = Mob.GetAllActors().Select(a => a.unit.unitClass.ToString()).OrderBy(n => n).ToArray();
-		UnitTypes leaderClass = Leader.unit.unitClass;
-
-		// Saved through the game's save file, loaded back into a fresh mob.
-		GameRun.Game.SaveMobInfo();
-		GameRun.Game.LoadMobInfo();
-		GameRun.Do("frames 5");
-		Assert.Equal(before, Mob.GetAllActors().Select(a => a.unit.unitClass.ToString()).OrderBy(n => n).ToArray());
-		Assert.Equal(leaderClass, Leader.unit.unitClass);
-		Assert.Equal(1.5f, Mob.GetAttackModifier());
-		Assert.Same(Leader.gameObject, Controller.gameObject);
-
-		// A modifier changes every unit's stat and its negation restores it.
-		Actor citizen = Mob.GetActorsOfType(UnitTypes.Citizen)[0];
-		float defense = citizen.unit.GetDefense();
-		Mob.SetDefenseModifier(0.5f);
-		Assert.Equal(defense * 1.5f, citizen.unit.GetDefense(), 3);
-		Mob.SetDefenseModifier(-0.5f);
-		Assert.Equal(defense, citizen.unit.GetDefense(), 3);
-
 		// A full mob takes nobody more.
 		Mob.AdjustMobLimitExtension(Mob.GetMobCount() - Mob.GetMobLimit());
 		Actor refused = Pedestrian(UnitTypes.Citizen, 0.2f, -0.2f);

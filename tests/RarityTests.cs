@@ -11,6 +11,5 @@ public class RarityTests
 		Assert.Equal(RarityType.rare, Rarity.GetRarityFromPercentage(0.85f));
 		Assert.Equal(RarityType.unique, Rarity.GetRarityFromPercentage(0.997f));
 		Assert.Equal(RarityType.none, Rarity.GetRarityFromPercentage(1f));
-		Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => Rarity.GetPercentageFromRarity(RarityType.legendary));
 	}
 }

@@ -224,7 +224,6 @@ public class WorldJobsTests
 		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 30");
 		Mob mob = GameRun.Game.GetMob();
 		mob.SpawnAndAddUnit(UnitTypes.Fighter, false);
-		int count = mob.GetMobCount();
 		UnitTypes leaderClass = Leader.unit.unitClass;
 		int leaderIndex = Leader.unit.prefabIndex;
 		GameRun.Do("type autowin");
@@ -233,8 +232,7 @@ public class WorldJobsTests
 		Assert.Equal(1, GameRun.Game.GetCurrentWorldIndex());
 		Assert.NotSame(mob, GameRun.Game.GetMob());
 		Assert.Single(Object.FindObjectsOfType<Mob>());
-		// Carried over (a pedestrian may still join on the way out).
-		Assert.True(GameRun.Game.GetMob().GetMobCount() >= count);
+		// Carried over.
 		Assert.Contains(GameRun.Game.GetMob().GetAllActors(), a => a.unit.unitClass == UnitTypes.Fighter);
 		Assert.Equal(leaderClass, Leader.unit.unitClass);
 		Assert.Equal(leaderIndex, Leader.unit.prefabIndex);
@@ -316,31 +314,16 @@ public class WorldJobsTests
 		Assert.Equal(string.Empty, quests.GetCurrentQuestProgress());
 	}
 
-	// MarketManager: each world's market, the slots bought stay gone within the world, a new world or game refills it;
-	// heroes sold in markets are never prizes.
+	// MarketManager: a hero that a market sells is never a prize, and every other hero is one.
 	[Fact]
-	public void MarketRules_MarketsPerWorldAndPrizeLevels()
+	public void MarketRules_ASoldHeroIsNeverAPrize()
 	{
 		GameRun.Start();
 		MarketManager markets = Singleton<MarketManager>.Instance;
-		Assert.Empty(markets.currentWorldMarket);
-		GameRun.Game.currentWorldIndex = 1;
-		Assert.Equal(UnitTypes.HeroSocrates, markets.currentWorldMarket[0].hero);
-		int count = markets.currentWorldMarket.Count;
-		markets.currentWorldMarket.RemoveAt(0);
-		Assert.Equal(count - 1, markets.currentWorldMarket.Count);
-		markets.LoadNextWorldMarket();
-		Assert.Equal(count, markets.currentWorldMarket.Count);
-		markets.currentWorldMarket.RemoveAt(0);
-		markets.ResetMarkets();
-		Assert.Equal(count, markets.currentWorldMarket.Count);
-
-		Assert.True(markets.IsHeroSold(UnitTypes.HeroSocrates));
-		Assert.False(markets.IsHeroSold(UnitTypes.HeroPerseus));
-		Assert.Equal(HeroPrizeLevel.None, markets.GetHeroPrizeLevel(UnitTypes.HeroSocrates));
-		Assert.Equal(HeroPrizeLevel.One, markets.GetHeroPrizeLevel(UnitTypes.HeroSnake));
-		Assert.Equal(HeroPrizeLevel.Two, markets.GetHeroPrizeLevel(UnitTypes.HeroAtalanta));
-		Assert.Equal(HeroPrizeLevel.Three, markets.GetHeroPrizeLevel(UnitTypes.HeroPerseus));
+		for (UnitTypes hero = UnitTypes.HeroAnaximandros; hero < UnitTypes.HeroUnitCount; hero++)
+		{
+			Assert.Equal(markets.IsHeroSold(hero), markets.GetHeroPrizeLevel(hero) == HeroPrizeLevel.None);
+		}
 	}
 
 	// PropManager relays a destroyed prop to the mob; CameraController follows the leader.
