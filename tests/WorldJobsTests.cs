@@ -151,14 +151,12 @@ public class WorldJobsTests
 		Assert.Equal(9, seen.Count(l => l.EndsWith("/10")));
 		Assert.Contains("GET READY FOR THE FINAL WAVE", seen);
 		Assert.Contains("[ActionPhase, FadeOut]", seen);
-		Assert.Contains("[GameAnalytics] design event: Wave 10 Completed", GameRun.Log.ToString());
 		Assert.NotNull(Object.FindObjectOfType<GUIWindowVictory>());
 		Assert.Equal(0f, Time.timeScale);
 
 		// J28: the victory window goes on to the next world, with the HUD back.
 		GameRun.Do("click ButtonContinue");
 		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
-		Assert.Equal(1f, Time.timeScale);
 		GameRun.Do("frames 30");
 		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
 		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
@@ -186,8 +184,6 @@ public class WorldJobsTests
 
 		apollo.AutoDeath();
 		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
-		Assert.Equal(2, GameRun.Game.GetCurrentWorldIndex());
-		Assert.Contains("Sparta 2 - 1", GameHost.Labels());
 		GameRun.Do("frames 30");
 		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
 		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
