@@ -202,20 +202,9 @@ public class MiscJobsTests
 	}
 
 	[Fact]
-	public void J37_J38_J39_NextWorldIsGeneratedFromChunksAndPlaysItsMusic()
+	public void J37_TheNextWorldIsGeneratedFromChunks()
 	{
-		// The teaser's music fades out on the victory and stops before the next world starts its own.
-		Play();
-		GameRun.Do("type autowin", "frames 30");
-		Assert.True(GameRun.Music.isPlaying && GameRun.Music.volume < Constants.MUSIC_VOLUME);
-		GameRun.Do("frames 60");
-		Assert.False(GameRun.Music.isPlaying);
-		GameRun.Do("frames 240");
-		Assert.Equal("WorldDelphi", Application.loadedLevelName);
-		Assert.Equal("[ActionPhase]", GameRun.States);
-		Assert.True(GameRun.Music.isPlaying);
-		Assert.Equal("Music/BGM_Apollo_Gordon01", GameRun.Music.clip.name);
-		Assert.Equal(Constants.MUSIC_VOLUME, GameRun.Music.volume);
+		PlayWorldOne();
 		for (int i = 0; i < 5; i++)
 		{
 			Assert.NotNull(GameObject.Find("LevelHolder" + i));
@@ -231,12 +220,32 @@ public class MiscJobsTests
 		// The first level's graph is scanned with its buildings as obstacles.
 		Pathfinding.GridGraph graph = AstarPath.activeInstance.astarData.graphs.OfType<Pathfinding.GridGraph>().First();
 		Assert.Contains(Enumerable.Range(0, graph.Width * graph.Depth), i => !graph.IsWalkable(i));
-		// The minimap: its camera over the first level, markers on the leader and the pedestrians, the texts.
+	}
+
+	[Fact]
+	public void J38_TheMinimapShowsTheLevelItsMarkersAndTexts()
+	{
+		PlayWorldOne();
 		Assert.Equal(new Vector3(0f, 40f, 0f), GameRun.Game.GetCameraController().myMinimapCamera.transform.position);
 		Assert.Equal(1, Count("minimap_unitLeader(Clone)"));
 		Assert.True(Count("minimap_unitMobless(Clone)") > 3);
 		Assert.Contains("Delphi 1 - 1", GameHost.Labels());
 		int enemies = Object.FindObjectsOfType<Enemy>().Length;
 		Assert.Contains("Defeat " + enemies + " enemies 0/" + enemies, GameHost.Labels());
+	}
+
+	[Fact]
+	public void J39_TheTeasersMusicFadesOutAndTheNextWorldPlaysItsOwn()
+	{
+		Play();
+		GameRun.Do("type autowin", "frames 30");
+		Assert.True(GameRun.Music.isPlaying && GameRun.Music.volume < Constants.MUSIC_VOLUME);
+		GameRun.Do("frames 60");
+		Assert.False(GameRun.Music.isPlaying);
+		GameRun.Do("frames 240");
+		Assert.Equal("WorldDelphi", Application.loadedLevelName);
+		Assert.True(GameRun.Music.isPlaying);
+		Assert.Equal("Music/BGM_Apollo_Gordon01", GameRun.Music.clip.name);
+		Assert.Equal(Constants.MUSIC_VOLUME, GameRun.Music.volume);
 	}
 }
