@@ -226,7 +226,7 @@ public class MobJobsTests
 	{
 		Play();
 		float attack = Leader.unit.GetAttack();
-		Pedestrian(UnitTypes.HeroHeracles);
+		Actor heracles = Pedestrian(UnitTypes.HeroHeracles);
 		GameRun.Do("frames 10");
 		Assert.Equal(1, Mob.GetHeroCount());
 		Assert.Contains("Heracles Attack +50%", GameHost.Labels());
@@ -235,6 +235,8 @@ public class MobJobsTests
 		GameRun.Do("frames 60");
 		Assert.Equal(1.5f, Mob.GetAttackModifier());
 		Assert.Equal(attack * 1.5f, Leader.unit.GetAttack(), 3);
+		// Made solid again after its rise, the hero comes down on the ground beside the leader, not on him.
+		Assert.True(heracles.transform.position.y < 0.1f, "hero at " + heracles.transform.position);
 		Assert.Equal(2f, StatsManager.Instance.maxMobSizeCL);
 
 		// A prize spot with a cage: the hero is held until the cage breaks, then recruited.

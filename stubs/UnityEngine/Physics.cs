@@ -185,8 +185,11 @@ namespace UnityEngine
 			float pz = Math.Min(a.max.z, b.max.z) - Math.Max(a.min.z, b.min.z);
 			if (px <= 0f || py <= 0f || pz <= 0f)
 				return;
-			// A shallow vertical overlap is resolved upwards/downwards, so bodies glide over seams between ground tiles.
-			int axis = py <= 5f * Skin ? 1 : px <= py ? (px <= pz ? 0 : 2) : (py <= pz ? 1 : 2);
+			// A body is pushed up only off what it stands on: ground or scenery (no rigidbody) whose middle is below its
+			// bottom, so bodies glide over seams between ground tiles. Otherwise out along x or z, as bodies on one
+			// ground are: a hero made solid over the leader does not end up riding on him.
+			bool above = (object)b.rb == null && a.min.y > (b.min.y + b.max.y) * 0.5f || (object)a.rb == null && b.min.y > (a.min.y + a.max.y) * 0.5f;
+			int axis = above ? 1 : px <= pz ? 0 : 2;
 			float depth = axis == 0 ? px : axis == 1 ? py : pz;
 			float sign = Axis(a.min + a.max, axis) >= Axis(b.min + b.max, axis) ? 1f : -1f;
 			bool ma = a.dynamic && !a.rb.Frozen(axis), mb = b.dynamic && !b.rb.Frozen(axis);
