@@ -31,9 +31,10 @@ public static class Scenes
 		return go;
 	}
 
-	// Build index 0: the persistent managers, the GUI root and the GameManager (last: its Awake starts the game).
+	// Build index 0: the game's inputs, the persistent managers, the GUI root and the GameManager (last: its Awake starts the game).
 	static void BuildFirst()
 	{
+		Keys();
 		GameObject managers = Inactive("Managers");
 		foreach (Type t in new[] { typeof(DontDestroyOnLoad), typeof(StatsManager), typeof(QuestManager), typeof(MarketManager), typeof(SoundManager), typeof(ItemManager), typeof(EffectsManager), typeof(LightManager), typeof(EnemyManager), typeof(CheatManager), typeof(PropManager) })
 		{
@@ -64,6 +65,38 @@ public static class Scenes
 		gm.sharedGUICamera = uiCamera;
 		gm.startSandbox = startSandbox;
 		go.SetActive(true);
+	}
+
+	// The game's inputs and their default keys (primary, alternate), as the game gives them to cInput; B, X and Y
+	// are joystick buttons (GlobalStuff reads their keyboard letters itself).
+	static void Keys()
+	{
+		cInput.SetKey("Leader Up", KeyCode.W);
+		cInput.SetKey("Leader Down", KeyCode.S);
+		cInput.SetKey("Leader Left", KeyCode.A);
+		cInput.SetKey("Leader Right", KeyCode.D);
+		cInput.SetKey("Mob Up", KeyCode.UpArrow);
+		cInput.SetKey("Mob Down", KeyCode.DownArrow);
+		cInput.SetKey("Mob Left", KeyCode.LeftArrow);
+		cInput.SetKey("Mob Right", KeyCode.RightArrow);
+		cInput.SetKey("Dash", KeyCode.Space, KeyCode.JoystickButton0);
+		cInput.SetKey("ItemBomb", KeyCode.Alpha1);
+		cInput.SetKey("ItemShield", KeyCode.Alpha2);
+		cInput.SetKey("ItemHealing", KeyCode.Alpha3);
+		cInput.SetKey("ItemPhantomMob", KeyCode.Alpha4);
+		cInput.SetKey("Expand", KeyCode.E);
+		cInput.SetKey("Attack", KeyCode.Q);
+		cInput.SetKey("Defend", KeyCode.R);
+		cInput.SetKey("QuickRestart", KeyCode.F5);
+		cInput.SetKey("FullScreen", KeyCode.F11);
+		cInput.SetKey("Pause", KeyCode.Escape);
+		cInput.SetKey("B", KeyCode.JoystickButton1);
+		cInput.SetKey("X", KeyCode.JoystickButton2);
+		cInput.SetKey("Y", KeyCode.JoystickButton3);
+		cInput.SetAxis("HorizontalLeader", "Leader Left", "Leader Right");
+		cInput.SetAxis("VerticalLeader", "Leader Down", "Leader Up");
+		cInput.SetAxis("HorizontalMob", "Mob Left", "Mob Right");
+		cInput.SetAxis("VerticalMob", "Mob Down", "Mob Up");
 	}
 
 	static void BuildLoading()

@@ -169,6 +169,12 @@ public class MenuJobsTests
 		GameRun.Do("press Pause");
 		Assert.Empty(Object.FindObjectsOfType<WindowConfig>());
 		Assert.True(menu.activeSelf);
+
+		// The new key is kept in the prefs the game saves on quitting, and holds in the next run.
+		GameRun.Do("quit");
+		string prefs = Prefs;
+		GameRun.Start(false, () => File.WriteAllText(PlayerPrefs.filePath, prefs));
+		Assert.Equal("J", cInput.GetText("Leader Up"));
 	}
 
 	[Fact]

@@ -142,6 +142,11 @@ public class MiscJobsTests
 		// The notices go after two seconds.
 		GameRun.Do("frames 70");
 		Assert.DoesNotContain(GameHost.Labels(), l => l.StartsWith("CHEAT ENABLED"));
+
+		// A code with a p in it is typed, not taken for Pause.
+		GameRun.Do("type speedup");
+		Assert.Equal("[ActionPhase]", GameRun.States);
+		Assert.Equal(3f, Time.timeScale);
 	}
 
 	// Walks the leader east until done, a few frames at a time (at most 200).

@@ -3,12 +3,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Default bindings (primary / alternate); slot numbers are those of GetText/ChangeKey (0 = name).
-//   Leader Up/Down/Left/Right  W / S / A / D          -> axes VerticalLeader, HorizontalLeader
-//   Mob Up/Down/Left/Right     arrow keys             -> axes VerticalMob, HorizontalMob
-//   Dash Space / JoystickButton0      ItemBomb 1      ItemShield 2      ItemHealing 3      ItemPhantomMob 4
-//   Expand E      Attack Q      Defend R      QuickRestart F5      FullScreen F11
-//   Pause Escape / P      B, X, Y = JoystickButton1, 2, 3 (the keyboard letters are read by GlobalStuff itself)
+// It holds the inputs the game gives it (SetKey, SetAxis: the host's first scene does, as the game's set-up);
+// slot numbers are those of GetText/ChangeKey (0 = name). A player's rebinding is kept in PlayerPrefs and,
+// as with the real cInput, outlives the run once the prefs are saved: it wins over the key SetKey gives.
 // A name the host sets on the engine's Input (Input.SetButton / Input.SetAxis) counts as well.
 // While ChangeKey scans, the first key pressed on a later frame becomes the binding (Escape cancels) and
 // all cInput buttons and axes read as released until the frame after.
@@ -20,51 +17,21 @@ public static class cInput
 		public KeyCode[] keys = new KeyCode[2];
 	}
 
-	static List<Entry> entries;
-	static Dictionary<string, string[]> axes;
+	static List<Entry> entries = new List<Entry>();
+	static Dictionary<string, string[]> axes = new Dictionary<string, string[]>();
 	static KeyCode[] allKeys;
 	static int scanIndex = -1, scanSlot, scanFrame, lastTick = -1, consumedFrame = -1;
 
-	static cInput()
-	{
-		ResetInputs();
-	}
-
-	// Back to the default bindings (also ends any scan).
+	// Unlike the real cInput's (back to the defaults), forgets every input and ends any scan: a fresh start
+	// gives them again.
 	public static void ResetInputs()
 	{
-		entries = new List<Entry>();
-		axes = new Dictionary<string, string[]>();
-		scanIndex = -1;
-		SetKey("Leader Up", KeyCode.W);
-		SetKey("Leader Down", KeyCode.S);
-		SetKey("Leader Left", KeyCode.A);
-		SetKey("Leader Right", KeyCode.D);
-		SetKey("Mob Up", KeyCode.UpArrow);
-		SetKey("Mob Down", KeyCode.DownArrow);
-		SetKey("Mob Left", KeyCode.LeftArrow);
-		SetKey("Mob Right", KeyCode.RightArrow);
-		SetKey("Dash", KeyCode.Space, KeyCode.JoystickButton0);
-		SetKey("ItemBomb", KeyCode.Alpha1);
-		SetKey("ItemShield", KeyCode.Alpha2);
-		SetKey("ItemHealing", KeyCode.Alpha3);
-		SetKey("ItemPhantomMob", KeyCode.Alpha4);
-		SetKey("Expand", KeyCode.E);
-		SetKey("Attack", KeyCode.Q);
-		SetKey("Defend", KeyCode.R);
-		SetKey("QuickRestart", KeyCode.F5);
-		SetKey("FullScreen", KeyCode.F11);
-		SetKey("Pause", KeyCode.Escape, KeyCode.P);
-		SetKey("B", KeyCode.JoystickButton1);
-		SetKey("X", KeyCode.JoystickButton2);
-		SetKey("Y", KeyCode.JoystickButton3);
-		SetAxis("HorizontalLeader", "Leader Left", "Leader Right");
-		SetAxis("VerticalLeader", "Leader Down", "Leader Up");
-		SetAxis("HorizontalMob", "Mob Left", "Mob Right");
-		SetAxis("VerticalMob", "Mob Down", "Mob Up");
+		entries.Clear();
+		axes.Clear();
+		scanIndex = lastTick = consumedFrame = -1;
 	}
 
-	// Defines the input, or rebinds it when the name exists.
+	// Defines the input (again, when the name exists) with these keys, unless the player's own are saved.
 	public static void SetKey(string name, KeyCode primary, KeyCode secondary = KeyCode.None)
 	{
 		Entry e = Find(name);
@@ -73,8 +40,13 @@ public static class cInput
 			e = new Entry { name = name };
 			entries.Add(e);
 		}
-		e.keys[0] = primary;
-		e.keys[1] = secondary;
+		e.keys[0] = (KeyCode)PlayerPrefs.GetInt(Saved(name, 0), (int)primary);
+		e.keys[1] = (KeyCode)PlayerPrefs.GetInt(Saved(name, 1), (int)secondary);
+	}
+
+	static string Saved(string name, int slot)
+	{
+		return "cInput " + name + " " + slot;
 	}
 
 	public static void SetAxis(string name, string negativeInput, string positiveInput)
@@ -245,6 +217,7 @@ public static class cInput
 			if (k != KeyCode.Escape)
 			{
 				entries[scanIndex].keys[scanSlot] = k;
+				PlayerPrefs.SetInt(Saved(entries[scanIndex].name, scanSlot), (int)k);
 			}
 			scanIndex = -1;
 			consumedFrame = frame;
