@@ -37,6 +37,7 @@ public static class GamePrefabs
 			BuildWorldPieces();
 			BuildUnits();
 			BuildPlayer();
+			BuildPlacedEnemies();
 			BuildWindows();
 			BuildChunks();
 		}
@@ -246,9 +247,10 @@ public static class GamePrefabs
 		if (enemy)
 		{
 			actor.aiBehaviour = (AIBehaviour)go.AddComponent(Ai(name));
-			if (actor.aiBehaviour is SummonerFighterBossBehaviour)
+			if (actor.aiBehaviour is SummonerFighterBossBehaviour || type == UnitTypes.Artemis)
 			{
-				// Its chase force (50000), given once a tick, pushes a heavy, damped body about a unit.
+				// Their chase forces (Ares' 50000, Artemis' 15000), given once a tick before any speed clamp,
+				// push a heavy, damped body about a unit.
 				go.rigidbody.mass = 200f;
 				go.rigidbody.drag = 5f;
 			}
@@ -353,7 +355,28 @@ public static class GamePrefabs
 		prefabs.heroCage = cage;
 		foreach (FieldInfo f in typeof(Minimap).GetFields())
 		{
-			f.SetValue(prefabs.minimap, Marker("minimap_" + f.Name));
+			GameObject marker = Marker("minimap_" + f.Name);
+			marker.layer = LayerMask.NameToLayer("Minimap");
+			f.SetValue(prefabs.minimap, marker);
+		}
+	}
+
+	// Enemies as chunks and scenes place them, each carrying its minimap marker from the start (the enemies the game
+	// drops, its waves and Pandora's get theirs from the code as they come).
+	public static Dictionary<UnitTypes, GameObject> placedEnemies;
+
+	static void BuildPlacedEnemies()
+	{
+		placedEnemies = new Dictionary<UnitTypes, GameObject>();
+		foreach (KeyValuePair<UnitTypes, GameObject> unit in units)
+		{
+			if (unit.Key > UnitTypes.HeroUnitCount)
+			{
+				GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(unit.Value);
+				enemy.name = unit.Value.name;
+				GlobalStuff.AddAndAdjustMiniMapMarker(enemy, prefabs.minimap.enemy);
+				placedEnemies[unit.Key] = enemy;
+			}
 		}
 	}
 
@@ -416,10 +439,16 @@ public static class GamePrefabs
 		{
 			GameObject p = new GameObject(f.Name);
 			p.tag = "Projectile";
-			Body<SphereCollider>(p, new Vector3(0.4f, 0.4f, 0.4f));
-			Art.Mesh(p, f.Name);
 			string cls = f.Name == "arrowApollo" ? "ApolloArrow" : f.Name == "arrowPoison" ? "PoisonArrow" : f.Name == "artemisVineCage" ? "BearTrapArtemis" : char.ToUpperInvariant(f.Name[0]) + f.Name.Substring(1);
 			Type t = GameType(cls);
+			// The vine cage is a trap, as the bear trap is: a trigger where it is put, which snaps with its animation.
+			bool trap = t == typeof(BearTrapArtemis);
+			Body<SphereCollider>(p, new Vector3(0.4f, 0.4f, 0.4f), trap, !trap);
+			if (trap)
+			{
+				p.AddComponent<Animator>();
+			}
+			Art.Mesh(p, f.Name);
 			if (t != null && typeof(Component).IsAssignableFrom(t))
 			{
 				Component script = p.AddComponent(t);
@@ -633,6 +662,7 @@ public static class GamePrefabs
 			{
 				Wire(script, refs);
 			}
+			GlobalStuff.AddAndAdjustMiniMapMarker(boss, prefabs.minimap.boss);
 			// Nearing the boss wakes it (TriggerActivableArea).
 			GameObject wake = Child(arena, "BossTrigger", new Vector3(0f, 0f, 2f));
 			Body<BoxCollider>(wake, new Vector3(12f, 2f, 1f), true, false);
@@ -650,7 +680,8 @@ public static class GamePrefabs
 			waves.spriteInactivo = Art.Sprite(Child(pad, "Inactive"));
 			waves.spriteActivado = Art.Sprite(Child(pad, "Active"));
 			waves.spriteActivado.gameObject.SetActive(false);
-			waves.enemyDropSpot = Child(arena, "EnemyDropSpot", new Vector3(0f, 0f, 4f));
+			// Waves drop within the enemies' threat radius (5) of the pad, so they come for a leader waiting on it.
+			waves.enemyDropSpot = Child(arena, "EnemyDropSpot", Vector3.zero);
 			waves.prizeDropSpot = Child(arena, "PrizeDropSpot", new Vector3(-3f, 0f, 0f));
 			foreach (FieldInfo f in typeof(EnemyDropTriggerHard).GetFields())
 			{
@@ -691,12 +722,28 @@ public static class GamePrefabs
 		}
 		if (kind == "Plain")
 		{
-			Child(go, "Hazard", new Vector3(0f, 0f, -2f)).AddComponent<HazardInstantiator>().hazardType = GenericHazardType._Hinder;
+			// Every hazard, around the middle: traps, fire and a pit from the world's hazard dictionary, a barrel
+			// (a solid prop), and the areas (triggers) of a geyser, a fly-away wind and hallucinatory ground.
+			GenericHazardType[] placed = { GenericHazardType._Hinder, GenericHazardType._Harm, GenericHazardType._Kill };
+			Vector3[] at = { new Vector3(0f, 0f, -2f), new Vector3(-2f, 0f, 2f), new Vector3(2f, 0f, -2f) };
+			for (int i = 0; i < placed.Length; i++)
+			{
+				Child(go, "Hazard", at[i]).AddComponent<HazardInstantiator>().hazardType = placed[i];
+			}
+			Scenery(go, typeof(ExplodingBarrel), new Vector3(-2f, 0f, -2f), false).tag = "Prop";
+			Scenery(go, typeof(PosidonRay), new Vector3(2f, 0f, 0f), true);
+			Scenery(go, typeof(FlyAwayArea), new Vector3(-2f, 0f, 0f), true);
+			Scenery(go, typeof(HallucinatoryTerrain), new Vector3(0f, 0f, 2f), true);
 		}
 		if (kind == "Hero")
 		{
-			Child(go, "Prize").AddComponent<PrizeInstantiator>().prizeLevel = HeroPrizeLevel.One;
+			// The prize level follows the world: One in Delphi, Two in Sparta, Three after.
+			Child(go, "Prize").AddComponent<PrizeInstantiator>().prizeLevel = (HeroPrizeLevel)Math.Min(world - 1, (int)HeroPrizeLevel.Three);
 			Child(go, "Special", new Vector3(4f, 0f, 4f)).AddComponent<EnemyInstantiator>().enemyType = GenericEnemyType._Especial;
+		}
+		if (kind == "Start" && world == 1)
+		{
+			Oracle(go);
 		}
 		if (side != ChunkEntrance.None)
 		{
@@ -705,7 +752,39 @@ public static class GamePrefabs
 		return go;
 	}
 
-	// A level door on the chunk's edge: the LevelTrigger (a trigger), its gate collider, the door animation,
+	// A piece of scenery on a chunk: a unit box (a trigger, or solid) with its look and script.
+	static GameObject Scenery(GameObject chunk, Type script, Vector3 at, bool trigger)
+	{
+		GameObject go = Child(chunk, script.Name, at);
+		Body<BoxCollider>(go, Vector3.one, trigger, false);
+		Art.Mesh(go, script.Name);
+		go.AddComponent(script);
+		return go;
+	}
+
+	// Delphi's oracle, in the start chunk: its tent (a building that blows only once six quest props are destroyed)
+	// and six props with QuestItem around it, which make the level's quest DestroyDelphiProp.
+	static void Oracle(GameObject chunk)
+	{
+		GameObject tent = Child(chunk, "OracleTent", new Vector3(3.5f, 0f, -3.5f));
+		tent.tag = "Building";
+		tent.layer = LayerMask.NameToLayer("Obstacles");
+		Body<BoxCollider>(tent, new Vector3(2f, 3f, 2f), false, false);
+		Art.Mesh(tent, "oracleTent");
+		OracleTent oracle = tent.AddComponent<OracleTent>();
+		oracle.type = BuildingTypes.normal;
+		oracle.destroyed = Child(tent, "Destroyed");
+		oracle.destroyed.SetActive(false);
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject prop = (GameObject)UnityEngine.Object.Instantiate(props[GenericPropType._PropChico]);
+			prop.transform.parent = chunk.transform;
+			prop.transform.localPosition = tent.transform.localPosition + Quaternion.Euler(0f, i * 60f, 0f) * new Vector3(2f, 0f, 0f);
+			prop.AddComponent<QuestItem>();
+		}
+	}
+
+	// A level door on the chunk's edge: the LevelTrigger (a trigger), its gate, the door animation,
 	// the minimap sprite and where a market may stand.
 	static void Door(GameObject chunk, ChunkEntrance side)
 	{
@@ -718,7 +797,10 @@ public static class GamePrefabs
 		Body<BoxCollider>(trigger, alongX ? new Vector3(4f, 2f, 1f) : new Vector3(1f, 2f, 4f), true, false);
 		LevelTrigger lt = trigger.AddComponent<LevelTrigger>();
 		trigger.AddComponent<MinimapTrigger>();
-		lt.mainCollider = Body<BoxCollider>(Child(door, "Gate", dir * 0.5f), alongX ? new Vector3(4f, 2f, 0.5f) : new Vector3(0.5f, 2f, 4f), false, false);
+		// The gate, on the level's edge, holds the mob as the edge does (LevelGenerator.doorWidth wide) until it opens.
+		GameObject gate = Child(door, "Gate", dir * 0.5f);
+		gate.tag = "InvisibleWall";
+		lt.mainCollider = Body<BoxCollider>(gate, alongX ? new Vector3(4f, 2f, 0.5f) : new Vector3(0.5f, 2f, 4f), false, false);
 		lt.collidersToDeactivate = new Collider[0];
 		lt.doorMinimap = Art.Sprite(Child(door, "DoorMinimap"));
 		lt.marketHolder = Child(chunk, "MarketHolder", -dir * 2f);

@@ -144,6 +144,12 @@ public static class Scenes
 		return GamePrefabs.units.TryGetValue(type, out prefab) ? prefab : GamePrefabs.units[UnitTypes.Soldier];
 	}
 
+	// The enemy as a chunk or scene places it, with its minimap marker.
+	static GameObject Placed(UnitTypes type)
+	{
+		return GamePrefabs.placedEnemies[type];
+	}
+
 	// The tutorial level, hand-placed around (36, 0, 0): buildings and props to instantiate and an enemy to defeat.
 	static void Teaser()
 	{
@@ -153,7 +159,7 @@ public static class Scenes
 		GamePrefabs.Child(level, "Fountain", new Vector3(-6f, 0f, 6f)).AddComponent<BuildingInstantiator>().buildingType = GenericBuildingType._1x1;
 		GamePrefabs.Child(level, "Prop", new Vector3(-4f, 0f, -4f)).AddComponent<PropInstantiator>().propType = GenericPropType._PropChico;
 		GamePrefabs.Child(level, "Statue", new Vector3(4f, 0f, -6f)).AddComponent<PropInstantiator>().propType = GenericPropType._EstatuaChica;
-		GameObject enemy = UnityEngine.Object.Instantiate(Enemy(UnitTypes.SoldierTutorial), new Vector3(44f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject enemy = UnityEngine.Object.Instantiate(Placed(UnitTypes.SoldierTutorial), new Vector3(44f, 0f, 0f), Quaternion.identity) as GameObject;
 		enemy.transform.parent = level.transform;
 		GameObject pedestrian = UnityEngine.Object.Instantiate(GamePrefabs.units[UnitTypes.Citizen], new Vector3(30f, 0f, 2f), Quaternion.identity) as GameObject;
 		pedestrian.tag = "Pedestrian";
@@ -225,9 +231,9 @@ public static class Scenes
 			foreach (EnemyTypePrefabsPair pair in c.enemyDictionary.enemyPairsPerLevel[w].enemyTypePrefabsPair)
 			{
 				// The special enemies of Sparta are Ares' mini-bosses.
-				pair.prefabs = pair.enemyType == GenericEnemyType._Melee ? new[] { Enemy(UnitTypes.Soldier), Enemy(UnitTypes.CyclopsBasic) }
-					: pair.enemyType == GenericEnemyType._Distancia ? new[] { Enemy(UnitTypes.CyclopsRockThrower) }
-					: w == 2 ? new[] { Enemy(UnitTypes.Deimos), Enemy(UnitTypes.Phobos) } : new[] { Enemy(UnitTypes.Centaur) };
+				pair.prefabs = pair.enemyType == GenericEnemyType._Melee ? new[] { Placed(UnitTypes.Soldier), Placed(UnitTypes.CyclopsBasic) }
+					: pair.enemyType == GenericEnemyType._Distancia ? new[] { Placed(UnitTypes.CyclopsRockThrower) }
+					: w == 2 ? new[] { Placed(UnitTypes.Deimos), Placed(UnitTypes.Phobos) } : new[] { Placed(UnitTypes.Centaur) };
 			}
 		}
 		c.hazardDictionary = holder.AddComponent<HazardDictionary>();
@@ -259,11 +265,11 @@ public static class Scenes
 		c.marketDictionary.marketsPerWorld = GamePrefabs.markets;
 		c.pedestrianInfo = holder.AddComponent<PedestrianInfo>();
 		c.pedestrianInfo.heroes = GamePrefabs.heroes.ToArray();
-		// Rarity by class, Bureaucrat to SmallAnimal: the plain folk common, the fighters uncommon.
+		// Rarity by class, Bureaucrat to Philosopher: the plain folk common, the fighters uncommon, philosophers rare.
 		RarityType r = RarityType.rare, c1 = RarityType.common, u = RarityType.uncommon;
-		RarityType[] rarities = { r, c1, u, u, u, r, r, c1, c1 };
+		RarityType[] rarities = { r, c1, u, u, u, r, r, c1, c1, r };
 		System.Collections.Generic.List<PedestrianConstructor> pedestrians = new System.Collections.Generic.List<PedestrianConstructor>();
-		for (UnitTypes t = UnitTypes.Bureaucrat; t < UnitTypes.Philosopher; t++)
+		for (UnitTypes t = UnitTypes.Bureaucrat; t <= UnitTypes.Philosopher; t++)
 		{
 			GameObject prefab;
 			if (GamePrefabs.units.TryGetValue(t, out prefab))

@@ -19,6 +19,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
 	public GameObject[] chunks;
 	public float levelSize = 36f;
 	public float chunkSize = 12f;
+	public float doorWidth = 4f;
 	// The hand-built tutorial level's centre, where WorldGenerator centres its graph.
 	public Vector3 tutorialLevelCenter = new Vector3(36f, 0f, 0f);
 
@@ -126,6 +127,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
 
 		ChunkEntrance entrance = levelIndex > 0 ? SideOf(-lastDir) : ChunkEntrance.None;
 		ChunkEntrance exit = SideOf(nextLevelDir);
+		PlaceEdges(position, entrance, exit);
 
 		Chunk arena = isBossArena ? Pick(c => c.hasBoss && (c.forcedEntrance == ChunkEntrance.None || c.forcedEntrance == entrance)) : null;
 		if (arena != null)
@@ -233,6 +235,33 @@ public class LevelGenerator : Singleton<LevelGenerator>
 		ground.transform.parent = groundHolder.transform;
 	}
 
+	/// <summary>
+	/// The level's edges are invisible walls, kept on with the ground; the entrance and exit sides
+	/// are open in their middle, doorWidth wide, where the doors' gates stand.
+	/// </summary>
+	void PlaceEdges(Vector3 center, ChunkEntrance entrance, ChunkEntrance exit)
+	{
+		GameObject groundHolder = GameObject.Find(Constants.LABEL_GROUND_HOLDER);
+		foreach (ChunkEntrance side in new ChunkEntrance[] { ChunkEntrance.North, ChunkEntrance.South, ChunkEntrance.East, ChunkEntrance.West })
+		{
+			Vector3 dir = SideVector(side);
+			Vector3 across = new Vector3(dir.x * dir.x, 0f, dir.z * dir.z);
+			Vector3 along = new Vector3(across.z, 0f, across.x);
+			float gap = side == entrance || side == exit ? doorWidth : 0f;
+			float length = (levelSize - gap) * 0.5f;
+			for (int half = -1; half <= 1; half += 2)
+			{
+				GameObject wall = new GameObject("Edge" + side);
+				wall.tag = Constants.TAG_INVISIBLE_WALL;
+				wall.transform.position = center + dir * levelSize * 0.5f + along * half * (gap + length) * 0.5f;
+				BoxCollider box = wall.AddComponent<BoxCollider>();
+				box.size = along * length + across * 0.5f + Vector3.up * 2f;
+				box.center = Vector3.up;
+				wall.transform.parent = groundHolder.transform;
+			}
+		}
+	}
+
 	void Place(Chunk chunk, Vector3 position, GameObject holder, int levelIndex)
 	{
 		GameObject placed = (GameObject)Instantiate(chunk.gameObject, position, chunk.transform.rotation);
@@ -251,7 +280,8 @@ public class LevelGenerator : Singleton<LevelGenerator>
 
 	/// <summary>
 	/// The trigger furthest toward the previous level is the entrance, the one furthest toward the
-	/// next level the exit. The exit wakes the next level; the entrance puts the last one to sleep.
+	/// next level the exit. The exit wakes the next level; the entrance puts the one before the last
+	/// to sleep (the last level's exit still pans the minimap camera).
 	/// The exit before the boss arena gets the world's market.
 	/// </summary>
 	void SetDoors(GameObject holder, int levelIndex, Vector3 center, ChunkEntrance entrance, ChunkEntrance exit, Vector3 nextLevelDir)
@@ -264,7 +294,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
 		{
 			entranceTrigger.SetIsEntrance(true);
 			entranceTrigger.thingsToActivate = null;
-			entranceTrigger.thingsToDeactivate = GetLevelHolder(levelIndex - 1);
+			entranceTrigger.thingsToDeactivate = levelIndex > 1 ? GetLevelHolder(levelIndex - 2) : null;
 			levelHolder.levelEntrance = entranceTrigger.gameObject;
 			MinimapTrigger minimap = entranceTrigger.GetComponent<MinimapTrigger>();
 			if (minimap != null)

@@ -214,7 +214,37 @@ public class MiscJobsTests
 		Assert.Equal(1, Count("minimap_unitLeader(Clone)"));
 		Assert.True(Count("minimap_unitMobless(Clone)") > 3);
 		Assert.Contains("Delphi 1 - 1", GameHost.Labels());
-		int enemies = Object.FindObjectsOfType<Enemy>().Length;
-		Assert.Contains("Defeat " + enemies + " enemies 0/" + enemies, GameHost.Labels());
+		Assert.Contains("Destroy the oracle's tent 0/6", GameHost.Labels());
+		// The enemies the chunks place carry their marker; the game swaps a recruit's, gives a disbanded unit the
+		// mobless one back and takes the dead one's: markers are on the Minimap layer it clears.
+		Assert.All(Object.FindObjectsOfType<Enemy>(), e => Assert.Equal(new[] { "minimap_enemy(Clone)" }, Markers(e)));
+		Actor leader = GameRun.Game.GetMob().GetChaseeActor();
+		RegularUnit recruit = Object.FindObjectsOfType<RegularUnit>().First(u => u.CompareTag("Pedestrian"));
+		recruit.transform.position = leader.transform.position + new Vector3(0.3f, 0f, 0f);
+		GameRun.Do("frames 5");
+		Assert.Equal(new[] { "minimap_unitMob(Clone)" }, Markers(recruit));
+		recruit.Disband();
+		GameRun.Do("frames 2");
+		Assert.Equal(new[] { "minimap_unitMobless(Clone)" }, Markers(recruit));
+		recruit.AutoDeath();
+		GameRun.Do("frames 2");
+		Assert.Empty(Markers(recruit));
+
+		// Through the opened exit, the minimap camera pans the whole way (36) to the next level.
+		WorldJobsTests.KillEnemies();
+		WorldJobsTests.DestroyQuestProps();
+		GameRun.Do("frames 45");
+		Transform camera = GameRun.Game.GetCameraController().myMinimapCamera.transform;
+		LevelTrigger exit = WorldJobsTests.Holder(0).levelExit.GetComponent<LevelTrigger>();
+		Vector3 dir = exit.GetComponent<MinimapTrigger>().direction;
+		WorldJobsTests.Teleport(exit.transform.position - dir);
+		WorldJobsTests.Walk(dir, 250);
+		Assert.Equal(1, GameRun.Game.GetCurrentLevelIndex());
+		Assert.Equal(new Vector3(0f, 40f, 0f) + dir * 36f, camera.position);
+	}
+
+	static string[] Markers(Component unit)
+	{
+		return unit.GetComponentsInChildren<Transform>(true).Where(t => t.name.StartsWith("minimap_")).Select(t => t.name).ToArray();
 	}
 }

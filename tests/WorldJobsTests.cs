@@ -8,7 +8,7 @@ using Xunit;
 public class WorldJobsTests
 {
 	// New game, intro closed, then the "autowin" cheat: Delphi (world 1) with its five generated levels.
-	static void ToDelphi()
+	internal static void ToDelphi()
 	{
 		GameRun.Start();
 		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 30", "type autowin");
@@ -16,7 +16,7 @@ public class WorldJobsTests
 		GameRun.Do("frames 2");
 	}
 
-	static void Until(System.Func<bool> done, int frames)
+	internal static void Until(System.Func<bool> done, int frames)
 	{
 		for (int i = 0; i < frames && !done(); i += 5)
 		{
@@ -25,13 +25,13 @@ public class WorldJobsTests
 		Assert.True(done());
 	}
 
-	static Actor Leader
+	internal static Actor Leader
 	{
 		get { return GameRun.Game.GetMob().GetChaseeActor(); }
 	}
 
 	// The whole mob, keeping its members around the leader.
-	static void Teleport(Vector3 position)
+	internal static void Teleport(Vector3 position)
 	{
 		Vector3 offset = position - Leader.transform.position;
 		foreach (Actor actor in GameRun.Game.GetMob().GetAllActorsAndLeader())
@@ -41,7 +41,7 @@ public class WorldJobsTests
 		}
 	}
 
-	static LevelHolder Holder(int level)
+	internal static LevelHolder Holder(int level)
 	{
 		return GameObject.Find("LevelHolder" + level).GetComponent<LevelHolder>();
 	}
@@ -51,7 +51,7 @@ public class WorldJobsTests
 		get { return string.Join(" | ", GameHost.Labels()); }
 	}
 
-	static void KillEnemies(System.Func<Enemy, bool> which = null)
+	internal static void KillEnemies(System.Func<Enemy, bool> which = null)
 	{
 		foreach (Enemy enemy in Object.FindObjectsOfType<Enemy>().Where(e => e.CompareTag("Enemy") && (which == null || which(e))))
 		{
@@ -61,7 +61,7 @@ public class WorldJobsTests
 	}
 
 	// Through the exit of each level and the entrance of the next, up to the boss arena.
-	static void ToArena()
+	internal static void ToArena()
 	{
 		for (int level = 1; level < 5; level++)
 		{
@@ -74,23 +74,43 @@ public class WorldJobsTests
 		Assert.Equal(4, GameRun.Game.GetCurrentLevelIndex());
 	}
 
+	// Delphi's first level holds the oracle's tent and its six quest props (the start chunk): destroying them is the quest.
+	internal static void DestroyQuestProps()
+	{
+		foreach (QuestItem item in Object.FindObjectsOfType<QuestItem>())
+		{
+			item.GetComponent<Prop>().TakeDamage(null, 10000f, true);
+		}
+		GameRun.Do("frames 2");
+	}
+
+	// Walks the leader along a side (x or z) for that many frames; a positive VerticalLeader walks toward -z (TargetController).
+	internal static void Walk(Vector3 dir, int frames)
+	{
+		GameRun.Do(dir.x != 0 ? "hold HorizontalLeader " + dir.x + " " + frames : "hold VerticalLeader " + -dir.z + " " + frames);
+	}
+
 	[Fact]
 	public void J24_TheLevelQuestShowsItsProgressAndOpensTheExitWhenDone()
 	{
 		ToDelphi();
-		Match quest = Regex.Match(Hud, @"Defeat (\d+) enem(y|ies) 0/(\d+)");
-		Assert.True(quest.Success, Hud);
-		int count = int.Parse(quest.Groups[1].Value);
-		Enemy first = Object.FindObjectsOfType<Enemy>().First(e => e.CompareTag("Enemy"));
-		first.AutoDeath();
+		Assert.Contains("Destroy the oracle's tent 0/6", GameHost.Labels());
+		// Enemies and other props do not count (the mob meter they raise settles).
+		KillEnemies();
+		Object.FindObjectsOfType<Prop>().First(p => p.GetComponent<QuestItem>() == null).TakeDamage(null, 10000f, true);
+		GameRun.Do("frames 60");
+		Assert.Contains("Destroy the oracle's tent 0/6", GameHost.Labels());
+		QuestItem[] props = Object.FindObjectsOfType<QuestItem>();
+		Assert.Equal(6, props.Length);
+		props[0].GetComponent<Prop>().TakeDamage(null, 10000f, true);
 		GameRun.Do("frames 2");
-		Assert.Contains(" 1/" + count, Hud);
+		Assert.Contains("Destroy the oracle's tent 1/6", GameHost.Labels());
 
 		LevelTrigger exit = Holder(0).levelExit.GetComponent<LevelTrigger>();
 		Assert.True(exit.mainCollider.enabled);
-		KillEnemies();
-		Assert.Contains(count + "/" + count, Hud);
-		Assert.Contains("[Quest] completed: Defeat " + count, GameRun.Log.ToString());
+		DestroyQuestProps();
+		Assert.Contains("Destroy the oracle's tent 6/6", GameHost.Labels());
+		Assert.Contains("[Quest] completed: Destroy the oracle's tent", GameRun.Log.ToString());
 		Assert.Contains("[Sound] UI & HUD/sfx_area_finished", GameRun.Log.ToString());
 		PlayerGUI hud = GameRun.Game.GetPlayerManager().GetGUIManager().GetPlayerGUIInstance();
 		Assert.Single(new[] { hud.arrowNorth, hud.arrowSouth, hud.arrowEast, hud.arrowWest }, a => a.gameObject.activeSelf);
@@ -114,13 +134,24 @@ public class WorldJobsTests
 		Assert.Contains(Holder(4).GetComponentsInChildren<Chunk>(true), c => c.hasBoss);
 		Assert.False(Holder(1).GetComponentInChildren<Chunk>(true).gameObject.activeSelf);
 
+		// The exit's closed gate holds the leader, and so do the level's edges.
 		KillEnemies();
-		GameRun.Do("frames 45");
 		LevelTrigger exit = Holder(0).levelExit.GetComponent<LevelTrigger>();
 		Vector3 dir = exit.GetComponent<MinimapTrigger>().direction;
 		Teleport(exit.transform.position - dir);
-		// A positive VerticalLeader walks toward -z (TargetController).
-		GameRun.Do(dir.x != 0 ? "hold HorizontalLeader " + dir.x + " 100" : "hold VerticalLeader " + -dir.z + " 100");
+		Walk(dir, 60);
+		Assert.Equal(0, GameRun.Game.GetCurrentLevelIndex());
+		Assert.True(Vector3.Dot(Leader.transform.position - exit.mainCollider.transform.position, dir) < 0f, "leader at " + Leader.transform.position);
+		Vector3 side = new Vector3(dir.z, 0f, dir.x);
+		Teleport(levels.GetLevelCenter(0) + side * 15f);
+		Walk(side, 60);
+		Assert.InRange(Vector3.Dot(Leader.transform.position - levels.GetLevelCenter(0), side), 16f, 18f);
+
+		// Opened, the exit lets the mob through.
+		DestroyQuestProps();
+		GameRun.Do("frames 45");
+		Teleport(exit.transform.position - dir);
+		Walk(dir, 100);
 
 		Assert.Equal(1, GameRun.Game.GetCurrentLevelIndex());
 		Assert.Contains("Delphi 1 - 2", GameHost.Labels());
@@ -131,7 +162,8 @@ public class WorldJobsTests
 		// It closes once the whole mob has passed it.
 		Until(() => entrance.mainCollider.enabled, 300);
 		Assert.Equal("arcoCerrado4x2", entrance.doorMinimap.CurrentSprite.name);
-		Assert.Matches(@"Defeat \d+ enem(y|ies) 0/\d+", Hud);
+		int enemies = Object.FindObjectsOfType<Enemy>().Count(e => !e.isDestroyed());
+		Assert.Contains("Defeat " + enemies + " enemies 0/" + enemies, GameHost.Labels());
 	}
 
 	[Fact]
@@ -141,11 +173,18 @@ public class WorldJobsTests
 		ToArena();
 		Teleport(Object.FindObjectOfType<EnemyDropTriggerHard>().transform.position);
 		System.Collections.Generic.HashSet<string> seen = new System.Collections.Generic.HashSet<string>();
+		System.Func<Enemy, bool> wave = e => e.transform.parent != null && e.transform.parent.name == "EnemyHolder";
+		// The first wave drops within reach of the pad: its enemies come for the leader waiting there.
+		Until(() =>
+		{
+			seen.UnionWith(GameHost.Labels().Where(l => l.Contains("/10") || l.Contains("WAVE")));
+			return Object.FindObjectsOfType<Enemy>().Any(e => wave(e) && Vector3.Distance(e.transform.position, Leader.transform.position) < 1.5f);
+		}, 300);
 		Until(() =>
 		{
 			seen.UnionWith(GameHost.Labels().Where(l => l.Contains("/10") || l.Contains("WAVE")));
 			seen.Add(GameRun.States);
-			KillEnemies(e => e.transform.parent != null && e.transform.parent.name == "EnemyHolder");
+			KillEnemies(wave);
 			return GameRun.States.EndsWith("Victory]");
 		}, 2400);
 		Assert.Contains("GET READY FOR WAVE ", seen);
@@ -186,6 +225,31 @@ public class WorldJobsTests
 		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
 		Assert.Equal(2, GameRun.Game.GetCurrentWorldIndex());
 		Assert.Contains("Sparta 2 - 1", GameHost.Labels());
+
+		// Artemis (Ephesos): her heavy, damped body keeps her chase force from flinging her out of her arena as she
+		// roams (within 7 of her place); her vine cages snap shut on the mobsters they are put under.
+		GameRun.Do("type autowin");
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldEphesos" && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		GameRun.Do("type iddqd");
+		ToArena();
+		Artemis artemis = (Artemis)Object.FindObjectOfType<Boss>();
+		Vector3 home = artemis.transform.position;
+		Teleport(GameObject.Find("BossTrigger").transform.position);
+		float far = 0f;
+		for (int i = 0; i < 60; i++)
+		{
+			GameRun.Do("frames 10");
+			far = Mathf.Max(far, Vector3.Distance(home, artemis.transform.position));
+		}
+		Assert.InRange(far, 1f, 9f);
+		Mob mob = GameRun.Game.GetMob();
+		mob.SpawnAndAddUnit(UnitTypes.Fighter, false);
+		mob.SpawnAndAddUnit(UnitTypes.Fighter, false);
+		GameRun.Do("frames 2");
+		int from = GameRun.Log.ToString().Length;
+		artemis.AttackTarget();
+		GameRun.Do("frames 10");
+		Assert.Contains("[Sound] Hazards/sfx_hazard_beartrap at artemisVineCage(Clone)", GameRun.Log.ToString().Substring(from));
 	}
 
 	[Fact]
