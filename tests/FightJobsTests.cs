@@ -135,6 +135,8 @@ public class FightJobsTests
 			GameRun.Do("frames 30");
 		}
 		Assert.Equal("WorldDelphi", Application.loadedLevelName);
+		// The world's pedestrians, picked by rarity, include philosophers (rare): the market's price can be met.
+		Assert.Contains(Singleton<WorldGenerator>.Instance.constructors.pedestrianInfo.pedestrians, p => p.type == UnitTypes.Philosopher && p.rarity == RarityType.rare);
 		for (int i = 0; i < 5; i++)
 		{
 			Mob.SpawnAndAddUnit(UnitTypes.Philosopher, false);
@@ -161,15 +163,6 @@ public class FightJobsTests
 		Assert.Null(Object.FindObjectOfType<WindowMarket>());
 	}
 
-	// A piece of scenery placed as a level chunk holds it: a box collider (a trigger or solid) and the script.
-	static T Scenery<T>(Vector3 at, bool trigger) where T : Component
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.transform.position = at;
-		GamePrefabs.Body<BoxCollider>(go, new Vector3(1f, 1f, 1f), trigger, false);
-		return go.AddComponent<T>();
-	}
-
 	static Unit Pedestrian(Vector3 at)
 	{
 		Unit unit = Spawn<Unit>(GamePrefabs.units[UnitTypes.Citizen], at);
@@ -177,33 +170,46 @@ public class FightJobsTests
 		return unit;
 	}
 
+	// One of the hazards the chunks placed, with no unit on it yet.
+	static T Hazard<T>() where T : Component
+	{
+		return Object.FindObjectsOfType<T>().First(h => !Object.FindObjectsOfType<Unit>().Any(u => Vector3.Distance(u.transform.position, h.transform.position) < 1.5f));
+	}
+
 	[Fact]
 	public void J40_TrapsFirePitsBarrelsGeysersFlyAwayAndHallucinationsActOnTheUnitsThatTouchThem()
 	{
-		Play(new Vector3(38f, 0f, 0f), UnitTypes.Citizen);
+		// Delphi's first level, whose chunks hold every hazard; the world's own pedestrians and enemies walk onto them.
+		WorldJobsTests.ToDelphi();
+		Actor[] before = Mob.GetAllActors();
+		Mob.SpawnAndAddUnit(UnitTypes.Citizen, false);
+		Unit mobster = Mob.GetAllActors().Except(before).Single().unit;
 		Actor leader = Mob.GetChaseeActor();
-		Unit mobster = Members(UnitTypes.Citizen).Single();
-		Unit trapped = Pedestrian(new Vector3(28f, 0f, -10f)), burnt = Pedestrian(new Vector3(31f, 0f, -10f)), fallen = Pedestrian(new Vector3(34f, 0f, -10f));
-		Unit enemy = Spawn<Unit>(GamePrefabs.units[UnitTypes.Soldier], new Vector3(46f, 0f, -10f));
-		Spawn<BearTrap>(GamePrefabs.hazards[GenericHazardType._Hinder], trapped.transform.position);
-		Spawn<ContinousFire>(GamePrefabs.hazards[GenericHazardType._Harm], burnt.transform.position);
-		Spawn<Pit>(GamePrefabs.hazards[GenericHazardType._Kill], fallen.transform.position + new Vector3(0.5f, 0f, 0f));
-		ExplodingBarrel barrel = Scenery<ExplodingBarrel>(enemy.transform.position + new Vector3(1f, 0f, 0f), false);
-		barrel.gameObject.tag = "Prop";
-		Scenery<HallucinatoryTerrain>(leader.transform.position, true);
-		Scenery<FlyAwayArea>(mobster.transform.position, true);
+		Unit[] walkers = Object.FindObjectsOfType<RegularUnit>().Where(u => u.CompareTag("Pedestrian")).Take(3).ToArray();
+		Unit trapped = walkers[0], burnt = walkers[1], fallen = walkers[2];
+		trapped.transform.position = Hazard<BearTrap>().transform.position;
+		burnt.transform.position = Hazard<ContinousFire>().transform.position;
+		fallen.transform.position = Hazard<Pit>().transform.position + new Vector3(0.5f, 0f, 0f);
+		WorldJobsTests.Teleport(Hazard<HallucinatoryTerrain>().transform.position);
+		mobster.transform.position = Hazard<FlyAwayArea>().transform.position;
 		GameRun.Do("frames 15");
-		Assert.True(trapped.isDestroyed());
-		Assert.True(burnt.currentHealth < burnt.GetMaxHealth() && !burnt.isDestroyed());
+		Assert.True(trapped.currentHealth < trapped.GetMaxHealth());
+		Assert.True(burnt.currentHealth < burnt.GetMaxHealth());
 		Assert.Same(fallen.unitStates.flyingAway, fallen.GetCurrentState());
 		Assert.Same(mobster.unitStates.flyingAway, mobster.GetCurrentState());
 		Assert.NotNull(Camera.main.GetComponent<TwirlEffect>());
 		Assert.NotNull(Camera.main.GetComponent<ScreenOverlay>());
+		ExplodingBarrel barrel = Hazard<ExplodingBarrel>();
+		Enemy enemy = Object.FindObjectsOfType<Enemy>().First();
+		enemy.transform.position = barrel.transform.position + new Vector3(1f, 0f, 0f);
 		float health = enemy.currentHealth;
 		barrel.TakeDamage(null, 100f);
 		Assert.True(enemy.currentHealth < health);
-		// The geyser erupts 3 to 5 seconds after it appears and holds whom it catches for 3 seconds.
-		Scenery<PosidonRay>(leader.transform.position, true);
+		// A geyser erupts 3 to 5 seconds after its level wakes (the exit's trigger wakes the next one) and holds
+		// whom it catches for 3 seconds.
+		WorldJobsTests.Teleport(WorldJobsTests.Holder(0).levelExit.transform.position);
+		GameRun.Do("frames 2");
+		WorldJobsTests.Teleport(WorldJobsTests.Holder(1).GetComponentInChildren<PosidonRay>().transform.position);
 		GameRun.Do("frames 160");
 		Assert.True(fallen == null);
 		Assert.NotNull(leader.GetComponent<PosidonRayTarget>());

@@ -254,6 +254,26 @@ public class MobJobsTests
 		GameRun.Do("frames 5");
 		Assert.Equal(2, Mob.GetHeroCount());
 		Assert.Contains(captive, Mob.GetAllActors());
+
+		// Delphi's oracle: its six quest props destroyed, the tent breaks and frees a hero the market does not sell.
+		WorldJobsTests.ToDelphi();
+		OracleTent tent = Object.FindObjectOfType<OracleTent>();
+		WorldJobsTests.DestroyQuestProps();
+		GameRun.Do("frames 30");
+		Assert.False(tent.gameObject.activeSelf);
+		Assert.True(tent.destroyed.activeSelf);
+		Assert.Contains(Object.FindObjectsOfType<Hero>(), h => h.CompareTag("Pedestrian") && Vector3.Distance(h.transform.position, tent.transform.position) < 1f && !MarketManager.Instance.IsHeroSold(h.unitClass));
+
+		// The prizes follow the world: in Ephesos (world 3) the heroes of a prize are worth three levels (a
+		// level-three hero such as Pandora, a Two and a One, or three Ones).
+		GameRun.Game.currentWorldIndex = 2;
+		GameRun.Do("type autowin");
+		WorldJobsTests.Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldEphesos" && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		foreach (PrizeInstantiator spot in Object.FindObjectsOfType<PrizeInstantiator>())
+		{
+			Assert.Equal(3, Object.FindObjectsOfType<Hero>().Where(h => Vector3.Distance(h.transform.position, spot.transform.position) < 1.5f)
+				.Select(h => MarketManager.Instance.GetHeroPrizeLevel(h.unitClass)).Where(l => l != HeroPrizeLevel.None).Sum(l => (int)l + 1));
+		}
 	}
 
 	[Fact]
