@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -44,11 +43,6 @@ public class WorldJobsTests
 	internal static LevelHolder Holder(int level)
 	{
 		return GameObject.Find("LevelHolder" + level).GetComponent<LevelHolder>();
-	}
-
-	static string Hud
-	{
-		get { return string.Join(" | ", GameHost.Labels()); }
 	}
 
 	internal static void KillEnemies(System.Func<Enemy, bool> which = null)
