@@ -179,8 +179,10 @@ public class FightJobsTests
 	[Fact]
 	public void J40_TrapsFirePitsBarrelsGeysersFlyAwayAndHallucinationsActOnTheUnitsThatTouchThem()
 	{
-		// Delphi's first level, whose chunks hold every hazard; the world's own pedestrians and enemies walk onto them.
+		// Delphi's first level, whose chunks hold every hazard; the world's own pedestrians and enemies walk onto them
+		// (the leader made immortal: the enemies around would kill him before the geyser erupts).
 		WorldJobsTests.ToDelphi();
+		GameRun.Do("type iddqd");
 		Actor[] before = Mob.GetAllActors();
 		Mob.SpawnAndAddUnit(UnitTypes.Citizen, false);
 		Unit mobster = Mob.GetAllActors().Except(before).Single().unit;

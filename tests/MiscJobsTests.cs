@@ -238,7 +238,12 @@ public class MiscJobsTests
 		LevelTrigger exit = WorldJobsTests.Holder(0).levelExit.GetComponent<LevelTrigger>();
 		Vector3 dir = exit.GetComponent<MinimapTrigger>().direction;
 		WorldJobsTests.Teleport(exit.transform.position - dir);
-		WorldJobsTests.Walk(dir, 250);
+		for (int i = 0; i < 10; i++)
+		{
+			// The enemies of the level the exit wakes would stand in the way.
+			WorldJobsTests.Walk(dir, 25);
+			WorldJobsTests.KillEnemies();
+		}
 		Assert.Equal(1, GameRun.Game.GetCurrentLevelIndex());
 		Assert.Equal(new Vector3(0f, 40f, 0f) + dir * 36f, camera.position);
 	}
