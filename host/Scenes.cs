@@ -31,9 +31,10 @@ public static class Scenes
 		return go;
 	}
 
-	// Build index 0: the persistent managers, the GUI root and the GameManager (last: its Awake starts the game).
+	// Build index 0: the game's inputs, the persistent managers, the GUI root and the GameManager (last: its Awake starts the game).
 	static void BuildFirst()
 	{
+		Keys();
 		GameObject managers = Inactive("Managers");
 		foreach (Type t in new[] { typeof(DontDestroyOnLoad), typeof(StatsManager), typeof(QuestManager), typeof(MarketManager), typeof(SoundManager), typeof(ItemManager), typeof(EffectsManager), typeof(LightManager), typeof(EnemyManager), typeof(CheatManager), typeof(PropManager) })
 		{
@@ -64,6 +65,38 @@ public static class Scenes
 		gm.sharedGUICamera = uiCamera;
 		gm.startSandbox = startSandbox;
 		go.SetActive(true);
+	}
+
+	// The game's inputs and their default keys (primary, alternate), as the game gives them to cInput; B, X and Y
+	// are joystick buttons (GlobalStuff reads their keyboard letters itself).
+	static void Keys()
+	{
+		cInput.SetKey("Leader Up", KeyCode.W);
+		cInput.SetKey("Leader Down", KeyCode.S);
+		cInput.SetKey("Leader Left", KeyCode.A);
+		cInput.SetKey("Leader Right", KeyCode.D);
+		cInput.SetKey("Mob Up", KeyCode.UpArrow);
+		cInput.SetKey("Mob Down", KeyCode.DownArrow);
+		cInput.SetKey("Mob Left", KeyCode.LeftArrow);
+		cInput.SetKey("Mob Right", KeyCode.RightArrow);
+		cInput.SetKey("Dash", KeyCode.Space, KeyCode.JoystickButton0);
+		cInput.SetKey("ItemBomb", KeyCode.Alpha1);
+		cInput.SetKey("ItemShield", KeyCode.Alpha2);
+		cInput.SetKey("ItemHealing", KeyCode.Alpha3);
+		cInput.SetKey("ItemPhantomMob", KeyCode.Alpha4);
+		cInput.SetKey("Expand", KeyCode.E);
+		cInput.SetKey("Attack", KeyCode.Q);
+		cInput.SetKey("Defend", KeyCode.R);
+		cInput.SetKey("QuickRestart", KeyCode.F5);
+		cInput.SetKey("FullScreen", KeyCode.F11);
+		cInput.SetKey("Pause", KeyCode.Escape);
+		cInput.SetKey("B", KeyCode.JoystickButton1);
+		cInput.SetKey("X", KeyCode.JoystickButton2);
+		cInput.SetKey("Y", KeyCode.JoystickButton3);
+		cInput.SetAxis("HorizontalLeader", "Leader Left", "Leader Right");
+		cInput.SetAxis("VerticalLeader", "Leader Down", "Leader Up");
+		cInput.SetAxis("HorizontalMob", "Mob Left", "Mob Right");
+		cInput.SetAxis("VerticalMob", "Mob Down", "Mob Up");
 	}
 
 	static void BuildLoading()
@@ -111,6 +144,12 @@ public static class Scenes
 		return GamePrefabs.units.TryGetValue(type, out prefab) ? prefab : GamePrefabs.units[UnitTypes.Soldier];
 	}
 
+	// The enemy as a chunk or scene places it, with its minimap marker.
+	static GameObject Placed(UnitTypes type)
+	{
+		return GamePrefabs.placedEnemies[type];
+	}
+
 	// The tutorial level, hand-placed around (36, 0, 0): buildings and props to instantiate and an enemy to defeat.
 	static void Teaser()
 	{
@@ -120,7 +159,7 @@ public static class Scenes
 		GamePrefabs.Child(level, "Fountain", new Vector3(-6f, 0f, 6f)).AddComponent<BuildingInstantiator>().buildingType = GenericBuildingType._1x1;
 		GamePrefabs.Child(level, "Prop", new Vector3(-4f, 0f, -4f)).AddComponent<PropInstantiator>().propType = GenericPropType._PropChico;
 		GamePrefabs.Child(level, "Statue", new Vector3(4f, 0f, -6f)).AddComponent<PropInstantiator>().propType = GenericPropType._EstatuaChica;
-		GameObject enemy = UnityEngine.Object.Instantiate(Enemy(UnitTypes.SoldierTutorial), new Vector3(44f, 0f, 0f), Quaternion.identity) as GameObject;
+		GameObject enemy = UnityEngine.Object.Instantiate(Placed(UnitTypes.SoldierTutorial), new Vector3(44f, 0f, 0f), Quaternion.identity) as GameObject;
 		enemy.transform.parent = level.transform;
 		GameObject pedestrian = UnityEngine.Object.Instantiate(GamePrefabs.units[UnitTypes.Citizen], new Vector3(30f, 0f, 2f), Quaternion.identity) as GameObject;
 		pedestrian.tag = "Pedestrian";
@@ -192,9 +231,9 @@ public static class Scenes
 			foreach (EnemyTypePrefabsPair pair in c.enemyDictionary.enemyPairsPerLevel[w].enemyTypePrefabsPair)
 			{
 				// The special enemies of Sparta are Ares' mini-bosses.
-				pair.prefabs = pair.enemyType == GenericEnemyType._Melee ? new[] { Enemy(UnitTypes.Soldier), Enemy(UnitTypes.CyclopsBasic) }
-					: pair.enemyType == GenericEnemyType._Distancia ? new[] { Enemy(UnitTypes.CyclopsRockThrower) }
-					: w == 2 ? new[] { Enemy(UnitTypes.Deimos), Enemy(UnitTypes.Phobos) } : new[] { Enemy(UnitTypes.Centaur) };
+				pair.prefabs = pair.enemyType == GenericEnemyType._Melee ? new[] { Placed(UnitTypes.Soldier), Placed(UnitTypes.CyclopsBasic) }
+					: pair.enemyType == GenericEnemyType._Distancia ? new[] { Placed(UnitTypes.CyclopsRockThrower) }
+					: w == 2 ? new[] { Placed(UnitTypes.Deimos), Placed(UnitTypes.Phobos) } : new[] { Placed(UnitTypes.Centaur) };
 			}
 		}
 		c.hazardDictionary = holder.AddComponent<HazardDictionary>();
@@ -226,11 +265,11 @@ public static class Scenes
 		c.marketDictionary.marketsPerWorld = GamePrefabs.markets;
 		c.pedestrianInfo = holder.AddComponent<PedestrianInfo>();
 		c.pedestrianInfo.heroes = GamePrefabs.heroes.ToArray();
-		// Rarity by class, Bureaucrat to SmallAnimal: the plain folk common, the fighters uncommon.
+		// Rarity by class, Bureaucrat to Philosopher: the plain folk common, the fighters uncommon, philosophers rare.
 		RarityType r = RarityType.rare, c1 = RarityType.common, u = RarityType.uncommon;
-		RarityType[] rarities = { r, c1, u, u, u, r, r, c1, c1 };
+		RarityType[] rarities = { r, c1, u, u, u, r, r, c1, c1, r };
 		System.Collections.Generic.List<PedestrianConstructor> pedestrians = new System.Collections.Generic.List<PedestrianConstructor>();
-		for (UnitTypes t = UnitTypes.Bureaucrat; t < UnitTypes.Philosopher; t++)
+		for (UnitTypes t = UnitTypes.Bureaucrat; t <= UnitTypes.Philosopher; t++)
 		{
 			GameObject prefab;
 			if (GamePrefabs.units.TryGetValue(t, out prefab))
