@@ -159,6 +159,10 @@ public static class Scenes
 		GamePrefabs.Child(level, "Fountain", new Vector3(-6f, 0f, 6f)).AddComponent<BuildingInstantiator>().buildingType = GenericBuildingType._1x1;
 		GamePrefabs.Child(level, "Prop", new Vector3(-4f, 0f, -4f)).AddComponent<PropInstantiator>().propType = GenericPropType._PropChico;
 		GamePrefabs.Child(level, "Statue", new Vector3(4f, 0f, -6f)).AddComponent<PropInstantiator>().propType = GenericPropType._EstatuaChica;
+		// By the fountain, a prop that always drops a healing item.
+		GameObject healing = UnityEngine.Object.Instantiate(GamePrefabs.props[GenericPropType._PropChico], new Vector3(31.2f, 0f, 3.4f), Quaternion.identity) as GameObject;
+		healing.transform.parent = level.transform;
+		healing.GetComponent<Prop>().forceItem = itemType.Healing;
 		GameObject enemy = UnityEngine.Object.Instantiate(Placed(UnitTypes.SoldierTutorial), new Vector3(44f, 0f, 0f), Quaternion.identity) as GameObject;
 		enemy.transform.parent = level.transform;
 		GameObject pedestrian = UnityEngine.Object.Instantiate(GamePrefabs.units[UnitTypes.Citizen], new Vector3(30f, 0f, 2f), Quaternion.identity) as GameObject;

@@ -51,8 +51,7 @@ public class FightJobsTests
 	{
 		Play(new Vector3(30f, 0f, 4.3f), UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter, UnitTypes.Fighter);
 		Building fountain = Object.FindObjectsOfType<Building>().Single(b => b.transform.position.x == 30f);
-		Prop prop = Spawn<Prop>(GamePrefabs.props[GenericPropType._PropChico], new Vector3(31.2f, 0f, 3.4f));
-		prop.forceItem = itemType.Healing;
+		Prop prop = Object.FindObjectsOfType<Prop>().Single(p => p.forceItem == itemType.Healing);
 		// The tutorial's graph is scanned three (game) seconds after the world is generated.
 		GameRun.Do("frames 90");
 		GridGraph graph = (GridGraph)AstarPath.activeInstance.astarData.graphs.Single();

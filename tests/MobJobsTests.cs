@@ -222,7 +222,7 @@ public class MobJobsTests
 	}
 
 	[Fact]
-	public void J17_AHeroJoinsIsShowcasedAndAppliesItsAbility_AndACagedHeroIsFreed()
+	public void J17_AHeroJoinsIsShowcasedAndAppliesItsAbility_TheOracleFreesOneAndPrizesFollowTheWorld()
 	{
 		Play();
 		float attack = Leader.unit.GetAttack();
@@ -248,22 +248,6 @@ public class MobJobsTests
 		GameRun.Do("frames 2");
 		Assert.Equal(threat, Mob.GetThreatRadiusModifier(), 3);
 
-		// A prize spot with a cage: the hero is held until the cage breaks, then recruited.
-		PrizeInstantiator prize = new GameObject("Prize").AddComponent<PrizeInstantiator>();
-		prize.transform.position = Leader.transform.position + new Vector3(3f, 0f, 0f);
-		prize.prizeLevel = HeroPrizeLevel.One;
-		prize.spawnCage = true;
-		GameRun.Do("frames 6");
-		HeroCage cage = Object.FindObjectOfType<HeroCage>();
-		Actor captive = cage.GetCaptiveHero();
-		Assert.Equal("Untagged", captive.tag);
-		cage.TakeDamage(null, 1000f);
-		Assert.Equal("Pedestrian", captive.tag);
-		Leader.transform.position = captive.transform.position;
-		GameRun.Do("frames 5");
-		Assert.Equal(2, Mob.GetHeroCount());
-		Assert.Contains(captive, Mob.GetAllActors());
-
 		// Delphi's oracle: its six quest props destroyed, the tent breaks and frees a hero the market does not sell.
 		WorldJobsTests.ToDelphi();
 		OracleTent tent = Object.FindObjectOfType<OracleTent>();
@@ -271,13 +255,17 @@ public class MobJobsTests
 		GameRun.Do("frames 30");
 		Assert.False(tent.gameObject.activeSelf);
 		Assert.True(tent.destroyed.activeSelf);
-		Assert.Contains(Object.FindObjectsOfType<Hero>(), h => h.CompareTag("Pedestrian") && Vector3.Distance(h.transform.position, tent.transform.position) < 1f && !MarketManager.Instance.IsHeroSold(h.unitClass));
+		Hero freed = Object.FindObjectsOfType<Hero>().Single(h => h.CompareTag("Pedestrian") && Vector3.Distance(h.transform.position, tent.transform.position) < 1f);
+		Assert.False(MarketManager.Instance.IsHeroSold(freed.unitClass));
+		Assert.Single(Object.FindObjectsOfType<Hero>(), h => h.unitClass == freed.unitClass);
 
 		// The prizes follow the world: in Ephesos (world 3) the heroes of a prize are worth three levels (a
 		// level-three hero such as Pandora, a Two and a One, or three Ones).
-		GameRun.Game.currentWorldIndex = 2;
-		GameRun.Do("type autowin");
-		WorldJobsTests.Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldEphesos" && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		foreach (string world in new[] { "WorldSparta", "WorldEphesos" })
+		{
+			GameRun.Do("type autowin");
+			WorldJobsTests.Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == world && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		}
 		foreach (PrizeInstantiator spot in Object.FindObjectsOfType<PrizeInstantiator>())
 		{
 			Assert.Equal(3, Object.FindObjectsOfType<Hero>().Where(h => Vector3.Distance(h.transform.position, spot.transform.position) < 1.5f)

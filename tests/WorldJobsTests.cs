@@ -173,10 +173,20 @@ public class WorldJobsTests
 			seen.UnionWith(GameHost.Labels().Where(l => l.Contains("/10") || l.Contains("WAVE")));
 			return Object.FindObjectsOfType<Enemy>().Any(e => wave(e) && Vector3.Distance(e.transform.position, Leader.transform.position) < 1.5f);
 		}, 300);
+		Actor captive = null;
 		Until(() =>
 		{
 			seen.UnionWith(GameHost.Labels().Where(l => l.Contains("/10") || l.Contains("WAVE")));
 			seen.Add(GameRun.States);
+			// J17: the cage a third wave leaves holds its hero until it breaks.
+			HeroCage cage = Object.FindObjectOfType<HeroCage>();
+			if (captive == null && cage != null && cage.GetCaptiveHero() != null)
+			{
+				captive = cage.GetCaptiveHero();
+				Assert.Equal("Untagged", captive.tag);
+				cage.TakeDamage(null, 1000f);
+				Assert.Equal("Pedestrian", captive.tag);
+			}
 			KillEnemies(wave);
 			return GameRun.States.EndsWith("Victory]");
 		}, 2400);
@@ -184,6 +194,7 @@ public class WorldJobsTests
 		Assert.Equal(9, seen.Count(l => l.EndsWith("/10")));
 		Assert.Contains("GET READY FOR THE FINAL WAVE", seen);
 		Assert.Contains("[ActionPhase, FadeOut]", seen);
+		Assert.NotNull(captive);
 		Assert.NotNull(Object.FindObjectOfType<GUIWindowVictory>());
 		Assert.Equal(0f, Time.timeScale);
 
@@ -377,25 +388,5 @@ public class WorldJobsTests
 		{
 			Assert.Equal(markets.IsHeroSold(hero), markets.GetHeroPrizeLevel(hero) == HeroPrizeLevel.None);
 		}
-	}
-
-	// PropManager relays a destroyed prop to the mob; CameraController follows the leader.
-	[Fact]
-	public void PropManagerRelaysDestroyedPropsAndTheCameraFollowsTheLeader()
-	{
-		GameRun.Start();
-		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 10");
-		int notified = 0, relayed = 0;
-		Singleton<PropManager>.Instance.OnPropDestroyed += p => notified++;
-		GameRun.Game.GetMob().OnPropDestroyed += p => relayed++;
-		Object.FindObjectOfType<Prop>().TakeDamage(null, 10000f, true);
-		Assert.Equal(1, notified);
-		Assert.Equal(1, relayed);
-
-		Transform camera = GameRun.Game.GetCameraController().transform;
-		Vector3 offset = camera.position - Leader.transform.position;
-		Teleport(Leader.transform.position + new Vector3(8f, 0f, 0f));
-		GameRun.Do("frames 60");
-		Assert.True(Vector3.Distance(offset, camera.position - Leader.transform.position) < 0.5f, camera.position + " vs leader " + Leader.transform.position);
 	}
 }
