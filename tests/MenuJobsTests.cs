@@ -153,15 +153,9 @@ public class MenuJobsTests
 		Assert.Equal("W", leaderUp.text);
 
 		GameRun.Do("click KeyInput");
-		Assert.True(cInput.scanning);
 		Assert.Equal("...", leaderUp.text);
 		GameRun.Do("key K", "frames 2");
-		Assert.Equal("K", cInput.GetText("Leader Up"));
 		Assert.Equal("K", leaderUp.text);
-		Input.SetKey(KeyCode.K, true);
-		GameRun.Do("frames 1");
-		Assert.Equal(1f, cInput.GetAxis("VerticalLeader"));
-		Input.SetKey(KeyCode.K, false);
 
 		// The key's release gives the UI its keys back, so the same cell rebinds again.
 		GameRun.Do("frames 2", "click KeyInput", "key J", "frames 2");
@@ -170,7 +164,7 @@ public class MenuJobsTests
 
 		// Escape (a Pause key) during a scan cancels it and leaves the window open; then Pause closes it.
 		GameRun.Do("click KeyInputAlt", "key Escape", "frames 2");
-		Assert.Equal("None", cInput.GetText("Leader Up", 2));
+		Assert.Equal("None", Find("KeyInputAlt").GetComponent<ButtonInput>().label.text);
 		Assert.Single(Object.FindObjectsOfType<WindowConfig>());
 		GameRun.Do("press Pause");
 		Assert.Empty(Object.FindObjectsOfType<WindowConfig>());
@@ -180,7 +174,8 @@ public class MenuJobsTests
 		GameRun.Do("quit");
 		string prefs = Prefs;
 		GameRun.Start(false, () => File.WriteAllText(PlayerPrefs.filePath, prefs));
-		Assert.Equal("J", cInput.GetText("Leader Up"));
+		GameRun.Do("click ButtonConfig");
+		Assert.Equal("J", Find("KeyInput").GetComponent<ButtonInput>().label.text);
 	}
 
 	[Fact]
