@@ -261,11 +261,8 @@ public class MobJobsTests
 
 		// The prizes follow the world: in Ephesos (world 3) the heroes of a prize are worth three levels (a
 		// level-three hero such as Pandora, a Two and a One, or three Ones).
-		foreach (string world in new[] { "WorldSparta", "WorldEphesos" })
-		{
-			GameRun.Do("type autowin");
-			WorldJobsTests.Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == world && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
-		}
+		WorldJobsTests.Autowin("WorldSparta");
+		WorldJobsTests.Autowin("WorldEphesos");
 		foreach (PrizeInstantiator spot in Object.FindObjectsOfType<PrizeInstantiator>())
 		{
 			Assert.Equal(3, Object.FindObjectsOfType<Hero>().Where(h => Vector3.Distance(h.transform.position, spot.transform.position) < 1.5f)

@@ -10,9 +10,16 @@ public class WorldJobsTests
 	internal static void ToDelphi()
 	{
 		GameRun.Start();
-		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 30", "type autowin");
-		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldDelphi" && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		GameRun.Do("click ButtonNewGame", "frames 90", "click ButtonStart", "frames 30");
+		Autowin("WorldDelphi");
 		GameRun.Do("frames 2");
+	}
+
+	// The "autowin" cheat, then the next world played with its first quest on.
+	internal static void Autowin(string world)
+	{
+		GameRun.Do("type autowin");
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == world && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
 	}
 
 	internal static void Until(System.Func<bool> done, int frames)
@@ -237,12 +244,10 @@ public class WorldJobsTests
 	public void J27_ArtemisKeepsToHerArenaAndCagesTheMob_HermesIsHisOwnQuest()
 	{
 		ToDelphi();
-		GameRun.Do("type autowin");
-		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta" && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		Autowin("WorldSparta");
 		// Artemis (Ephesos): her heavy, damped body keeps her chase force from flinging her out of her arena as she
 		// roams (within 7 of her place); her vine cages snap shut on the mobsters they are put under.
-		GameRun.Do("type autowin");
-		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldEphesos" && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		Autowin("WorldEphesos");
 		GameRun.Do("type iddqd");
 		ToArena();
 		Artemis artemis = (Artemis)Object.FindObjectOfType<Boss>();
@@ -265,8 +270,7 @@ public class WorldJobsTests
 		Assert.Contains("Audio: Hazards/sfx_hazard_beartrap", GameRun.Log.ToString().Substring(from));
 
 		// Hermes (Atlantis) is his own quest; his mirror images do not count as him.
-		GameRun.Do("type autowin");
-		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldAtlantis" && Singleton<QuestManager>.Instance.GetCurrentQuestProgress() != string.Empty, 600);
+		Autowin("WorldAtlantis");
 		ToArena();
 		Hermes hermes = Object.FindObjectOfType<Hermes>();
 		Assert.Equal(UnitTypes.Hermes, hermes.unitClass);
