@@ -15,6 +15,15 @@ public class WorldJobsTests
 		GameRun.Do("frames 2");
 	}
 
+	// After a world won: Sparta played, its HUD shown, nothing thrown on the way.
+	static void SpartaLoadsWithTheHud()
+	{
+		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
+		GameRun.Do("frames 30");
+		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
+		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
+	}
+
 	// The "autowin" cheat, then the next world played with its first quest on.
 	internal static void Autowin(string world)
 	{
@@ -207,10 +216,7 @@ public class WorldJobsTests
 
 		// J28: the victory window goes on to the next world, with the HUD back.
 		GameRun.Do("click ButtonContinue");
-		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
-		GameRun.Do("frames 30");
-		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
-		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
+		SpartaLoadsWithTheHud();
 	}
 
 	[Fact]
@@ -234,10 +240,7 @@ public class WorldJobsTests
 		Assert.Contains("Defeat Apollo 50%", GameHost.Labels());
 
 		apollo.AutoDeath();
-		Until(() => GameRun.States == "[ActionPhase]" && Application.loadedLevelName == "WorldSparta", 600);
-		GameRun.Do("frames 30");
-		Assert.True(GameRun.Game.GetPlayerManager().GetGUIManager().IsGUIShown());
-		Assert.DoesNotContain("Exception", GameRun.Log.ToString());
+		SpartaLoadsWithTheHud();
 	}
 
 	[Fact]
