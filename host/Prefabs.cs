@@ -247,10 +247,10 @@ public static class GamePrefabs
 		if (enemy)
 		{
 			actor.aiBehaviour = (AIBehaviour)go.AddComponent(Ai(name));
-			if (actor.aiBehaviour is SummonerFighterBossBehaviour || type == UnitTypes.Artemis)
+			if (actor.aiBehaviour is SummonerFighterBossBehaviour || type == UnitTypes.Artemis || type == UnitTypes.Apollo)
 			{
 				// Their chase forces (Ares' 50000, Artemis' 15000), given once a tick before any speed clamp,
-				// push a heavy, damped body about a unit.
+				// push a heavy, damped body about a unit; Apollo's 7500 moves it at about his clamp (3 a second).
 				go.rigidbody.mass = 200f;
 				go.rigidbody.drag = 5f;
 			}
@@ -747,7 +747,8 @@ public static class GamePrefabs
 		}
 		if (side != ChunkEntrance.None)
 		{
-			Door(go, side);
+			// The arena's door stands 12.5 in from the level's edge already; a door chunk's sits on it.
+			Door(go, side, kind == "Boss" ? 1f : 5.5f);
 		}
 		return go;
 	}
@@ -786,15 +787,17 @@ public static class GamePrefabs
 
 	// A level door on the chunk's edge: the LevelTrigger (a trigger), its gate, the door animation,
 	// the minimap sprite and where a market may stand.
-	static void Door(GameObject chunk, ChunkEntrance side)
+	static void Door(GameObject chunk, ChunkEntrance side, float triggerDepth)
 	{
 		Vector3 dir = side == ChunkEntrance.North ? Vector3.forward : side == ChunkEntrance.South ? Vector3.back : side == ChunkEntrance.East ? Vector3.right : Vector3.left;
 		GameObject door = Child(chunk, "Door", dir * 5.5f);
-		Art.Animation(door, "abrePuerta");
-		// One unit inside the door: an entrance closes once the whole mob is past it (LevelTrigger.AutoCloseDoors).
-		GameObject trigger = Child(door, "LevelTrigger", -dir);
+		// The gate takes 2 s to swing: a mob still queuing through it passes before it shuts.
+		Art.Animation(door, "abrePuerta")["abrePuerta"].length = 2f;
+		// Across the chunk, triggerDepth inside the door (a door chunk's middle), so a following mob is through the gate
+		// before the leader reaches the next entrance; an entrance closes once the whole mob is past it (LevelTrigger.AutoCloseDoors).
+		GameObject trigger = Child(door, "LevelTrigger", -dir * triggerDepth);
 		bool alongX = side == ChunkEntrance.North || side == ChunkEntrance.South;
-		Body<BoxCollider>(trigger, alongX ? new Vector3(4f, 2f, 1f) : new Vector3(1f, 2f, 4f), true, false);
+		Body<BoxCollider>(trigger, alongX ? new Vector3(12f, 2f, 1f) : new Vector3(1f, 2f, 12f), true, false);
 		LevelTrigger lt = trigger.AddComponent<LevelTrigger>();
 		trigger.AddComponent<MinimapTrigger>();
 		// The gate, on the level's edge, holds the mob as the edge does (LevelGenerator.doorWidth wide) until it opens.

@@ -123,7 +123,7 @@ public class WorldJobsTests
 		Assert.Contains("Audio: UI & HUD/sfx_area_finished", GameRun.Log.ToString());
 		PlayerGUI hud = GameRun.Game.GetPlayerManager().GetGUIManager().GetPlayerGUIInstance();
 		Assert.Single(new[] { hud.arrowNorth, hud.arrowSouth, hud.arrowEast, hud.arrowWest }, a => a.gameObject.activeSelf);
-		GameRun.Do("frames 45");
+		GameRun.Do("frames 125");
 		Assert.Equal("arcoAbierto4x2", exit.doorMinimap.CurrentSprite.name);
 		Assert.False(exit.mainCollider.enabled);
 	}
@@ -147,32 +147,41 @@ public class WorldJobsTests
 		KillEnemies();
 		LevelTrigger exit = Holder(0).levelExit.GetComponent<LevelTrigger>();
 		Vector3 dir = exit.GetComponent<MinimapTrigger>().direction;
-		Teleport(exit.transform.position - dir);
+		Vector3 gate = exit.mainCollider.transform.position;
+		Teleport(gate - dir * 2f);
 		Walk(dir, 60);
 		Assert.Equal(0, GameRun.Game.GetCurrentLevelIndex());
-		Assert.True(Vector3.Dot(Leader.transform.position - exit.mainCollider.transform.position, dir) < 0f, "leader at " + Leader.transform.position);
+		Assert.True(Vector3.Dot(Leader.transform.position - gate, dir) < 0f, "leader at " + Leader.transform.position);
 		Vector3 side = new Vector3(dir.z, 0f, dir.x);
 		Teleport(levels.GetLevelCenter(0) + side * 15f);
 		Walk(side, 60);
 		Assert.InRange(Vector3.Dot(Leader.transform.position - levels.GetLevelCenter(0), side), 16f, 18f);
 
-		// Opened, the exit lets the mob through.
+		// Opened, the exit lets a mob of 20 or more, walking from the level's centre, through before it closes.
+		for (int i = 0; i < 20; i++)
+		{
+			GameRun.Game.GetMob().SpawnAndAddUnit(UnitTypes.Citizen, false);
+		}
 		DestroyQuestProps();
-		GameRun.Do("frames 45");
-		Teleport(exit.transform.position - dir);
-		Walk(dir, 100);
+		Teleport(levels.GetLevelCenter(0));
+		GameRun.Do("frames 150");
+		Until(() =>
+		{
+			// The enemies of the level the exit wakes would stand in the way.
+			Walk(dir, 5);
+			KillEnemies();
+			return Vector3.Dot(Leader.transform.position - gate, dir) > 15f;
+		}, 900);
 
 		Assert.Equal(1, GameRun.Game.GetCurrentLevelIndex());
 		Assert.Contains("Delphi 1 - 2", GameHost.Labels());
 		Assert.True(Holder(1).GetComponentInChildren<Chunk>().gameObject.activeInHierarchy);
 		Assert.Equal("arcoCerrado4x2", exit.doorMinimap.CurrentSprite.name);
+		// The entrance closes once the whole mob has passed it, and nobody is left behind the closed exit.
 		LevelTrigger entrance = Holder(1).levelEntrance.GetComponent<LevelTrigger>();
-		Assert.True(Vector3.Dot(Leader.transform.position - entrance.transform.position, dir) > 1f, "leader at " + Leader.transform.position);
-		// It closes once the whole mob has passed it.
-		Until(() => entrance.mainCollider.enabled, 300);
+		Until(() => entrance.mainCollider.enabled, 600);
 		Assert.Equal("arcoCerrado4x2", entrance.doorMinimap.CurrentSprite.name);
-		int enemies = Object.FindObjectsOfType<Enemy>().Count(e => !e.isDestroyed());
-		Assert.Contains("Defeat " + enemies + " enemies 0/" + enemies, GameHost.Labels());
+		Assert.All(GameRun.Game.GetMob().GetAllActorsAndLeader(), a => Assert.True(Vector3.Dot(a.transform.position - gate, dir) > 0f, a.name + " at " + a.transform.position));
 	}
 
 	[Fact]
@@ -238,6 +247,16 @@ public class WorldJobsTests
 		GameRun.Do("frames 2");
 		Assert.Equal(meter.MAX_SCALE_X / 2, meter.lifeBar.width);
 		Assert.Contains("Defeat Apollo 50%", GameHost.Labels());
+		// Hurt, he moves between his waypoints at about his speed cap (4.5 a second), not flung by his chase force.
+		GameRun.Do("type iddqd");
+		float fastest = 0f;
+		for (int i = 0; i < 120; i++)
+		{
+			Vector3 was = apollo.transform.position;
+			GameRun.Do("frames 10");
+			fastest = Mathf.Max(fastest, Vector3.Distance(was, apollo.transform.position));
+		}
+		Assert.InRange(fastest, 0f, 1.5f);
 
 		apollo.AutoDeath();
 		SpartaLoadsWithTheHud();
