@@ -747,7 +747,7 @@ public static class GamePrefabs
 		}
 		if (side != ChunkEntrance.None)
 		{
-			// The arena's door stands 12.5 in from the level's edge already; a door chunk's sits on it.
+			// A door chunk's door is on the level's edge; the arena's stands 12.5 further in, room enough already.
 			Door(go, side, kind == "Boss" ? 1f : 5.5f);
 		}
 		return go;

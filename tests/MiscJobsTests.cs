@@ -254,7 +254,7 @@ public class MiscJobsTests
 		// Through the opened exit, the minimap camera pans the whole way (36) to the next level.
 		WorldJobsTests.KillEnemies();
 		WorldJobsTests.DestroyQuestProps();
-		GameRun.Do("frames 125");
+		GameRun.Do("frames 70");
 		Transform camera = GameRun.Game.GetCameraController().myMinimapCamera.transform;
 		LevelTrigger exit = WorldJobsTests.Holder(0).levelExit.GetComponent<LevelTrigger>();
 		Vector3 dir = exit.GetComponent<MinimapTrigger>().direction;

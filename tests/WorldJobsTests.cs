@@ -123,7 +123,7 @@ public class WorldJobsTests
 		Assert.Contains("Audio: UI & HUD/sfx_area_finished", GameRun.Log.ToString());
 		PlayerGUI hud = GameRun.Game.GetPlayerManager().GetGUIManager().GetPlayerGUIInstance();
 		Assert.Single(new[] { hud.arrowNorth, hud.arrowSouth, hud.arrowEast, hud.arrowWest }, a => a.gameObject.activeSelf);
-		GameRun.Do("frames 125");
+		GameRun.Do("frames 70");
 		Assert.Equal("arcoAbierto4x2", exit.doorMinimap.CurrentSprite.name);
 		Assert.False(exit.mainCollider.enabled);
 	}
@@ -164,7 +164,7 @@ public class WorldJobsTests
 		}
 		DestroyQuestProps();
 		Teleport(levels.GetLevelCenter(0));
-		GameRun.Do("frames 150");
+		GameRun.Do("frames 70");
 		Until(() =>
 		{
 			// The enemies of the level the exit wakes would stand in the way.
