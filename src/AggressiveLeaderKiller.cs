@@ -59,7 +59,7 @@ public class AggressiveLeaderKiller : AIBehaviour
             Vector3 direction = (target.transform.position - gameObject.transform.position);
 
             // The force is large, but the clamp below caps the resulting speed at maxVelocity (4).
-            rigidbody.AddRelativeForce(direction.normalized * chaseSpeed, ForceMode.Force);
+            rigidbody.AddForce(direction.normalized * chaseSpeed, ForceMode.Force);
 
             if (rigidbody.velocity.magnitude > maxVelocity)
             {

@@ -219,7 +219,7 @@ public class ApolloBehaviour : AIBehaviour {
 			}
 			//Sets the enemy velocity towards its target.
 			Vector3 velocity = movePos - gameObject.transform.position;
-			rigidbody.AddRelativeForce(velocity.normalized * chaseSpeed * speedMultiplier);
+			rigidbody.AddForce(velocity.normalized * chaseSpeed * speedMultiplier);
 			// Caps speed at maxVelocity times the multiplier, e.g. 3 × 1.5 = 4.5.
 			if (rigidbody.velocity.magnitude > maxVelocity * speedMultiplier) {
 				rigidbody.velocity = rigidbody.velocity.normalized * maxVelocity * speedMultiplier;
@@ -236,7 +236,7 @@ public class ApolloBehaviour : AIBehaviour {
 			Singleton<EffectsManager>.Instance.PlayEffect(out movementFX, Singleton<GameManager>.Instance.prefabs.fxs.diosDesplazamiento, gameObject);
 		}
 		Vector3 velocity = startWayPoint.transform.position - gameObject.transform.position;
-		rigidbody.AddRelativeForce(velocity.normalized * chaseSpeed * speedMultiplier);
+		rigidbody.AddForce(velocity.normalized * chaseSpeed * speedMultiplier);
 		if (rigidbody.velocity.magnitude > maxVelocity * speedMultiplier) {
 			rigidbody.velocity = rigidbody.velocity.normalized * maxVelocity * speedMultiplier;
 		}

@@ -72,7 +72,7 @@ public class Deimos : Enemy {
 			// fix movement - put Y to zero	
 			Vector3 direction = target.GetGameObject().transform.position - gameObject.transform.position;
 			
-			rigidbody.AddRelativeForce(direction.normalized * chaseSpeed);
+			rigidbody.AddForce(direction.normalized * chaseSpeed);
 			
 			// limit max speed
 			if (rigidbody.velocity.magnitude > maxVelocity) {

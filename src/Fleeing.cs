@@ -87,7 +87,7 @@ public class Fleeing : AIBehaviour
 		{
 	  		// Relative force acts along the object's own axes, not world axes. Each tick adds 20,
 	  		// and the speed is capped at 1.
-	  		rigidbody.AddRelativeForce(targetDir.normalized * chaseSpeed);
+	  		rigidbody.AddForce(targetDir.normalized * chaseSpeed);
 			if(rigidbody.velocity.magnitude > maxVelocity)
 			{
 				rigidbody.velocity = rigidbody.velocity.normalized * maxVelocity;

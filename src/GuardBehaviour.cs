@@ -65,7 +65,7 @@ public class GuardBehaviour : AIBehaviour
 
             Vector3 direction = (target.GetGameObject().transform.position - gameObject.transform.position);
 
-            rigidbody.AddRelativeForce(direction.normalized * chaseSpeed, ForceMode.Force);
+            rigidbody.AddForce(direction.normalized * chaseSpeed, ForceMode.Force);
 
             if (rigidbody.velocity.magnitude > maxVelocity)
             {

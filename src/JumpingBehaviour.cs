@@ -100,7 +100,7 @@ public class JumpingBehaviour : AIBehaviour
 				MyActor.unit.SetState(MyActor.unit.unitStates.running);
 			}
 			Vector3 direction = target.transform.position - gameObject.transform.position;
-			rigidbody.AddRelativeForce(direction.normalized*chaseSpeed, ForceMode.Force);
+			rigidbody.AddForce(direction.normalized*chaseSpeed, ForceMode.Force);
 			
 			if(rigidbody.velocity.magnitude > maxVelocity)
 			{

@@ -70,7 +70,7 @@ public class RockThrower : AIBehaviour
 
             Vector3 direction = (myActor.unit.GetTarget().GetGameObject().transform.position - gameObject.transform.position);
 
-            rigidbody.AddRelativeForce(direction.normalized * chaseSpeed, ForceMode.Force);
+            rigidbody.AddForce(direction.normalized * chaseSpeed, ForceMode.Force);
 
             if (rigidbody.velocity.magnitude > maxVelocity)
             {

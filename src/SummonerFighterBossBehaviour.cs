@@ -180,7 +180,7 @@ public class SummonerFighterBossBehaviour : AIBehaviour
 			else
 			{
 				Vector3 direction = mainTarget.transform.position - gameObject.transform.position;
-				rigidbody.AddRelativeForce(direction.normalized*chaseSpeed, ForceMode.Force);
+				rigidbody.AddForce(direction.normalized*chaseSpeed, ForceMode.Force);
 				if(MyActor.unit.GetCurrentState() != MyActor.unit.unitStates.running)
 				{
 					MyActor.unit.SetState(MyActor.unit.unitStates.running);

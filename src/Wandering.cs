@@ -106,7 +106,7 @@ public class Wandering : AIBehaviour
 		else
 		{
 			Vector3 direction = wanderingTarget - gameObject.transform.position;
-			rigidbody.AddRelativeForce(direction.normalized*chaseSpeed, ForceMode.Force);
+			rigidbody.AddForce(direction.normalized*chaseSpeed, ForceMode.Force);
 			
 			if(rigidbody.velocity.magnitude > maxVelocity)
 			{
