@@ -13,6 +13,13 @@ public class ApolloArrowShooter : MonoBehaviour {
         Singleton<RhythmManager>.Instance.OnNoteStruck += NoteStruck;
         StartCoroutine(TrackMobPosition());
 	}
+
+    void OnDestroy() {
+        if (Singleton<RhythmManager>.Instance != null)
+        {
+            Singleton<RhythmManager>.Instance.OnNoteStruck -= NoteStruck;
+        }
+    }
 	
     /// <summary>
     /// Keeps two samples waitTime apart; the older is shifted out before the new one is stored.
