@@ -173,6 +173,7 @@ public class ApolloBehaviour : AIBehaviour {
 					if (MyActor.unit.GetCurrentState() != MyActor.unit.unitStates.specialAttackingTwo) {
 						MyActor.unit.PushState(MyActor.unit.unitStates.specialAttackingTwo);
 					}
+					MyActor.unit.OnSpecialAttackFinished -= SpecialAttackFinished;
 					MyActor.unit.OnSpecialAttackFinished += SpecialAttackFinished;
 					break;
 
@@ -185,6 +186,7 @@ public class ApolloBehaviour : AIBehaviour {
 						Singleton<SoundManager>.Instance.PlaySound("Enemies/Bosses/Apollo/sfx_boss_apollo_charge_head", gameObject);
 						Singleton<SoundManager>.Instance.PlayLoopedSound("Enemies/Bosses/Apollo/sfx_boss_apollo_charge_loop", gameObject);
 					}
+					MyActor.unit.OnSpecialAttackFinished -= SpecialAttackFinished;
 					MyActor.unit.OnSpecialAttackFinished += SpecialAttackFinished;
 					break;
 
