@@ -154,7 +154,7 @@ public class Artemis : Boss{
 			}
 			
 			Vector3 direction = movementTarget - gameObject.transform.position;
-			rigidbody.AddRelativeForce(direction.normalized * chaseSpeed * speedMultiplier);
+			rigidbody.AddForce(direction.normalized * chaseSpeed * speedMultiplier);
 			
 			// limit max speed
 			if (rigidbody.velocity.magnitude > maxVelocity * speedMultiplier) {
