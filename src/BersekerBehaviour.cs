@@ -129,8 +129,8 @@ public class BersekerBehaviour : AIBehaviour {
 	private void EnterRageMode() {
 		rageMode = true;
 		tk2dSpriteAnimator clip = MyActor.gameObject.GetComponentInChildren<tk2dSpriteAnimator>();
-		// ExitRageMode undoes each change with fixed factors (0.5, 1/1.5, 1/3, 0.5, 0.25). These
-		// must stay the reciprocals of these constants.
+		// ExitRageMode undoes each change with factors (0.5, 1/1.5, 1/3) and subtracts the attack and
+		// defense constants. The fixed 0.5 must stay the reciprocal of clipSpeedIncreaseFactor.
 		clip.ClipFps *= clipSpeedIncreaseFactor;
 		MyActor.gameObject.transform.localScale = new Vector3(MyActor.gameObject.transform.localScale.x * scaleIncreaseFactor, MyActor.gameObject.transform.localScale.y * scaleIncreaseFactor, MyActor.gameObject.transform.localScale.z * scaleIncreaseFactor);
 		attackRange *= attackRangeIncreaseFactor;
@@ -144,8 +144,8 @@ public class BersekerBehaviour : AIBehaviour {
 		clip.ClipFps *= 0.5f;
 		MyActor.gameObject.transform.localScale = new Vector3(MyActor.gameObject.transform.localScale.x * (1/scaleIncreaseFactor), MyActor.gameObject.transform.localScale.y * (1/scaleIncreaseFactor), MyActor.gameObject.transform.localScale.z * (1/scaleIncreaseFactor));
 		attackRange *= 1/attackRangeIncreaseFactor;
-		MyActor.unit.AdjustAttack(0.5f);
-		MyActor.unit.AdjustDefense(0.25f);
+		MyActor.unit.AdjustAttack(-attackIncreaseFactor);
+		MyActor.unit.AdjustDefense(-defenseIncreaseFactor);
 		// Resetting the reference means damage taken during rage does not count toward the next
 		// rage.
 		lastHealthRatio = MyActor.unit.GetCurrentHealthRatio();
