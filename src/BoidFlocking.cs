@@ -63,9 +63,9 @@ public class BoidFlocking : FlockingBehaviour {
 
                 //verticalFacing
                 bool dirChange = false;
-                // Only for units that have a back-running clip; both branches require Front, so a
-                // unit set to Back never triggers either branch again.
-                if ((rigidbody.velocity.z <= 0) && (myActor.unit.verticalFacing == VerticalFacingDirection.Front) && myActor.unit.HasAnim(UnitAnimationClip.CORRE_ATRAS)) {
+                // Only for units that have a back-running clip; each branch fires only when the
+                // facing differs from the direction of travel.
+                if ((rigidbody.velocity.z <= 0) && (myActor.unit.verticalFacing == VerticalFacingDirection.Back) && myActor.unit.HasAnim(UnitAnimationClip.CORRE_ATRAS)) {
                     myActor.sprite.FlipX = !myActor.sprite.FlipX;
                     Slave s = myActor.unit.GetComponent<Slave>();
                     if (s != null && s.IsCarryingItem()) {
