@@ -191,7 +191,7 @@ public class Building : MonoBehaviour, IDestructible
     public AttackResult TakeDamage(Unit attacker, float damage, out float damageTaken, bool pierceDefense = false)
     {
 		damageTaken = 0;
-		if(currentHealth<0)
+		if(currentHealth<=0)
 		{
 			return AttackResult.Miss;
 		}
