@@ -160,7 +160,7 @@ public class BullRusher : AIBehaviour
 			GameObject targetCandidate = (GameObject)potentialTargets[0];
 			RaycastHit[] hits;
 			bool isTargetOccludedByBuilding = false;
-			hits = Physics.RaycastAll(transform.position, transform.position - targetCandidate.transform.position, Vector3.Distance(transform.position, targetCandidate.transform.position) );
+			hits = Physics.RaycastAll(transform.position, targetCandidate.transform.position - transform.position, Vector3.Distance(transform.position, targetCandidate.transform.position) );
 			
 			foreach(var hit in hits)
 			{
