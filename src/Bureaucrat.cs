@@ -167,6 +167,20 @@ public class Bureaucrat : RegularUnit {
 	/// The base version is empty, so skipping it loses nothing.
 	/// </summary>
 	protected override void TodayIDisbanded (Actor actorToDisband, bool playEffect){
+		if (bureaucracyTarget != null) {
+			ParticleSystem[] childrenParticleSystems = bureaucracyTarget.GetComponentsInChildren<ParticleSystem>();
+			foreach (ParticleSystem item in childrenParticleSystems) {
+				if (item.ToString () == PARTICLE_SYSTEM_FX_NAME) {
+					UnityEngine.Object.Destroy (item.gameObject);
+				}
+			}
+			bureaucracyTarget.StopBureaucratization ();
+			bureaucracyTarget.OnDeath -= BureaucracyTargetDied;
+			bureaucracyTarget.OnDisband -= BureaucracyTargetDisbanded;
+			bureaucracyTarget = null;
+		} else { // no regular units in the Mob:
+			Singleton<GameManager>.Instance.GetMob().OnNewUnitSet -= NewUnitSet;
+		} // target is alive
 		if (playEffect) {
 			Singleton<SoundManager>.Instance.PlaySound("Units/burocrat_1/sfx_burocrat_1_leave", gameObject);
 		} // if we need to play effect
