@@ -43,7 +43,7 @@ public class ButtonInput : MonoBehaviour
 		{
 			if (Event.current.type == EventType.KeyUp || Event.current.type == EventType.MouseUp)
 			{
-				if(inputBlocked)
+				if(inputBlocked && !cInput.scanning)
 				{
 					StartCoroutine(WaitAndResetControl());	
 				}
