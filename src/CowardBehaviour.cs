@@ -82,7 +82,7 @@ public class CowardBehaviour : AIBehaviour
   		
   		if(target != null && !target.isDestroyed())
   		{ 
-  			if(MyActor.unit.GetCurrentState() != MyActor.unit.unitStates.idle)
+  			if(MyActor.unit.GetCurrentState() == MyActor.unit.unitStates.idle)
   				MyActor.unit.SetState(MyActor.unit.unitStates.running);
   			
   			Vector3 targetDirection= gameObject.transform.position - target.GetGameObject().transform.position;
