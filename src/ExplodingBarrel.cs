@@ -18,8 +18,8 @@ public class ExplodingBarrel : Prop, IDestructible
     {
         damageTaken = 0.0f;
 
-        // Health below zero counts as already exploded, so further hits miss.
-        if( currentHealth < 0.0f )
+        // Health at or below zero counts as already exploded, so further hits miss.
+        if( currentHealth <= 0.0f )
             return AttackResult.Miss;
 
         // Defense is scaled by 0.2. For example, defense 10 gives a divisor of 2, so 10 damage
