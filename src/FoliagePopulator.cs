@@ -91,6 +91,7 @@ public class FoliagePopulator : MonoBehaviour
 						if(foiliageIndex >= foliageInfo.foliage.Length)
 						{
 							Debug.Log("Hay un problema con el foliage Info");
+							break;
 						}
 						else
 						{
@@ -111,9 +112,9 @@ public class FoliagePopulator : MonoBehaviour
 					// Density is placed count divided by area, times 0.36. For an area of 3.6, a
 					// density of 3 needs 30 plants (30 / 3.6 * 0.36 = 3).
 					densityInArea = areaSizeInGridSizes / areaSize * BASE_GRID_AREA;
-					// Only successful placements count toward the 5000 cap.
-					cutoff++;
 				}
+				// Every attempt counts toward the 5000 cap.
+				cutoff++;
 			}while(densityInArea < densityPerGrid && cutoff < 5000);
 		}
 	}
