@@ -275,7 +275,7 @@ public class GUIManager : MonoBehaviour
 		// format prints nothing for 0, so a zero sum shows an empty label rather than 0.
 		playerGUIInstance.attackStat.text = (Mathf.CeilToInt(GameManager.Instance.GetMob().GetAttackSum() / 10f) * 5).ToString("#");
 		playerGUIInstance.defenseStat.text = (Mathf.CeilToInt(GameManager.Instance.GetMob().GetDefenseSum() / 10f) * 5).ToString("#");
-		playerGUIInstance.hpStat.text = (Mathf.CeilToInt(GameManager.Instance.GetMob().GetHPSum() / NEGATIVE_AREA_COMPENSATION_FACTOR) * 5).ToString("#");
+		playerGUIInstance.hpStat.text = (Mathf.CeilToInt(GameManager.Instance.GetMob().GetHPSum() / 10f) * 5).ToString("#");
 		
 		// The speed modifier gives adjustments from items, for example. The min/max speed attributes still need to display correctly
 		playerGUIInstance.speedStat.text = (Mathf.CeilToInt(GameManager.Instance.GetMob().GetSpeedSum() * guiSpeedModifier / 10f) * 5).ToString("#");
