@@ -347,6 +347,13 @@ public class GriffonBehaviour : AIBehaviour
   		if(target != null)
   		{
 			Actor targetActor = target.GetComponent<Actor>();
+			if(currentState == GriffonStates.idle || currentState == GriffonStates.flyingIn || currentState == GriffonStates.diving)
+			{
+				targetActor.unit.OnDeath -= LetGoOfTarget;
+				targetActor.unit.isTargetedByGriffon = false;
+				target = null;
+				return;
+			}
 			if(!targetActor.unit.isDestroyed())
 			{
 				
