@@ -121,6 +121,8 @@ public class HallucinatoryTerrain : MonoBehaviour
         elapsedTime = 0.0f;
         do
         {
+            // Another terrain may have removed the shared components.
+            if (twirlEffect == null || screenOverlayEffect == null) { currentState = HallucionationState.none; yield break; }
             // PingPong at speed 1 sweeps t 0→1→0 every 2 s. The centre x therefore swings between
             // 0.28 and 0.48, which is 0.38 ± 0.1.
             float t = Mathf.PingPong(Time.time * MOVEMENT_SPEED, 1.0f);
@@ -142,6 +144,7 @@ public class HallucinatoryTerrain : MonoBehaviour
             elapsedTime = 0.0f;
             do
             {
+                if (twirlEffect == null || screenOverlayEffect == null) { currentState = HallucionationState.none; yield break; }
                 float t = Mathf.PingPong(Time.time * MOVEMENT_SPEED, 1.0f);
 
                 twirlEffect.center = new Vector2(Mathf.Lerp(0.28f, 0.48f, t), twirlEffect.center.y);
@@ -157,6 +160,7 @@ public class HallucinatoryTerrain : MonoBehaviour
         elapsedTime = 0.0f;
         do
         {
+            if (twirlEffect == null || screenOverlayEffect == null) { currentState = HallucionationState.none; yield break; }
             float t = Mathf.PingPong(Time.time * MOVEMENT_SPEED, 1.0f);
 
             twirlEffect.center = new Vector2(Mathf.Lerp(0.28f, 0.48f, t), twirlEffect.center.y);
