@@ -38,6 +38,7 @@ public class Healer: RegularUnit {
 		// The loop ends once the unit is dying; while disbanded, it keeps looping but does no
 		// work.
 		while (GetCurrentState() != unitStates.dying) {
+			float waitTime = Random.Range(0.3f,0.5f)/healingRate;
 			if(unitActive){ // units inactive (disbanded) do not heal
 				// for each healing target: heal healingFactors and brakes or abort current action
 				foreach(Unit healingTarget in healingTargets){
@@ -51,11 +52,10 @@ public class Healer: RegularUnit {
 							PushState(unitStates.healing);
 						}
 						// heal all the friends : healingFactor/sec
-						healingTarget.HealDamage(Time.deltaTime*healingFactor,true);
+						healingTarget.HealDamage(waitTime*healingFactor,true);
 					}
 				}
 			}
-			float waitTime = Random.Range(0.3f,0.5f)/healingRate;
 			yield return new WaitForSeconds(waitTime);
 		}
 	}

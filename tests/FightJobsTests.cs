@@ -44,6 +44,14 @@ public class FightJobsTests
 		Assert.True(soldier.isDestroyed());
 		Assert.Equal(1, Stats.enemiesDefeatedCL);
 		Assert.True(Stats.totalDamageCL > 0f && Stats.maxDamageCL > 0f);
+		// A healer in the mob mends a wounded mobster beside it by about 0.5 a second.
+		Mob.SpawnAndAddUnit(UnitTypes.Healer, false);
+		Unit healer = Members(UnitTypes.Healer).Single(), wounded = Members(UnitTypes.Fighter)[0];
+		wounded.transform.position = healer.transform.position + new Vector3(0.5f, 0f, 0f);
+		wounded.currentHealth -= 5f;
+		float health = wounded.currentHealth;
+		GameRun.Do("frames 120");
+		Assert.True(wounded.currentHealth - health > 0.75f);
 	}
 
 	[Fact]
