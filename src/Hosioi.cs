@@ -62,7 +62,7 @@ public class Hosioi : Enemy
 						}
 					}
 					
-					if(elapsedTime > idleTimer)
+					if(currentState == HosioiState.idle && elapsedTime > idleTimer)
 					{
 						currentState = HosioiState.moving;
 					}
