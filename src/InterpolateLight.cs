@@ -29,7 +29,7 @@ public class InterpolateLight : MonoBehaviour {
             lightToInterpolate.transform.eulerAngles = Vector3.Lerp(startRotation, targetRotation, lerpTime);
             lightToInterpolate.color = Color.Lerp(startColor, targetColor, lerpTime);
             yield return null;
-        } while (lightToInterpolate.color != targetColor && lightToInterpolate.transform.rotation.eulerAngles != targetRotation);
+        } while (lerpTime < 1f);
 
     }
 
