@@ -130,7 +130,7 @@ public class JumpingBehaviour : AIBehaviour
 		Vector3 hitPoint = new Vector3();
 		// The jump is centred on the ground point under the centre of the main camera's view, not
 		// on this unit or its target. If nothing is hit, the centre stays at the origin.
-		RaycastHit[] raycastResult = Physics.RaycastAll(Camera.main.transform.position, Camera.main.transform.forward, Mathf.Infinity, LayerMask.NameToLayer("Ground"));
+		RaycastHit[] raycastResult = Physics.RaycastAll(Camera.main.transform.position, Camera.main.transform.forward, Mathf.Infinity, 1 << LayerMask.NameToLayer("Ground"));
 		if(raycastResult.Length > 0)
 		{
 			RaycastHit hit = raycastResult[0];
@@ -153,7 +153,7 @@ public class JumpingBehaviour : AIBehaviour
 			jumpPosition = new Vector3(hitPoint.x + xDisplacement, hitPoint.y, hitPoint.z + yDisplacement);
 			
 			
-			RaycastHit[] raycastResult2 = gameObject.rigidbody.SweepTestAll(transform.position - jumpPosition, Vector3.Distance(transform.position, jumpPosition));
+			RaycastHit[] raycastResult2 = gameObject.rigidbody.SweepTestAll(jumpPosition - transform.position, Vector3.Distance(transform.position, jumpPosition));
 
 			bool isBuilding = false;
 			foreach (RaycastHit hit in raycastResult2) 
