@@ -656,7 +656,7 @@ public class MapGenerator : Singleton<MapGenerator>
         while (true)
         {
             if (initialized && currentPedestrianPopulation < WorldGenerator.Instance.constructors.pedestrianInfo.maxPedestrianPopulation && CanPlaceObjectInGrid(1, 0, 0))
-                do { } while (!PlacePedestrianIfPossible());
+                PlacePedestrianIfPossible();
             // The wait scales from 0.1 times the base wait at zero population to 1.0 times at the
             // limit, so a thin crowd refills faster.
             float populationFactor = 0.9f / WorldGenerator.Instance.constructors.pedestrianInfo.maxPedestrianPopulation * currentPedestrianPopulation + 0.1f;
@@ -684,6 +684,7 @@ public class MapGenerator : Singleton<MapGenerator>
         bool done = true;
         do
         {
+            done = true;
             //Right
             for (int i = 0; i < stepCount; i++)
             {
