@@ -23,6 +23,8 @@ public class Narcissus : Hero {
 	/// </summary>
 	private const string FX_DEL_CANTO = "fxUnidad_recibeCanto (UnityEngine.ParticleSystem)";
 
+	private SphereCollider aoeSphere;
+
 	/// <summary>
 	/// Inicialización de unidad.
 	/// </summary>
@@ -30,8 +32,8 @@ public class Narcissus : Hero {
 	{
 		SetBasicStats(UnitTypes.HeroNarcissus, false);
 
-		// The area is live from Start onward, independent of activation.
-		SphereCollider aoeSphere = gameObject.AddComponent<SphereCollider>();
+		// The area is live from Start onward; deactivation switches it off until the next activation.
+		aoeSphere = gameObject.AddComponent<SphereCollider>();
 		aoeSphere.isTrigger = true;
 		aoeSphere.radius = AOE_DE_CANTO;
 
@@ -131,6 +133,10 @@ public class Narcissus : Hero {
 		Singleton<GameManager>.Instance.GetMob().OnNewUnitAdded += NewUnitContacted;
 		Singleton<GameManager>.Instance.GetMob().OnUnitDisbanded += UnitLeaves;
 		Singleton<GameManager>.Instance.GetMob().OnUnitDied += UnitLeaves;
+		if (aoeSphere != null)
+		{
+			aoeSphere.enabled = true;
+		}
 	}
 
 	/// <summary>
@@ -141,6 +147,10 @@ public class Narcissus : Hero {
 		Singleton<GameManager>.Instance.GetMob().OnNewUnitAdded -= NewUnitContacted;
 		Singleton<GameManager>.Instance.GetMob().OnUnitDisbanded -= UnitLeaves;
 		Singleton<GameManager>.Instance.GetMob().OnUnitDied -= UnitLeaves;
+		if (aoeSphere != null)
+		{
+			aoeSphere.enabled = false;
+		}
 		
 		// On deactivation, the penalty is reverted for every mob actor still within 1.5.
 		Actor[] allActors = Singleton<GameManager>.Instance.GetMob().GetAllActorsAndLeader();
