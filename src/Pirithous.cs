@@ -55,8 +55,9 @@ public class Pirithous : Hero
 		Singleton<EffectsManager>.Instance.PlayEffect(Singleton<GameManager>.Instance.prefabs.fxs.enemigoRooteado, targetUnit.gameObject, ROOT_TIME);
 		do 
 		{
+			float waitStart = Time.time;
 			yield return new WaitForSeconds(0.1f);
-			elapsedRootTime += Time.deltaTime;
+			elapsedRootTime += Time.time - waitStart;
 		} while (elapsedRootTime < ROOT_TIME);
 		
 		if (targetUnit.gameObject != null && targetUnit.gameObject.rigidbody != null && !targetUnit.isDestroyed())
