@@ -50,7 +50,7 @@ public class LeaderKillerArrow : Projectile {
     }
 
     private void OnCollisionEnter(Collision collision) {
-        if(rigidbody.velocity.magnitude > speedThreshold) {
+        if(rigidbody.velocity.magnitude > speedThreshold && damageDealt < damageDealtThreshold) {
             // Only contacts faster than 0.1 stop the tracking. Slower contacts leave it following.
             hasCollided = true;
 

@@ -34,7 +34,7 @@ public class PlagueRock : Projectile
         // stays visible.
         rockSprite.transform.forward = Camera.main.transform.forward;
         Quaternion rot = rockSprite.transform.rotation;
-        rot.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.x, transform.rotation.eulerAngles.z);
+        rot.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, transform.rotation.eulerAngles.z);
         rockSprite.transform.rotation = rot;
     }
 
@@ -42,7 +42,7 @@ public class PlagueRock : Projectile
     {
         // Contacts at 1 unit/s or slower do nothing, so a rolling or resting rock does not keep
         // hurting.
-        if (rigidbody.velocity.magnitude > speedThreshold)
+        if (rigidbody.velocity.magnitude > speedThreshold && damageDealt < damageDealtThreshold)
         {
             if (collision.collider.gameObject.tag == "Prop")
             {

@@ -40,7 +40,7 @@ public class Rock : Projectile {
     void OnCollisionEnter(Collision collision)
     {
         // Only impacts faster than 1 unit/s deal damage or play the bounce sound.
-        if (rigidbody.velocity.magnitude > speedThreshold)
+        if (rigidbody.velocity.magnitude > speedThreshold && damageDealt < damageDealtThreshold)
         {
             if (collision.collider.gameObject.tag == "Prop")
             {

@@ -74,7 +74,7 @@ public class TutorialRock : Projectile
     {
         // Set before the speed check, so even a slow first contact stops the tracking.
         hasCollided = true;
-        if (rigidbody.velocity.y < -speedThreshold)
+        if (rigidbody.velocity.y < -speedThreshold && damageDealt < damageDealtThreshold)
         {
             if (collision.collider.gameObject.tag == "Prop")
             {
