@@ -81,6 +81,8 @@ public class PosidonRayTarget: MonoBehaviour {
                 if (trappedActor.unit.GetCurrentState() == trappedActor.unit.unitStates.helpless) {
                     trappedActor.unit.PopState();
                 }
+                trappedActor.unit.OnGroundHit -= TargetHitGround;
+                Radical.RemoveComponent(gameObject, typeof(PosidonRayTarget));
             }
         }
     }
