@@ -115,8 +115,12 @@ public class PrizeInstantiator : MonoBehaviour {
 	/// <param name="chosenHeroPrizeLevel">Chosen hero prize level.</param>
 	private void ChooseRandomAndSpawn(HeroPrizeLevel chosenHeroPrizeLevel)
 	{
-		// Random.Range with ints excludes the maximum. An empty list gives index 0, and the lookup
-		// below throws.
+		// Random.Range with ints excludes the maximum. An empty list has nothing to spawn.
+		if(heroPrefabDictionary[chosenHeroPrizeLevel].Count == 0)
+		{
+			return;
+		}
+
 		int randomIndex = Random.Range(0, heroPrefabDictionary[chosenHeroPrizeLevel].Count);
 		
 		GameObject newHero = Instantiate(heroPrefabDictionary[chosenHeroPrizeLevel][randomIndex]) as GameObject;
