@@ -85,7 +85,7 @@ public class Prop : MonoBehaviour, IDestructible
     public virtual AttackResult TakeDamage(Unit attacker, float damage, out float damageTaken, bool pierceDefense = false)
     {
 		damageTaken = 0;
-		if(currentHealth<0)
+		if(currentHealth<=0)
 		{
 			return AttackResult.Miss;
 		}

@@ -71,6 +71,11 @@ public class FightJobsTests
 		Assert.Equal(1, Stats.buildingsDestroyedCL);
 		Assert.Single(Object.FindObjectsOfType<ItemHealing>());
 		Assert.True(graph.IsWalkable(Node(graph, new Vector3(30f, 0f, 6f))));
+		// A prop brought to exactly zero is destroyed once; a later hit misses.
+		Prop other = Object.FindObjectsOfType<Prop>().OrderBy(p => Vector3.Distance(p.transform.position, new Vector3(32f, 0f, -4f))).First();
+		Assert.Equal(AttackResult.Kill, other.TakeDamage(null, other.currentHealth * other.defense * 0.2f));
+		Assert.Equal(AttackResult.Miss, other.TakeDamage(null, 1f));
+		Assert.Equal(2, Stats.propsDestroyedCL);
 	}
 
 	static int Node(GridGraph graph, Vector3 at)
