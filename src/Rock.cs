@@ -33,7 +33,7 @@ public class Rock : Projectile {
         // Faces the sprite toward the camera and keeps the body's z rotation for the visible spin.
         rockSprite.transform.forward = Camera.main.transform.forward;
         Quaternion rot = rockSprite.transform.rotation;
-        rot.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.x, transform.rotation.eulerAngles.z);
+        rot.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, transform.rotation.eulerAngles.z);
         rockSprite.transform.rotation = rot;
     }
 

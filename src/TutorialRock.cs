@@ -53,7 +53,7 @@ public class TutorialRock : Projectile
     {
         rockSprite.transform.forward = Camera.main.transform.forward;
         Quaternion rot = rockSprite.transform.rotation;
-        rot.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.x, transform.rotation.eulerAngles.z);
+        rot.eulerAngles = new Vector3(rot.eulerAngles.x, rot.eulerAngles.y, transform.rotation.eulerAngles.z);
         rockSprite.transform.rotation = rot;
 
         // Corrección de posición. Mantengo la piedra en la misma línea que el chasee
