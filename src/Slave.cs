@@ -196,6 +196,17 @@ public class Slave : RegularUnit {
 		if (IsCarryingItem ()) {
 			// A bureaucratized Slave lets go of its item, matching the refusal in PickUpItem.
 			DropItem();
+			// reset running and idle states to regular Slave:
+			unitStates.running = savedRunningState;
+			unitStates.idle = savedIdleState;
+			@SetState(unitStates.idle);
+			SetAttackMode(true);
+			// return Slave collider to original size:
+			myBoxCollider.size = new Vector3(myBoxCollider.size.x, myBoxCollider.size.y - colliderAdjustment, myBoxCollider.size.z);
+			myBoxCollider.center = new Vector3(
+				myBoxCollider.center.x, 
+				myBoxCollider.center.y - colliderAdjustment/2, 
+				myBoxCollider.center.z);
 		}
 	} // StartBureaucratization()
 	
