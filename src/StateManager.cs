@@ -65,11 +65,10 @@ public class StateManager
 			currentState.OnExit();
 		}
 
-		// Every stacked state gets OnExit as it is cleared.
+		// Stacked states already got OnExit when they were covered, so they are only cleared here.
 		while (stateStack.Count > 0)
 		{
-			currentState = stateStack.Pop ();
-			currentState.OnExit();
+			stateStack.Pop ();
 		}
 		
 		currentState = newState;
