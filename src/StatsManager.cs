@@ -592,8 +592,10 @@ public class StatsManager : Singleton<StatsManager> {
         maxMobDefenseCL = 0f;
 
         if (maxMobSizeCL > maxMobSizeCP) { maxMobSizeCP = maxMobSizeCL; }
+        maxMobSizeCL = 0f;
 
         if (maxHeroNumCL > maxHeroNumCP) { maxHeroNumCP = maxHeroNumCL; }
+        maxHeroNumCL = 0f;
 
         totalDamageCP += totalDamageCL;
         totalDamageCL = 0f;
