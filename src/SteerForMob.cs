@@ -128,7 +128,7 @@ public class SteerForMob : Steering
 				repulsiveForce.Normalize();
 			}
 
-			Vector3 force = (repulsiveForce * _mob.separation_Weight + Vehicle.GetSeekVector(Target.position, speedAdjustment) * forceAdjustment) * Weight;
+			Vector3 force = repulsiveForce * _mob.separation_Weight + Vehicle.GetSeekVector(Target.position, speedAdjustment) * forceAdjustment;
 
 			return force;
 		}

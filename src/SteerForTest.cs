@@ -92,7 +92,7 @@ public class SteerForTest : Steering
                 // separation_Weight alone.
                 avg.Normalize(); // normalize the result (Optional)
             }
-            return ((avg * _mob.separation_Weight) + (Vehicle.GetSeekVector(Target.position, speedAdjustment) * forceAdjustment)) * Weight; 
+            return (avg * _mob.separation_Weight) + (Vehicle.GetSeekVector(Target.position, speedAdjustment) * forceAdjustment); 
         }
         else
             return Vector3.zero;
