@@ -14,6 +14,7 @@ public class TutorialManager : MonoBehaviour
     /// </summary>
     public bool[] tutorialChecklist = new bool[37];
     private float messageTime = 5;
+    private Coroutine messageCoroutine;
 
     public void Initialize(Players playerIndex)
     {
@@ -31,8 +32,8 @@ public class TutorialManager : MonoBehaviour
         if (!tutorialChecklist[(int)unit.unitClass])
         {
             // Restarts the pending message, so only the newest added unit's window is shown.
-            StopCoroutine("WaitAndShowMessage");
-            StartCoroutine(WaitAndShowMessage(0.1f, unit.unitClass));
+            if (messageCoroutine != null) StopCoroutine(messageCoroutine);
+            messageCoroutine = StartCoroutine(WaitAndShowMessage(0.1f, unit.unitClass));
 
         }
     }
