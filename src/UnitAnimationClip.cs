@@ -67,6 +67,6 @@ public sealed class UnitAnimationClip {
     public static readonly UnitAnimationClip CURA_ATRAS = new UnitAnimationClip("curaAtras", 40, false);
     public static readonly UnitAnimationClip CORRE_ATRAS = new UnitAnimationClip("correAtras", 50, true);
     public static readonly UnitAnimationClip DA_VUELTA_ATRAS = new UnitAnimationClip("daVueltaAtras", 50, true);
-    public static readonly UnitAnimationClip IDLE_ATRAS = new UnitAnimationClip("idleAtras", 60, false);
+    public static readonly UnitAnimationClip IDLE_ATRAS = new UnitAnimationClip("idleAtras", 60, true);
     
 }
