@@ -102,8 +102,9 @@ public class WaveGenerator : MonoBehaviour
         waveEnemyCount++;
         if (waveEnemyCount >= waveEnemyTotal)
         {
-            // After the last entry, waveIndex passes the end of waveList and GetWaveEnemyTotal
-            // indexes out of range.
+            // The last entry has no wave after it, so waveIndex stays on it.
+            if (waveIndex + 1 >= waveList.Length)
+                return;
             waveIndex++;
             waveEnemyCount = 0;
             waveEnemyTotal = GetWaveEnemyTotal();
