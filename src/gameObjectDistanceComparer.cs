@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Sorts GameObjects nearest first to basePos; equal distances return 1.
+/// Sorts GameObjects nearest first to basePos; equal distances return 0.
 /// </summary>
 public class gameObjectDistanceComparer : IComparer
 {
@@ -13,7 +13,7 @@ public class gameObjectDistanceComparer : IComparer
   }
   public int Compare(object a, object b)
   {
-    return (Vector3.Distance(  ((GameObject)a).transform.position, basePos) >= 
-       Vector3.Distance(((GameObject)b).transform.position, basePos))?1:-1;
+    return Vector3.Distance(  ((GameObject)a).transform.position, basePos).CompareTo(
+       Vector3.Distance(((GameObject)b).transform.position, basePos));
   }
 }
