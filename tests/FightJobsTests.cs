@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J19-J23 and J40 (fights, props and buildings, items, the market, hazards) and the unit rules
-/// (issue 5), played from the start: the teaser with the intro closed, or Delphi for the market.</summary>
+/// played from the start: the teaser with the intro closed, or Delphi for the market.</summary>
 public class FightJobsTests
 {
 	static Mob Mob => GameRun.Game.GetMob();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10-J18 and the Mob's rules (issue 6): the leader, the mob and its members, played from a new game with the intro closed.</summary>
+/// <summary>J10-J18 and the Mob's rules: the leader, the mob and its members, played from a new game with the intro closed.</summary>
 public class MobJobsTests
 {
 	static Mob Mob => GameRun.Game.GetMob();
