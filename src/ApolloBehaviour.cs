@@ -112,7 +112,7 @@ public class ApolloBehaviour : AIBehaviour {
 					if (areaAttackTargets != null && areaAttackTargets.Length > ENEMIES_NEAR_THRESHOLD) {
 						idleTime = 0;
 					}
-					yield return null;;
+					yield return null;
 
 					if (elapsedTime >= idleTime) {
 						idleTime = -1;
@@ -329,7 +329,7 @@ public class ApolloBehaviour : AIBehaviour {
 		if (MyActor.unit.GetCurrentState() != MyActor.unit.unitStates.attacking) {
 			currentState = ApolloStates.meleeAttack;
 			MyActor.unit.PushState(MyActor.unit.unitStates.attacking);
-			MyActor.unit.OnAttackFinished += AttackFinished;;
+			MyActor.unit.OnAttackFinished += AttackFinished;
 		}
 	}
 

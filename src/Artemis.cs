@@ -397,7 +397,7 @@ public class Artemis : Boss{
 	private IEnumerator TemporalDekinematizatio(GameObject target) {
 		// Saved constraints are restored after 0.5 s, together with kinematic mode.
 		RigidbodyConstraints initialContraints = target.rigidbody.constraints;
-		target.rigidbody.constraints = target.rigidbody.constraints = RigidbodyConstraints.FreezeRotation |
+		target.rigidbody.constraints = RigidbodyConstraints.FreezeRotation |
 																		RigidbodyConstraints.FreezePositionY;
 		target.rigidbody.isKinematic = false;
 		yield return new WaitForSeconds(0.5f);
