@@ -194,19 +194,11 @@ public class Slave : RegularUnit {
 		base.StartBureaucratization ();
 		// the Slave would drop the item
 		if (IsCarryingItem ()) {
+			Item item = carriedItem;
 			// A bureaucratized Slave lets go of its item, matching the refusal in PickUpItem.
 			DropItem();
-			// reset running and idle states to regular Slave:
-			unitStates.running = savedRunningState;
-			unitStates.idle = savedIdleState;
-			@SetState(unitStates.idle);
-			SetAttackMode(true);
-			// return Slave collider to original size:
-			myBoxCollider.size = new Vector3(myBoxCollider.size.x, myBoxCollider.size.y - colliderAdjustment, myBoxCollider.size.z);
-			myBoxCollider.center = new Vector3(
-				myBoxCollider.center.x, 
-				myBoxCollider.center.y - colliderAdjustment/2, 
-				myBoxCollider.center.z);
+			// ends the carrying as an activation does: states, attack mode and collider size go back
+			ItemActivated(item);
 		}
 	} // StartBureaucratization()
 	
