@@ -98,6 +98,15 @@ public class Bureaucrat : RegularUnit {
 	/// for new units.
 	/// </summary>
 	protected override void TodayIDied (Actor actorToDie){
+		ReleaseBureaucracyTarget ();
+		base.TodayIDied (actorToDie);
+	} // TodayIDied()
+	
+	/// <summary>
+	/// Frees the target (its marker effect, its flag and both handlers), or stops waiting for new
+	/// units when there is none.
+	/// </summary>
+	private void ReleaseBureaucracyTarget (){
 		if (bureaucracyTarget != null) {
 			
 			ParticleSystem[] childrenParticleSystems = bureaucracyTarget.GetComponentsInChildren<ParticleSystem>();
@@ -112,11 +121,11 @@ public class Bureaucrat : RegularUnit {
 			bureaucracyTarget.StopBureaucratization ();
 			bureaucracyTarget.OnDeath -= BureaucracyTargetDied;
 			bureaucracyTarget.OnDisband -= BureaucracyTargetDisbanded;
+			bureaucracyTarget = null;
 		} else { // no regular units in the Mob:
 			Singleton<GameManager>.Instance.GetMob().OnNewUnitSet -= NewUnitSet; 
 		} // target is alive
-		base.TodayIDied (actorToDie);
-	} // TodayIDied()
+	} // ReleaseBureaucracyTarget()
 	
 	/// <summary>
 	/// Clears the marker effect from the dead unit, then searches for a new target.
@@ -167,20 +176,7 @@ public class Bureaucrat : RegularUnit {
 	/// The base version is empty, so skipping it loses nothing.
 	/// </summary>
 	protected override void TodayIDisbanded (Actor actorToDisband, bool playEffect){
-		if (bureaucracyTarget != null) {
-			ParticleSystem[] childrenParticleSystems = bureaucracyTarget.GetComponentsInChildren<ParticleSystem>();
-			foreach (ParticleSystem item in childrenParticleSystems) {
-				if (item.ToString () == PARTICLE_SYSTEM_FX_NAME) {
-					UnityEngine.Object.Destroy (item.gameObject);
-				}
-			}
-			bureaucracyTarget.StopBureaucratization ();
-			bureaucracyTarget.OnDeath -= BureaucracyTargetDied;
-			bureaucracyTarget.OnDisband -= BureaucracyTargetDisbanded;
-			bureaucracyTarget = null;
-		} else { // no regular units in the Mob:
-			Singleton<GameManager>.Instance.GetMob().OnNewUnitSet -= NewUnitSet;
-		} // target is alive
+		ReleaseBureaucracyTarget ();
 		if (playEffect) {
 			Singleton<SoundManager>.Instance.PlaySound("Units/burocrat_1/sfx_burocrat_1_leave", gameObject);
 		} // if we need to play effect
