@@ -120,11 +120,6 @@ public class PlayerUnit: Unit
 			Singleton<StatsManager>.Instance.CriticalScored();
 		}
 		
-		// The reported damage is scaled by a random factor from 1 to 3, so 10 becomes something
-		// between 10 and 30. The stats, the number effect and the base call all use this scaled
-		// value.
-		hitDamage = hitDamage * UnityEngine.Random.Range(1f, 3f);
-		
 		Singleton<StatsManager>.Instance.TotalDamage(Mathf.RoundToInt(hitDamage));
 		Singleton<StatsManager>.Instance.MaxDamage(Mathf.RoundToInt(hitDamage));
 		

@@ -52,6 +52,15 @@ public class FightJobsTests
 		float health = wounded.currentHealth;
 		GameRun.Do("frames 120");
 		Assert.True(wounded.currentHealth - health > 0.75f);
+		// The stats count the damage dealt: what a tough soldier loses, times its defense factor, each hit rounded.
+		float total = Stats.totalDamageCL;
+		Unit tough = Spawn<Unit>(GamePrefabs.units[UnitTypes.Soldier], Mob.GetChaseeActor().transform.position + new Vector3(1f, 0f, 0f));
+		GameRun.Do("frames 1");
+		tough.currentHealth = 1000f;
+		GameRun.Do("hold Attack 1 60");
+		float dealt = (1000f - tough.currentHealth) * tough.GetDefense() * 0.1f;
+		Assert.True(dealt > 0f);
+		Assert.InRange(Stats.totalDamageCL - total, dealt * 0.9f, dealt * 1.1f);
 	}
 
 	[Fact]
