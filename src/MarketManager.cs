@@ -116,8 +116,8 @@ public class MarketManager : Singleton<MarketManager>
 	}
 
 	/// <summary>
-	/// True for a hero that a market sells, and, while the world still holds heroes that are not,
-	/// for one that is no longer in the world's hero table (already handed out).
+	/// True for a hero that a market sells, and for one that is no longer in the world's hero table
+	/// (already handed out).
 	/// </summary>
 	public bool IsHeroSold(UnitTypes hero)
 	{
@@ -130,14 +130,7 @@ public class MarketManager : Singleton<MarketManager>
 		{
 			return false;
 		}
-		foreach (UnitTypes left in world.heroConstructorDictionary.Keys)
-		{
-			if (!IsInAnyMarket(left))
-			{
-				return true;
-			}
-		}
-		return false;
+		return true;
 	}
 
 	public HeroPrizeLevel GetHeroPrizeLevel(UnitTypes hero)

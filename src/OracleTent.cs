@@ -49,15 +49,17 @@ public class OracleTent : Building
         
         bool heroFound = false;
         int randomHeroTypeIndex = 10;
+        int draws = 0;
         do{
              // Integer Random.Range excludes the max, giving indices 10 to 65. The loop keeps
-             // drawing until the market reports the hero as unsold.
+             // drawing until the market reports the hero as unsold, and gives up after 1000 draws
+             // when every hero is sold.
              randomHeroTypeIndex = Random.Range(10, 66);
             if(!Singleton<MarketManager>.Instance.IsHeroSold((UnitTypes)randomHeroTypeIndex))
             {
                 heroFound = true;
             }
-        }while(heroFound == false);
+        }while(heroFound == false && ++draws < 1000);
         if(heroFound)
         {
             GameObject pedestrianHolder = GameObject.Find("PedestrianHolder");

@@ -118,6 +118,9 @@ public class WorldJobsTests
 
 		LevelTrigger exit = Holder(0).levelExit.GetComponent<LevelTrigger>();
 		Assert.True(exit.mainCollider.enabled);
+		// With every hero already handed out, the tent still breaks, and frees none.
+		OracleTent tent = Object.FindObjectOfType<OracleTent>();
+		Singleton<WorldGenerator>.Instance.heroConstructorDictionary.Clear();
 		DestroyQuestProps();
 		Assert.Contains("Destroy the oracle's tent 6/6", GameHost.Labels());
 		Assert.Contains("Audio: UI & HUD/sfx_area_finished", GameRun.Log.ToString());
@@ -126,6 +129,8 @@ public class WorldJobsTests
 		GameRun.Do("frames 70");
 		Assert.Equal("arcoAbierto4x2", exit.doorMinimap.CurrentSprite.name);
 		Assert.False(exit.mainCollider.enabled);
+		Assert.True(tent.destroyed.activeSelf);
+		Assert.DoesNotContain(Object.FindObjectsOfType<Hero>(), h => h.CompareTag("Pedestrian") && Vector3.Distance(h.transform.position, tent.transform.position) < 1f);
 	}
 
 	[Fact]
