@@ -96,9 +96,8 @@ public class AudioSpectrum : MonoBehaviour
 
             if (i > k - 3)
             {
-                // lastTenBands is only allocated in debug mode, so this write fails when debug
-                // mode is off.
-                if (j == 2)
+                // lastTenBands is only allocated in debug mode, and only its labels read it.
+                if (_DEBUG_MODE && j == 2)
                 {
                     //Insert at the first position
                     lastTenBands[0] = band[j];
